@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AnimationEvents : MonoBehaviour {
+
+	void Start () {
+        
+	}
+	
+	void Update () {
+	    
+	}
+}

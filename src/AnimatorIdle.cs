@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimatorIdle : MonoBehaviour 
+{
+	void Update () 
+	{
+		this.gameObject.animation.Play("idle");
+	}
+}

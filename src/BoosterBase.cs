@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnitySQL;
+
+/// <summary>
+/// The Booster base class.
+/// </summary>
+public abstract class BoosterBase : MonoBehaviour
+{
+	public static BoosterData data;
+	
+	/// <summary>
+	/// Gets or sets the stored data.
+	/// </summary>
+	public BoosterData Data { get { return data; } set { data = value; } }
+}

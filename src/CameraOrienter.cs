@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class CameraOrienter : CameraModifier
+{
+	public override abstract CameraTransform Process(CameraTransform transform);
+}

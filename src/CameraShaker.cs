@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class CameraShaker : CameraModifier
+{
+	public override abstract CameraTransform Process(CameraTransform transform);
+}

@@ -1,0 +1,3 @@
+public class Debugger : Manager<Debugger>
+{
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace EvveRen.Logic
+{
+	[Descriptor(Name = "Camera Reset")]
+	[AddComponentMenu("")]
+	[AdvancedInspector]
+	public class CameraResetAction : LogicAction
+	{
+		public override bool Play()
+		{
+			CameraBehaviour		behaviour = Camera.main.GetComponent<CameraBehaviour>();
+
+			if (behaviour == null)
+				return (true);
+
+			behaviour.ContextReset();
+
+			return (true);
+		}
+	}
+}

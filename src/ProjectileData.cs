@@ -1,0 +1,8 @@
+using UnityEngine;
+using AdvancedInspector;
+
+[AdvancedInspector]
+public class ProjectileData : ItemData
+{
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using AdvancedInspector;
+
+[AdvancedInspector]
+public class PromoData : ItemData
+{
+}

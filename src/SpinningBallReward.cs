@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpinningBallReward : MonoBehaviour 
+{
+    public Reward reward;
+}

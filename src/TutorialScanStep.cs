@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+[Expandable]
+public class TutorialScanStep
+{
+	public TutorialScanStep(){}
+	
+	public void resolveStep()
+	{
+	}
+}
