@@ -243,7 +243,7 @@ public class BSFManager : Scaleform.BaseMovie
 		return bSFScreen;
 	}
 
-	public void CloseAllView(bool exceptCurrent, bool exceptWaiter = false, string excludee = "")
+	public void CloseAllView(bool exceptCurrent = false, bool exceptWaiter = false, string excludee = "")
 	{
 		bool flag = true;
 		while (flag)

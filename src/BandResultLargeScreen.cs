@@ -148,7 +148,7 @@ public class BandResultLargeScreen : BSFScreen
     public void Error(ZenvivelBTData.ErrorType errorType)
     {
         Debug.LogError("BandResultLargeScreen - ERROR : " + errorType.ToString());
-        if (errorType == ZenvivelBTData.ErrorType.UNEXPECTED_DISCONNECT)
+        if (errorType == ZenvivelBTData.ErrorType.DEVICE_WAS_DISCONNECTED)
         {
             bandName = string.Empty;
             BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.DEVICE_DISCONNECTED;

@@ -80,7 +80,7 @@ public class BandSearchScreen : BSFScreen
     public void Error(ZenvivelBTData.ErrorType errorType)
     {
         Debug.LogError("ERROR : " + errorType.ToString());
-        if (errorType == ZenvivelBTData.ErrorType.UNEXPECTED_DISCONNECT)
+        if (errorType == ZenvivelBTData.ErrorType.DEVICE_WAS_DISCONNECTED)
         {
             SetDevices(null);
             BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.DEVICE_DISCONNECTED;

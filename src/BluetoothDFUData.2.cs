@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using AlleTo.Utils;
-using AlleTo.Utils.LitJson;
+using LitJson;
 public class BluetoothCRCResponse {
 
 	public string crc { get; set; }
@@ -94,10 +94,10 @@ public class BluetoothDFUOpCode {
 
 	public string characteristicDescription() {
 		string final = characteristicUUID.Substring(4, 4);
-		if (characteristicUUID.Equals(BluetoothDFUData.kDFUFirmwareDataUUID)) {
+		if (characteristicUUID.Equals(BluetoothDFUData.kDFUWriteFirmwareCharacteristic)) {
 			final += " (Write Firmware DFU))";
 		}
-		else if (characteristicUUID.Equals(BluetoothDFUData.kDFUControlUUID)) {
+		else if (characteristicUUID.Equals(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic)) {
 			final += " (Write Control DFU))";
 		}
 		else {
@@ -165,43 +165,43 @@ public class BluetoothDFUWriteMethods {
 	// DFU METHODS
 	//-----------------------------
 	public static void WriteDFUStartRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUStartRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUStartRequest());
 	}
 	public static void WriteDFUInitRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUInitRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUInitRequest());
 	}
 	public static void WriteDFUUploadRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUUploadRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUUploadRequest());
 	}
 	public static void WriteDFUValidateRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUValidateRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUValidateRequest());
 	}
 	public static void WriteDFUResetRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUResetRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUResetRequest());
 	}
 	public static void WriteDFUSystemResetRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSystemResetRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSystemResetRequest());
 	}
 	public static void WriteDFUSubscribePaquetNotifRequest(string deviceName, ushort nbPacketHeaders) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSubscribeZenvivelBTPacketHeaderRequest(nbPacketHeaders));
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSubscribeZenvivelBTPacketHeaderRequest(nbPacketHeaders));
 	}
 	public static void WriteDFUResponseRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUResponseRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUResponseRequest());
 	}
 	public static void WriteDFURcvNotifRequest(string deviceName) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFURcvNotifRequest());
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFURcvNotifRequest());
 	}
 	public static void WriteDFUSize(string deviceName, uint size) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUFirmwareDataUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSizeRequest(size));
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUWriteFirmwareCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSizeRequest(size));
 	}
 	public static void writeDFUCRC16(string deviceName, ushort crc) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUFirmwareDataUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUCRC16Request(crc));
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUWriteFirmwareCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUCRC16Request(crc));
 	}
 	public static void WriteDFUCRC16(string deviceName, string crc) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUFirmwareDataUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, crc);
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUWriteFirmwareCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, crc);
 	}
 	public static void WriteDFUFirmwareData(string deviceName, string data) {
-		BluetoothClientManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUFirmwareDataUUID, BluetoothDFUData.kDFUServiceUUID, deviceName, data);
+		BluetoothClientManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUWriteFirmwareCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, data);
 	}
 
 

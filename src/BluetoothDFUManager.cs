@@ -135,9 +135,9 @@ public class BluetoothDFUManager : MonoBehaviour {
     }
 
 	public void RegisterCharacteristicNotifications() {
-		bluetoothManager.DiscoverCharacteristicDescriptor(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, bluetoothManager.ConnectedDeviceName);
-		bluetoothManager.RegisterCharacteristicNotification(BluetoothDFUData.kDFUControlUUID, BluetoothDFUData.kDFUServiceUUID, bluetoothManager.ConnectedDeviceName, true);
-		hasWriteFlag = bluetoothManager.CharacteristicHasWriteFlag(BluetoothDFUData.kDFUFirmwareDataUUID, BluetoothDFUData.kDFUServiceUUID, bluetoothManager.ConnectedDeviceName);
+		bluetoothManager.DiscoverCharacteristicDescriptor(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, bluetoothManager.ConnectedDeviceName);
+		bluetoothManager.RegisterCharacteristicNotification(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, bluetoothManager.ConnectedDeviceName, true);
+		hasWriteFlag = bluetoothManager.CharacteristicHasWriteFlag(BluetoothDFUData.kDFUWriteFirmwareCharacteristic, BluetoothDFUData.kDFUServiceUUID, bluetoothManager.ConnectedDeviceName);
     }
 
 	private void AddTextToConsole(string text, Color color) {

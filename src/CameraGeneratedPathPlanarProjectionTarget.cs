@@ -98,5 +98,26 @@ public class CameraGeneratedPathPlanarProjectionTarget : CameraTarget
 		return projection + orientation * offset;
 	}
 
+	public override Quaternion GetOrientation()
+	{
+		if(Manager<LevelGeneratorManager>.Instance == null || projectionTarget == null)
+		{
+			return Quaternion.identity;
+		}
+
+		Path path = Manager<LevelGeneratorManager>.Instance.GetCurrentPath();
+
+		if(path == null)
+		{
+			return Quaternion.identity;
+		}
+
+		Vector3 target = projectionTarget.GetPosition();
+		float f;
+		Vector3 onPath = path.Project(target, out f);
+
+		return Quaternion.LookRotation(Vector3.Normalize((target - onPath) + offset), path.GetDirection(f));
+	}
+
 	#endregion
 }

@@ -31,13 +31,9 @@ public class JSonManager
 	/// <param name="json">Json.</param>
 	public static object ToObject(Type type, string json)
 	{
-        // Same reader settings as the generic overload, for callers that know the type only at run
-        // time, as Profile.GetValue does.
-        JsonReader reader = new JsonReader(json);
-        reader.AllowComments = true;
-        reader.AllowSingleQuotedStrings = true;
-        reader.SkipNonMembers = true;
-        return LitJson.JsonMapper.ToObject(type, reader);
+        // Same reader settings as the generic overload (they are JsonReader's defaults), for callers
+        // that know the type only at run time, as Profile.GetValue does.
+        return LitJson.JsonMapper.ToObject(json, type);
 	}
 
 	/// <summary>

@@ -887,7 +887,7 @@ public class LevelGeneratorManager : Manager<LevelGeneratorManager>
 
         if (SpawnSection != null)
         {
-            SpawnSection(section, null);
+            SpawnSection(section);
         }
     }
 

@@ -26,7 +26,7 @@ public class PlayerStumbleState : PlayerAirState
         {
             player.Animator.CrossFade("StumbleRight", 0.2f);
         }
-        else if (direction == PlayerDirection.Center)
+        else if (direction == PlayerDirection.Middle)
         {
             player.Animator.CrossFade("StumbleForward", 0.2f);
         }

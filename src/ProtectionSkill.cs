@@ -6,7 +6,7 @@ public class ProtectionSkill : MonoBehaviour
 	private void Start()
 	{
 		HatData currenthat = null;
-		foreach(var data in Manager<InventoryManager>.Instance.GetItemsByType<HatData>())
+		foreach(HatData data in Manager<InventoryManager>.Instance.GetItemsByType<HatData>())
 		{
 			if(data.currentState.owned && data.currentState.equiped)
 			{

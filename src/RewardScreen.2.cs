@@ -1,6 +1,7 @@
 /*
- * Callback signatures, display states and per-reward data for the reward screen. Each RewardStruct
- * pairs a prefab and a display object with its text, title and RewardType.
+ * Callback signatures, display states and per-reward data for the reward screen. This part of
+ * RewardStruct adds a display object to the prefab, text, title, quantity and RewardType of
+ * RewardScreen.cs.
  */
 using UnityEngine;
 
@@ -11,11 +12,7 @@ public delegate void RewardScreenOnShowing();
 
 public enum RewardScreenState { Ready, AnimIn, Showing, AnimOut, Showing2d }
 
-public struct RewardStruct
+public partial struct RewardStruct
 {
-    public GameObject PrefabObject;
     public GameObject DisplayObject;
-    public string Text;
-    public string Title;
-    public RewardType type;
 }

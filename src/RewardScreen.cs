@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 
-public struct RewardStruct
+public partial struct RewardStruct
 {
 	public GameObject PrefabObject;
 	public string Text;

@@ -229,7 +229,7 @@ public class StoreScreen : BSFScreen
             nbOrder = Preference.ActiveProfile.GetValue<int>( "ORDERNUMBER" );
         
         nbOrder++;
-        if(item.currency==ItemData.CurrencyType.SPARKS)
+        if(item.currency==ItemData.Currency.Spark)
             currencyType = " Sparks";
         
         Dictionary<string,string> buyParams = new Dictionary<string, string>();

@@ -13,6 +13,11 @@ using AdvancedInspector;
       Spark
     }
 
+    public enum Type
+    {
+      HAT, SKILL, PROJECTILE, JUMP, BOOSTER
+    }
+
     #endregion Enums
 
     #region Fields

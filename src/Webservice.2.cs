@@ -64,11 +64,11 @@ public class JSonMapper
       }
       else if (child.IsArray)
       {
-        Array list = Array.CreateInstance(field.FieldType.GetElementType(), child.Array.Count);
-        for (int i = 0; i < child.Array.Count; i++)
+        Array list = Array.CreateInstance(field.FieldType.GetElementType(), child.Count);
+        for (int i = 0; i < child.Count; i++)
         {
           object childArrayObject = field.FieldType.GetElementType().GetConstructor(Type.EmptyTypes).Invoke(null);
-          MapProperties(childArrayObject, child.Array[i].ToJson());
+          MapProperties(childArrayObject, child[i].ToJson());
           list.SetValue(childArrayObject, i);
         }
         field.SetValue(obj, list);

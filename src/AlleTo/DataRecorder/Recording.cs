@@ -9,7 +9,7 @@ using System;
 using AlleTo.DataRecorder.FrontEnd;
 using UnityEngine;
 using System.Text;
-using AlleTo.Utils.LitJson;
+using LitJson;
  
 namespace AlleTo.DataRecorder{
 	namespace BackEnd{

@@ -26,7 +26,7 @@ namespace EvveRen.Logic
                 }
                 return reference.actor.Instance;
             }
-            else if(reference.type == ReferenceType.Object)
+            else if(reference.type == ReferenceType.GameObject)
             {
                 return reference.gameObject;
             }

@@ -166,7 +166,7 @@ namespace EvveRen.Scene
                 if (checkpoint.State == SceneCheckpoint.CheckpointState.Resolved)
                     continue;
 
-                if (!checkpoint.Blocked && checkpoint.State == SceneCheckpoint.CheckpointState.Sleeping)
+                if (!checkpoint.Blocked && checkpoint.State == SceneCheckpoint.CheckpointState.Disabled)
                     checkpoint.Startup();
 
                 if (checkpoint.State == SceneCheckpoint.CheckpointState.Playing ||
@@ -180,12 +180,12 @@ namespace EvveRen.Scene
             }
 
             // The scene counts as finished only when no checkpoint is in another state. For
-            // example, states Resolved, Sleeping, Playing leave resolve false.
+            // example, states Resolved, Disabled, Playing leave resolve false.
             bool resolve = true;
             for (int i = 0; i < checkpoints.Count; i++)
             {
                 SceneCheckpoint checkpoint = checkpoints[i];
-                if (checkpoint.State != SceneCheckpoint.CheckpointState.Sleeping &&
+                if (checkpoint.State != SceneCheckpoint.CheckpointState.Disabled &&
                     checkpoint.State != SceneCheckpoint.CheckpointState.Resolved)
                 {
                     resolve = false;

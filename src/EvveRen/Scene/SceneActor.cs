@@ -47,7 +47,7 @@ namespace EvveRen.Scene
         {
             get
             {
-                if(Type == LogicActorType.Scene)
+                if(Type == LogicActorType.Self)
                 {
                     return Scene.gameObject;
                 }

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Bounds: only named as a type (VariableBehaviour.cs).
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+    }
+}
