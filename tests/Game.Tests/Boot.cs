@@ -46,7 +46,7 @@ namespace Game.Tests
 			{
 				pair.Key.SetValue(null, pair.Value);
 			}
-			Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json"));
 			lock (Printed) { Printed.Clear(); }
 			GameHost game = new GameHost();
 			game.Boot();
