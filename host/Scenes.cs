@@ -15,6 +15,11 @@ namespace Host
 		public static void Register()
 		{
 			Engine.RegisterScene(Loader, BuildLoader);
+			World.Register();
+			Track.Register();
+			Items.Register();
+			BandScenes.Register();
+			DebugScenes.Register();
 		}
 
 		static void BuildLoader()
