@@ -1,6 +1,8 @@
 /*
  * The inventory under Resources "Inventory/" (characters, hats, skills, projectiles, jumps, boosters) and the time-limited bonuses, plainest form, blank icons.
  */
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -8,8 +10,108 @@ namespace Host
 {
 	public static class Items
 	{
+		public const string BOY = "00000000-0000-0000-0000-00000000c001", GIRL = "00000000-0000-0000-0000-00000000c002",
+			HAT = "00000000-0000-0000-0000-0000000000a1", SKILL = "00000000-0000-0000-0000-0000000000a2",
+			PROJECTILE = "00000000-0000-0000-0000-0000000000a3", JUMP = "00000000-0000-0000-0000-0000000000a4",
+			BOOSTER = "00000000-0000-0000-0000-0000000000a5", HEADSTART = "00000000-0000-0000-0000-0000000000a6";
+
 		public static void Register()
 		{
+			Assets.Register("Inventory/Icons/Blank", new Texture2D(64, 64, TextureFormat.RGB24, false));
+
+			Character("Boy", BOY, false).defaultState.equiped = true;
+			Character("Girl", GIRL, true);
+
+			Item(new HatData(), "Cap", HAT, 100, 0, Part(Assets.Prefab("Cap"), ItemAttachment.Head));
+
+			GameObject magnet = Assets.Prefab("Magnet");
+			magnet.AddComponent<BoxCollider>().isTrigger = true;
+			magnet.transform.localScale = new Vector3(8f, 8f, 8f);
+			magnet.AddComponent<TokenMagnet>();
+			GameObject skill = Assets.Prefab("MagnetSkill");
+			skill.AddComponent<MagnetPlayerSkill>().magnet = magnet;
+			Item(new MiscSkillData { subtype = Text("Misc") }, "MagnetSkill", SKILL, 300, 2, Part(skill, ItemAttachment.Head));
+
+			GameObject ball = Assets.Prefab("Ball");
+			ball.AddComponent<SphereCollider>().isTrigger = true;
+			ball.AddComponent<Rigidbody>();
+			GameObject projectile = Assets.Prefab("Basketball");
+			projectile.AddComponent<ProjectileEquip>().projectile = ball.AddComponent<BasketBall>();
+			Item(new ProjectileData(), "Basketball", PROJECTILE, 150, 0, Part(projectile, ItemAttachment.RightHand));
+
+			GameObject jump = Assets.Prefab("NinjaHop");
+			jump.AddComponent<DoubleJumpSkill>().hopType = HopType.Ninja;
+			Item(new JumpData(), "NinjaHop", JUMP, 200, 0, Part(jump, ItemAttachment.Head));
+
+			GameObject life = Assets.Prefab("ExtraLife"), head = Assets.Prefab("HeadStart");
+			Child(life, "Booster").AddComponent<ExtraLifeBooster>();
+			Child(head, "Booster").AddComponent<HeadStartSkill>();
+			Booster("ExtraLife", BOOSTER, life);
+			Booster("HeadStart", HEADSTART, head);
+
+			Assets.Register("Bonus/EnergyBonus", new EnergyBonus { Start = new DateTime(2015, 6, 5), Stop = new DateTime(2015, 6, 8) });
+		}
+
+		static CharacterData Character(string name, string id, bool female)
+		{
+			HatData hair = new HatData { isHair = true };
+			Item(hair, name + "Hair", id.Replace("c0", "d0"), 0, 0, Part(Assets.Prefab(name + "Hair"), ItemAttachment.Head)).defaultState.unlocked = false;
+			CharacterData c = Item(new CharacterData { hair = hair, femaleIdle = female }, name, id, 0, 0);
+			c.normalPrefab.path = Body(name + "Normal");
+			c.powerPrefab.path = Body(name + "Power");
+			c.defaultState.owned = true;
+			return c;
+		}
+
+		// ScoreScreen reads BoosterBase.data, which only a spawned booster sets: boosters start owned and equipped.
+		static void Booster(string name, string id, GameObject prefab)
+		{
+			BoosterData b = Item(new BoosterData(), name, id, 50, 0, Part(prefab, ItemAttachment.Head));
+			b.defaultState.owned = b.defaultState.equiped = true;
+		}
+
+		static T Item<T>(T item, string name, string id, int cost, int level, SubItemData part = null) where T : ItemData
+		{
+			item.name = name;
+			item.ID = new Guid(id);
+			item.value = cost;
+			item.unlockAtLevel = level;
+			item.itemName = Text(name);
+			item.description = Text(name + "Description");
+			item.icon.path = "Inventory/Icons/Blank";
+			item.defaultState.unlocked = true;
+			item.parts = part == null ? new List<SubItemData>() : new List<SubItemData> { part };
+			Assets.Register("Inventory/" + name, item);
+			return item;
+		}
+
+		static TextID Text(string id)
+		{
+			return new TextID { bundleID = "Items", id = id, temporary = id };
+		}
+
+		static SubItemData Part(GameObject prefab, ItemAttachment bone)
+		{
+			Assets.Register("Inventory/Parts/" + prefab.name, prefab);
+			return new SubItemData { attachment = bone, prefab = new WeakReference { path = "Inventory/Parts/" + prefab.name } };
+		}
+
+		static string Body(string name)
+		{
+			GameObject body = Assets.Prefab(name);
+			body.AddComponent<Animator>();
+			GameObject hip = Child(Child(body, "Root"), "hip");
+			foreach (string bone in new[] { "Head", "LeftForearm", "LeftHand", "RightHand", "hand_R", "Foot_R", "PropsA" })
+				Child(hip, bone);
+			Assets.Register("Characters/" + name, body);
+			return "Characters/" + name;
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = Assets.Prefab(name);
+			child.transform.parent = parent.transform;
+			return child;
 		}
 	}
 }

@@ -15,6 +15,7 @@ namespace Host
 		public static void Register()
 		{
 			Engine.RegisterScene(Loader, BuildLoader);
+			Language.Register();
 			World.Register();
 			Track.Register();
 			Items.Register();
@@ -25,7 +26,6 @@ namespace Host
 		static void BuildLoader()
 		{
 			GameObject root = new GameObject("Universe");
-			root.SetActive(false);
 			root.AddComponent<Universe>();
 			foreach (System.Type manager in new[] {
 				typeof(GameManager), typeof(Preloader), typeof(UpdateManager), typeof(OptionManager), typeof(EnergyManager),
@@ -43,7 +43,43 @@ namespace Host
 			ZenvivelBTClientManager band = bluetooth.AddComponent<ZenvivelBTClientManager>();
 			band.FIRMWARE_SERVER = band.FIRMWARE_SERVER_TEST_APP = GameHost.FirmwareUrl;
 			bluetooth.AddComponent<BluetoothDFUManager>();
-			root.SetActive(true);
+			Progression(root);
+			Generator(root.GetComponentInChildren<LevelGeneratorManager>());
+		}
+
+		// The levels and the rewards: 26 levels (level i at 500 i^2 experience, one ability each at 1 to 5, 50 i sparks),
+		// the spark prefab, the sync rewards and a week of daily rewards.
+		static void Progression(GameObject root)
+		{
+			PlayerLevelManager levels = root.GetComponentInChildren<PlayerLevelManager>();
+			levels.levels = new LevelCap[26];
+			for (int i = 0; i < levels.levels.Length; i++)
+			{
+				levels.levels[i] = new LevelCap { experienceUnlock = 500 * i * i, unlockAbility = i >= 1 && i <= 5 ? (PlayerAbility)(1 << (i - 1)) : PlayerAbility.None };
+				levels.levels[i].reward.sparks = 50 * i;
+			}
+			RewardManager rewards = root.GetComponentInChildren<RewardManager>();
+			rewards.spark = Assets.Prefab("Spark");
+			rewards.spark.AddComponent<SphereCollider>().isTrigger = true;
+			rewards.spark.AddComponent<Rigidbody>().isKinematic = true;
+			rewards.spark.AddComponent<MakeDrop>();
+			rewards.spark.AddComponent<Token>();
+			rewards.bandReward.sparks = 20;
+			rewards.firstSyncReward.sparks = 100;
+			rewards.dailyRewards = new Reward[7];
+			for (int i = 0; i < rewards.dailyRewards.Length; i++)
+			{
+				rewards.dailyRewards[i] = i == 6 ? new Reward { batteries = 1 } : new Reward { sparks = 25 * (i + 1) };
+			}
+		}
+
+		// The track containers the generator loads (Track.cs registers them under Resources "Generator/").
+		static void Generator(LevelGeneratorManager generator)
+		{
+			generator.tutorial.Containers.Add(new ContainerWrapper { Container = Track.Tutorial });
+			generator.groups.Add(new ContainerGroup());
+			generator.groups[0].Containers.Add(new ContainerWrapper { Container = Track.Container });
+			generator.special.Container = Track.Special;
 		}
 
 		static GameObject Child(GameObject parent, string name)

@@ -10,6 +10,35 @@ namespace Host
 	{
 		public static void Register()
 		{
+			Engine.RegisterScene(Preloader.WORLD, Build);
+		}
+
+		static void Build()
+		{
+			GameObject camera = new GameObject("PlayerCamera");
+			camera.AddComponent<Camera>();
+			GameObject player = new GameObject("Player");
+			player.layer = Track.PlayerLayer;
+			BoxCollider body = player.AddComponent<BoxCollider>();
+			body.size = new Vector3(1f, 2f, 1f);
+			body.center = Vector3.up;
+			Player p = player.AddComponent<Player>();
+			player.GetComponent<Rigidbody>().useGravity = false;
+			p.stats = new[] { new PlayerStat(), new PlayerStat { isPower = true } };
+			p.cameraBehaviour = camera.AddComponent<CameraBehaviour>();
+			foreach (string spawner in new[] { "PlayerSpawner", "PlayerTutorialSpawner", "PlayerRespawn" })
+				new GameObject(spawner);
+			MenuCamera menu = new GameObject("MenuCamera").AddComponent<MenuCamera>();
+			menu.introScene = Intro("Intro");
+			menu.introTutorialScene = Intro("IntroTutorial");
+		}
+
+		// An intro camera scene of one checkpoint and no clips: it ends as soon as it starts.
+		static EvveRen.Scene.Scene Intro(string name)
+		{
+			EvveRen.Scene.Scene scene = new GameObject(name).AddComponent<EvveRen.Scene.Scene>();
+			scene.CreateCheckpoint(0f);
+			return scene;
 		}
 	}
 }

@@ -49,10 +49,6 @@ public class BandSelectedScreen : BSFScreen, IUpdatable
         cellFullValue = _cellFullValue;
 
         SyncBand();
-
-        OnEnergyFinishLoad(energy, cellFullValue);
-
-        Manager<StatsManager>.Instance.ScanEnergy((int)(energy * Manager<RewardManager>.Instance.EnergyMultiplier), SyncType.Band);
     }
 
     public void OnAbsorb(int _energy, int _cellFullValue)

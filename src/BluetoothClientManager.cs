@@ -438,13 +438,12 @@ public class BluetoothClientManager : MonoBehaviour{
 	
 	protected void didStopDiscovering(string message)
 	{
-		StopBluetoothScan();
-		
 		if(dfuManager.CurrentDFUDeviceUUID != string.Empty && !connectedDeviceName.StartsWith(dfuManager.dfuName))
 		{
 			dfuManager.FirmwareUploadCompleted();
 		}
 		callbackReceiver.didStopDiscoveringCallback(message);
+		StopBluetoothScan();
 	}
 	
 	protected void didDetectDevice(string deviceFullName)

@@ -328,6 +328,7 @@ public class InventoryManager : Manager<InventoryManager>
 			{
 				Manager<UserManager>.Instance.Sparks -= item.Cost;
 				Manager<StatsManager>.Instance.SpendSpark(item.Cost);
+				Manager<UserManager>.Instance.Save();
 			}
 			UnlockItem(item);
 			BoughtAchievement.completed = true;

@@ -30,6 +30,6 @@ public class LogoTorrotorScreen : BSFScreen
 		BSFManager.Instance.CloseAllView(false, false);
 		UIScreenDefinition.HOME.ShowView();
 		if (Player.Instance != null && Player.Instance.cameraBehaviour != null)
-			Player.Instance.GetComponent<UnityEngine.Camera>().enabled = true;
+			Player.Instance.cameraBehaviour.GetComponent<UnityEngine.Camera>().enabled = true;
 	}
 }

@@ -158,6 +158,7 @@ public class PauseScreen : BSFScreen
 
 	public void OnCloseOption()
 	{
+		OnCloseEvent -= OnCloseOption;
 		movie.Invoke("startInAnimation");
 	}
 

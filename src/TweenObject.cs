@@ -150,12 +150,13 @@ public class TweenObject : MonoBehaviour {
 	
 	private void OnCompleteAction() {
 		
-		// With both tweens, the first completion returns silently and the second, at count 2,
-		// forwards and advances the sequence. With one tween the count stays 0, so every
-		// completion forwards.
+		// With both tweens, the first completion returns silently and the second forwards,
+		// advances the sequence and resets the count for the next run. With one tween the count
+		// stays 0, so every completion forwards.
 		if( doMoveTo && doRotateTo ) {
 			completeCount++;
 			if( completeCount == 1 ) return;
+			completeCount = 0;
 		}
 		
 		if( completeTarget ) {

@@ -10,6 +10,7 @@ namespace UnityEngine.StandIn.Android
             Native.Register("com.prime31.LocalyticsPlugin", typeof(LocalyticsPlugin));
             Native.Register("com.torrotor.Utils.Miscs", typeof(Miscs));
             BluetoothClientBridge.Clear();
+            Bands.Clear();
             VideoPlayerBridge.Clear();
             LocalyticsPlugin.Calls.Clear();
         }

@@ -165,7 +165,7 @@ namespace AlleTo.DataRecorder{
 			public override String ToString () {
 				var stringBuilder = new StringBuilder();
 				var jsonWriter = new JsonWriter(stringBuilder);
-			    // Writes fr and idx, then frame zero under the name f as an object holding its rt
+			    // Writes fr and idx, then frame zero under the name z as an object holding its rt
 			    // and sp.
 			    jsonWriter.WriteObjectStart();
 				jsonWriter.WritePropertyName("fr");
@@ -173,7 +173,7 @@ namespace AlleTo.DataRecorder{
 				jsonWriter.WritePropertyName ("idx");
 				jsonWriter.Write(this.idx);
 				
-				jsonWriter.WritePropertyName ("f");
+				jsonWriter.WritePropertyName ("z");
 				jsonWriter.WriteObjectStart();
 				jsonWriter.WritePropertyName ("rt");
 				jsonWriter.Write (this.z.rt);
@@ -196,7 +196,8 @@ namespace AlleTo.DataRecorder{
 				jsonWriter.WriteArrayEnd();
 				jsonWriter.WriteObjectEnd();
 				
-				// An array follows with one object per entry of f, each holding rt and sp.
+				// The array f follows with one object per entry of f, each holding rt and sp.
+				jsonWriter.WritePropertyName ("f");
 				jsonWriter.WriteArrayStart();
 				
 				foreach (RecordingFrame frame in this.f) {

@@ -1,0 +1,146 @@
+/*
+ * The band jobs through the simulated band and the firmware server: sync (C1), errors (C2), firmware update (C3) and the band test GUI (C4).
+ */
+using System;
+using System.Linq;
+using System.Threading;
+using Host;
+using UnityEngine;
+using UnityEngine.StandIn.Android;
+using UnityEngine.StandIn.Servers;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BandTests
+	{
+		const string Name = "Zenvivel/AA:BB:CC:DD:EE:01";
+
+		// Runs frames until done, waiting a little between them where the firmware server's answer (real HTTP) must reach the game.
+		static void Until(GameHost game, Func<bool> done, int frames = 300, int sleep = 5)
+		{
+			for (int i = 0; i < frames && !done(); i++)
+			{
+				Thread.Sleep(sleep);
+				game.Frames(1);
+			}
+		}
+
+		// The game started on a profile past the tutorial, at the home screen.
+		static GameHost Home()
+		{
+			string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+			System.IO.File.WriteAllText(prefs, "{\"TutorialDone\":1}");
+			GameHost game = Boot.Start(prefs);
+			game.Run("wait 4", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
+			BandScenes.Reward(); UnityEngine.Object.DestroyImmediate(GameObject.Find("Bluetooth").GetComponents<BluetoothDFUManager>()[1]); //TEMP
+			return game;
+		}
+
+		static string Last(string start) { lock (Boot.Printed) { return Boot.Printed.LastOrDefault(l => l.StartsWith(start)); } }
+
+		[Fact]
+		public void SearchAndSyncErrorsShowTheirScreens()
+		{
+			GameHost game = Home();
+			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1));
+			Assert.Equal("flash> BandErrorScreen setMessage No band found", Last("flash> BandErrorScreen setMessage"));
+			game.Run("flash BandErrorScreen OnMute", "flash BandErrorScreen OnAutoConnect", "flash BandErrorScreen OnRetry", "wait 1");
+			Assert.Equal("flash> BandSearchScreen setOptions true true", Last("flash> BandSearchScreen"));
+			game.Run("band " + Name + " 150 2", "wait 1", "flash BandResultLargeScreen OnBandSelected " + Name, "wait 0.2");
+			Bands.Disconnect(Name);
+			game.Run("wait 1");
+			Assert.Equal("flash> BandErrorScreen setMessage The band disconnected", Last("flash> BandErrorScreen setMessage"));
+			game.Run("flash BandErrorScreen OnCancel", "wait 1");
+			Assert.Null(BandErrorScreen.Instance);
+			System.IO.File.WriteAllLines("/tmp/band/c2.txt", Boot.Printed);
+		}
+
+		// From home through the search (the list kept past the scan's end), the pick and the absorb of a band with 150 activity and 2 full cells, to the unlock screen.
+		static GameHost Absorb(long firmwareAge)
+		{
+			GameHost game = Home();
+			Band band = Bands.Add(Name, 150, 2);
+			band.FirmwareVersion -= firmwareAge;
+			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1), "flash BandResultLargeScreen OnBandSelected " + Name, "wait 2");
+			Until(game, () => ZenvivelBTClientManager.Instance.NeedsUpdate || firmwareAge == 0);
+			Assert.EndsWith(" 2150,1000", Last("flash> showPrompt BandSelectedScreen"));
+			game.Run("flash BandSelectedScreen OnAbsorb 2150 1000", "wait 1");
+			return game;
+		}
+
+		[Fact]
+		public void SyncAddsTheBandsEnergyAndLeavesItErasedAndSynced()
+		{
+			GameHost game = Absorb(0);
+			float energy = Manager<EnergyManager>.Instance.Energy;
+			game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
+			Band band = Bands.Get(Name);
+			Assert.True(band.Erased && band.Activity == 0 && band.FullCells == 0 && band.TimeSinceLastSync == 0);
+			Assert.Equal(2, Manager<UserManager>.Instance.BatteriesInGame);
+			Assert.Equal(energy + 0.15f * Manager<EnergyManager>.Instance.maxEnergy, Manager<EnergyManager>.Instance.Energy, 3);
+			Assert.Equal(2150, Manager<StatsManager>.Instance.EnergyScanned);
+			Assert.Equal(1, Manager<StatsManager>.Instance.ScanBand);
+			Until(game, () => Last("flash> showView").StartsWith("flash> showView HomeScreen"), 900, 0);
+			Assert.StartsWith("flash> showView HomeScreen", Last("flash> showView"));
+		}
+
+		[Fact]
+		public void UpdateSendsTheLatestFirmwareAndABadCrcFails()
+		{
+			foreach (bool corrupt in new[] { true, false })
+			{
+				GameHost game = Absorb(1000);
+				Band band = Bands.Get(Name);
+				game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
+				Until(game, () => Last("flash> showPrompt BandUpdate") != null, 900, 0);
+				FirmwareServer.CorruptImage = corrupt;
+				try
+				{
+					game.Run("flash BandUpdate OnUpdateClicked");
+					Until(game, () => band.Bootloader || Last("flash> BandUpdate updateFailure") != null);
+				}
+				finally
+				{
+					FirmwareServer.CorruptImage = false;
+				}
+				Until(game, () => !band.Bootloader, 4000, 0);
+				if (corrupt)
+				{
+					Assert.Equal("flash> BandUpdate updateFailure", Last("flash> BandUpdate"));
+					Assert.Null(BandUpdate.Instance);
+					Assert.Equal(FirmwareServer.LatestVersion - 1000, band.FirmwareVersion);
+					continue;
+				}
+				Assert.Equal("flash> BandUpdate updateSuccess", Last("flash> BandUpdate"));
+				Assert.Contains("flash> BandUpdate updatePercent 100.00", Boot.Printed);
+				Assert.True(band.ImageValid && band.FirmwareVersion == FirmwareServer.LatestVersion && band.Level == 5 && !band.Bootloader);
+			}
+		}
+
+		static string Console() { lock (Boot.Printed) { return Boot.Printed.Last(l => l.StartsWith("gui> ")); } }
+
+		[Fact]
+		public void TestScreenReadsAndSetsTheBand()
+		{
+			GameHost game = Boot.Start();
+			game.Run("wait 4");
+			Application.LoadLevel(BandScenes.TestScene);
+			game.Run("band " + Name + " 150 2", "wait 1", "gui Start Scan NEW", "wait 1", "gui " + Name, "wait 1", "gui Firmware Version");
+			Until(game, () => Console().Contains("CRC16: "));
+			game.Run("gui Others", "wait 1", "gui Set Mute Sound", "wait 1", "gui Global Settings", "wait 1", "gui Request Activity", "wait 1",
+				"gui Request Game Info", "wait 1", "gui Radio Power", "wait 1");
+			string console = Console();
+			System.IO.File.WriteAllLines("/tmp/band/c4.txt", Boot.Printed);
+			foreach (string line in new[] { "CRC16: ", "Nordic SN: 0123456789ABCDEF", "Mute Setting: True", "Cell Unlocked Settings: 5", "Total Accumulated Activity Recorded: 150",
+				"Number of Full Cells: 2", "Game Slot: LED_5", "RadioPower: -4 dBm", "WRITING: E2" })
+			{
+				Assert.Contains(line, console);
+			}
+			Assert.DoesNotContain("Firmware doesn't exist", console);
+			Assert.True(Bands.Get(Name).Mute);
+			Assert.DoesNotContain(Boot.Printed, l => l.StartsWith("band> write 04") || l.StartsWith("band> notify 05"));
+			System.IO.File.WriteAllLines("/tmp/band/c4.txt", Boot.Printed);
+		}
+	}
+}
