@@ -101,8 +101,19 @@ namespace Host
 			GameObject body = Assets.Prefab(name);
 			body.AddComponent<Animator>();
 			GameObject hip = Child(Child(body, "Root"), "hip");
-			foreach (string bone in new[] { "Head", "LeftForearm", "LeftHand", "RightHand", "hand_R", "Foot_R", "PropsA" })
+			foreach (string bone in new[] { "Head", "LeftForearm", "LeftHand", "RightHand", "hand_R", "Foot_R", "Foot_L", "PropsA" })
 				Child(hip, bone);
+			VisualRigExposer rig = body.AddComponent<VisualRigExposer>();
+			rig.RootName = "Root";
+			rig.PelvisName = "hip";
+			rig.HeadName = "Head";
+			rig.RightHandName = "hand_R";
+			rig.LeftHandName = "LeftHand";
+			rig.RightFootName = "Foot_R";
+			rig.LeftFootName = "Foot_L";
+			GameObject jump = Assets.Prefab("FXJump");
+			jump.AddComponent<MeshRenderer>();
+			body.AddComponent<FxAnimation_Trigger>().FXJump = jump;
 			Assets.Register("Characters/" + name, body);
 			return "Characters/" + name;
 		}

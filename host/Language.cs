@@ -30,6 +30,8 @@ namespace Host
 			"UI_UnlockScreen", "band_level=Band level|sparks= sparks|sparks_FirstSync= sparks first sync bonus|sparks_ComboBonus= sparks combo bonus|battery_title=Battery|battery_title_Full=Battery full|title=Unlocked|subtitle=Well done",
 			"UI_BandErrorScreen", "tloc_notFound=No band found|tloc_deviceDisconnected=The band disconnected|tloc_failedConnect=Could not connect|tloc_bandError=Band error|tloc_bluetoothError=Bluetooth error|tloc_unexpectedError=Unexpected error",
 			"UI_BandResultLargeScreen", "tloc_connecting=Connecting",
+			"Time", "day=day|days=days|hour=hour|hours=hours|minute=minute|minutes=minutes|second=second|seconds=seconds",
+			"Items", "Cap=Cap|CapDescription=A plain cap.|MagnetSkill=Magnet|MagnetSkillDescription=Pulls sparks to you.|Basketball=Basketball|BasketballDescription=Throw it at targets.|NinjaHop=Ninja hop|NinjaHopDescription=Hop again in the air.|ExtraLife=Extra life|ExtraLifeDescription=Run on after a crash.|HeadStart=Head start|HeadStartDescription=Fly ahead at the start.|Misc=Misc",
 			"Tutorial_Crate", "Tuto4_PowerGo=Power mode, go!",
 		};
 

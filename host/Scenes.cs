@@ -43,6 +43,12 @@ namespace Host
 			ZenvivelBTClientManager band = bluetooth.AddComponent<ZenvivelBTClientManager>();
 			band.FIRMWARE_SERVER = band.FIRMWARE_SERVER_TEST_APP = GameHost.FirmwareUrl;
 			bluetooth.AddComponent<BluetoothDFUManager>();
+			foreach (string unit in new[] { "day", "days", "hour", "hours", "minute", "minutes", "second", "seconds" })
+			{
+				TextID text = (TextID)typeof(StatsManager).GetField(unit).GetValue(root.GetComponentInChildren<StatsManager>());
+				text.bundleID = "Time";
+				text.id = unit;
+			}
 			Progression(root);
 			Generator(root.GetComponentInChildren<LevelGeneratorManager>());
 		}

@@ -17,6 +17,7 @@ namespace Host
 		{
 			GameObject camera = new GameObject("PlayerCamera");
 			camera.AddComponent<Camera>();
+			camera.AddComponent<RenderCamFX>().skyCam = camera.camera;
 			GameObject player = new GameObject("Player");
 			player.layer = Track.PlayerLayer;
 			BoxCollider body = player.AddComponent<BoxCollider>();

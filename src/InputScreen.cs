@@ -129,6 +129,10 @@ public abstract class InputScreen : InputModule
         }
         else if (phase == TouchPhase.Ended)
         {
+            CheckJump();
+            CheckSlam();
+            CheckDash();
+
             if (Time.time - doubleTapTime < player.tapDelay)
             {
                 if (tapped)

@@ -11,7 +11,7 @@ namespace UnityEngine.StandIn.Servers
 {
     public static class FirmwareServer
     {
-        public const int ImageSize = 72000;
+        const int ImageSize = 72000;
         public static long LatestVersion = 1400000000;
         public static bool CorruptImage;
         static HttpListener listener;
@@ -31,7 +31,7 @@ namespace UnityEngine.StandIn.Servers
 
         public static void Stop() { listener.Close(); }
 
-        public static byte[] Image()
+        static byte[] Image()
         {
             byte[] image = new byte[ImageSize];
             BitConverter.GetBytes(LatestVersion).CopyTo(image, 0);

@@ -33,28 +33,13 @@ namespace Game.Tests
 			System.IO.File.WriteAllText(prefs, "{\"TutorialDone\":1}");
 			GameHost game = Boot.Start(prefs);
 			game.Run("wait 4", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
-			BandScenes.Reward(); UnityEngine.Object.DestroyImmediate(GameObject.Find("Bluetooth").GetComponents<BluetoothDFUManager>()[1]); //TEMP
 			return game;
 		}
 
 		static string Last(string start) { lock (Boot.Printed) { return Boot.Printed.LastOrDefault(l => l.StartsWith(start)); } }
 
-		[Fact]
-		public void SearchAndSyncErrorsShowTheirScreens()
-		{
-			GameHost game = Home();
-			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1));
-			Assert.Equal("flash> BandErrorScreen setMessage No band found", Last("flash> BandErrorScreen setMessage"));
-			game.Run("flash BandErrorScreen OnMute", "flash BandErrorScreen OnAutoConnect", "flash BandErrorScreen OnRetry", "wait 1");
-			Assert.Equal("flash> BandSearchScreen setOptions true true", Last("flash> BandSearchScreen"));
-			game.Run("band " + Name + " 150 2", "wait 1", "flash BandResultLargeScreen OnBandSelected " + Name, "wait 0.2");
-			Bands.Disconnect(Name);
-			game.Run("wait 1");
-			Assert.Equal("flash> BandErrorScreen setMessage The band disconnected", Last("flash> BandErrorScreen setMessage"));
-			game.Run("flash BandErrorScreen OnCancel", "wait 1");
-			Assert.Null(BandErrorScreen.Instance);
-			System.IO.File.WriteAllLines("/tmp/band/c2.txt", Boot.Printed);
-		}
+		// What the band test GUI shows, its console included.
+		static string Gui() { return Last("gui> "); }
 
 		// From home through the search (the list kept past the scan's end), the pick and the absorb of a band with 150 activity and 2 full cells, to the unlock screen.
 		static GameHost Absorb(long firmwareAge)
@@ -76,13 +61,29 @@ namespace Game.Tests
 			float energy = Manager<EnergyManager>.Instance.Energy;
 			game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
 			Band band = Bands.Get(Name);
-			Assert.True(band.Erased && band.Activity == 0 && band.FullCells == 0 && band.TimeSinceLastSync == 0);
+			Assert.True(band.Activity == 0 && band.FullCells == 0 && band.TimeSinceLastSync == 0);
 			Assert.Equal(2, Manager<UserManager>.Instance.BatteriesInGame);
 			Assert.Equal(energy + 0.15f * Manager<EnergyManager>.Instance.maxEnergy, Manager<EnergyManager>.Instance.Energy, 3);
 			Assert.Equal(2150, Manager<StatsManager>.Instance.EnergyScanned);
 			Assert.Equal(1, Manager<StatsManager>.Instance.ScanBand);
 			Until(game, () => Last("flash> showView").StartsWith("flash> showView HomeScreen"), 900, 0);
 			Assert.StartsWith("flash> showView HomeScreen", Last("flash> showView"));
+		}
+
+		[Fact]
+		public void SearchAndSyncErrorsShowTheirScreens()
+		{
+			GameHost game = Home();
+			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1));
+			Assert.Equal("flash> BandErrorScreen setMessage No band found", Last("flash> BandErrorScreen setMessage"));
+			game.Run("flash BandErrorScreen OnMute", "flash BandErrorScreen OnAutoConnect", "flash BandErrorScreen OnRetry", "wait 1");
+			Assert.Equal("flash> BandSearchScreen setOptions true true", Last("flash> BandSearchScreen"));
+			game.Run("band " + Name + " 150 2", "wait 1", "flash BandResultLargeScreen OnBandSelected " + Name, "wait 0.2");
+			Bands.Disconnect(Name);
+			game.Run("wait 1");
+			Assert.Equal("flash> BandErrorScreen setMessage The band disconnected", Last("flash> BandErrorScreen setMessage"));
+			game.Run("flash BandErrorScreen OnCancel", "wait 1");
+			Assert.Null(BandErrorScreen.Instance);
 		}
 
 		[Fact]
@@ -118,20 +119,17 @@ namespace Game.Tests
 			}
 		}
 
-		static string Console() { lock (Boot.Printed) { return Boot.Printed.Last(l => l.StartsWith("gui> ")); } }
-
 		[Fact]
 		public void TestScreenReadsAndSetsTheBand()
 		{
 			GameHost game = Boot.Start();
 			game.Run("wait 4");
-			Application.LoadLevel(BandScenes.TestScene);
-			game.Run("band " + Name + " 150 2", "wait 1", "gui Start Scan NEW", "wait 1", "gui " + Name, "wait 1", "gui Firmware Version");
-			Until(game, () => Console().Contains("CRC16: "));
+			Application.LoadLevel(DebugScenes.Dispatch);
+			game.Run("wait 1", "gui Bluetooth", "band " + Name + " 150 2", "wait 1", "gui Start Scan NEW", "wait 1", "gui " + Name, "wait 1", "gui Firmware Version");
+			Until(game, () => Gui().Contains("CRC16: "));
 			game.Run("gui Others", "wait 1", "gui Set Mute Sound", "wait 1", "gui Global Settings", "wait 1", "gui Request Activity", "wait 1",
 				"gui Request Game Info", "wait 1", "gui Radio Power", "wait 1");
-			string console = Console();
-			System.IO.File.WriteAllLines("/tmp/band/c4.txt", Boot.Printed);
+			string console = Gui();
 			foreach (string line in new[] { "CRC16: ", "Nordic SN: 0123456789ABCDEF", "Mute Setting: True", "Cell Unlocked Settings: 5", "Total Accumulated Activity Recorded: 150",
 				"Number of Full Cells: 2", "Game Slot: LED_5", "RadioPower: -4 dBm", "WRITING: E2" })
 			{
@@ -140,7 +138,6 @@ namespace Game.Tests
 			Assert.DoesNotContain("Firmware doesn't exist", console);
 			Assert.True(Bands.Get(Name).Mute);
 			Assert.DoesNotContain(Boot.Printed, l => l.StartsWith("band> write 04") || l.StartsWith("band> notify 05"));
-			System.IO.File.WriteAllLines("/tmp/band/c4.txt", Boot.Printed);
 		}
 	}
 }

@@ -146,11 +146,13 @@ namespace Game.Tests
 		{
 			GameHost game = Home(Returning());
 			game.Run("flash HomeScreen RunButtonClicked", "wait 30");
-			Player.Instance.Die(DeathType.Wall);
+			Player.Instance.Die(DeathType.Wall); // what a wall ahead does (B4)
 			game.Run("wait 4", "flash ScoreScreen AskForPreCoreAnimation", "flash ScoreScreen MakeAllUpdate False", "wait 0.1",
 				"flash PlayerLevelUpScreen OkButtonClicked", "wait 0.1", "flash NewAbilityScreen GetTrad Dash", "flash NewAbilityScreen OkButtonClicked", "wait 0.1");
-			File.WriteAllLines("/tmp/menus-dbg.txt", Boot.Printed);
-			Assert.Equal(1, Manager<PlayerLevelManager>.Instance.PlayerLevel);
+			PlayerLevelManager levels = Manager<PlayerLevelManager>.Instance;
+			Assert.Equal((1, PlayerAbility.Dash, 50), (levels.PlayerLevel, levels.abilities, Manager<UserManager>.Instance.Sparks));
+			Assert.True(Shown("PlayerLevelUpScreen SetLevelUpData 0 50  Dash 0"));
+			Assert.True(Shown("NewAbilityScreen localize New ability Dash Swipe left or right. Level up!"));
 		}
 
 		[Fact]

@@ -1,0 +1,224 @@
+/*
+ * The jobs around the game: logic blocks (D4), scene timeline (D5), tween sequences (D6), data recorder (D7),
+ * cannon mini-game (D8) and the utilities (D9).
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using AlleTo.DataRecorder;
+using AlleTo.DataRecorder.BackEnd;
+using AlleTo.DataRecorder.FrontEnd;
+using EvveRen.Logic;
+using EvveRen.Scene;
+using EvveRen.Variable;
+using Host;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class AroundTests
+	{
+		// A fresh start straight into a scene of the debug build, or into one that build fills as a scene file would.
+		static GameHost Load(string scene, Action build = null)
+		{
+			GameHost game = Boot.Start();
+			Engine.Reset();
+			DebugScenes.Register();
+			if (build != null)
+				Engine.RegisterScene(scene, build);
+			Application.LoadLevel(scene);
+			return game;
+		}
+
+		static LogicReference Ref(GameObject go) { return new LogicReference { gameObject = go }; }
+
+		static VariableContainer Value(VariableType type, object value)
+		{
+			VariableContainer container = new VariableContainer { Type = type };
+			container.Value = value;
+			return container;
+		}
+
+		[Fact]
+		public void LogicSwitchAndTriggerRunTheirActionsOnBoundVariablesAndZones()
+		{
+			Camera camera = null;
+			GameObject door = null, gate = null, player = null;
+			GameHost game = Load("Test", () =>
+			{
+				camera = new GameObject("Camera").AddComponent<Camera>();
+				door = new GameObject("Door");
+				door.SetActive(false);
+				gate = new GameObject("Gate");
+				gate.SetActive(false);
+				VariableBehaviour fov = new GameObject("Fov").AddComponent<VariableBehaviour>();
+				fov.Container = new VariableContainer();
+				fov.Type = VariableType.Float;
+				fov.GameObjectBinding = camera.gameObject;
+				fov.ComponentBinding = camera;
+				fov.PropertyBinding = "fieldOfView";
+				// Over 90 degrees: open the door and set the field of view back to 60.
+				LogicSwitch logic = new GameObject("Switch").AddComponent<LogicSwitch>();
+				CompareVariableCondition wide = logic.gameObject.AddComponent<CompareVariableCondition>();
+				wide.Variable = fov;
+				wide.Condition = VariableCompare.Bigger;
+				wide.Reference = VariableReference.Value;
+				wide.Container = Value(VariableType.Float, 90f);
+				ActivateAction open = logic.gameObject.AddComponent<ActivateAction>();
+				open.targets = new[] { Ref(door) };
+				ModifyVariableAction back = logic.gameObject.AddComponent<ModifyVariableAction>();
+				back.Target = fov;
+				back.Reference1 = VariableReference.Value;
+				back.Container1 = Value(VariableType.Float, 60f);
+				logic.condition = wide;
+				logic.onTrue = new LogicAction[] { open, back };
+				// A zone that opens the gate when the player enters it.
+				GameObject zone = new GameObject("Zone");
+				zone.transform.position = new Vector3(0f, 0f, 10f);
+				zone.AddComponent<BoxCollider>().isTrigger = true;
+				ActivateAction pass = zone.AddComponent<ActivateAction>();
+				pass.targets = new[] { Ref(gate) };
+				zone.AddComponent<Trigger>().onEnter = pass;
+				player = new GameObject("Runner");
+				player.tag = "Player";
+				player.AddComponent<BoxCollider>();
+				player.AddComponent<Rigidbody>().useGravity = false;
+			});
+			game.Run("wait 0.5");
+			Assert.False(door.activeSelf);
+			camera.fieldOfView = 100f;
+			game.Run("wait 0.2");
+			Assert.True(door.activeSelf);
+			Assert.Equal(60f, camera.fieldOfView);
+			Assert.False(gate.activeSelf);
+			player.transform.position = new Vector3(0f, 0f, 10f);
+			game.Run("wait 0.2");
+			Assert.True(gate.activeSelf);
+		}
+
+		[Fact]
+		public void SceneRunsItsClipsInOrderThenEnds()
+		{
+			Scene scene = null;
+			GameObject first = null, second = null;
+			GameHost game = Load("Test", () =>
+			{
+				first = new GameObject("First");
+				second = new GameObject("Second");
+				first.SetActive(false);
+				second.SetActive(false);
+				scene = new GameObject("Scene").AddComponent<Scene>();
+				scene.CheckIntegrity();
+				SceneTrack track = scene.Actors[0].Tracks[0];
+				ActionClip one = (ActionClip)scene.CreateClip(typeof(ActivateAction), track, 0f);
+				((ActivateAction)one.action).targets = new[] { Ref(first) };
+				one.Length = 1f;
+				ActionClip two = (ActionClip)scene.CreateClip(typeof(ActivateAction), track, 75f);
+				((ActivateAction)two.action).targets = new[] { Ref(second) };
+			});
+			scene.Activated = true;
+			game.Run("wait 0.5");
+			Assert.True(first.activeSelf);
+			Assert.False(second.activeSelf);
+			Assert.True(scene.Activated);
+			game.Run("wait 1");
+			Assert.True(second.activeSelf);
+			Assert.False(scene.Activated);
+		}
+
+		[Fact]
+		public void TweenSequenceRunsItsTweensInTurnAndLoops()
+		{
+			GameObject box = null;
+			GameHost game = Load("Test", () =>
+			{
+				box = new GameObject("Box");
+				TweenSequence sequence = new GameObject("Sequence").AddComponent<TweenSequence>();
+				sequence.loopTweens = true;
+				TweenObject up = Tween(sequence, box, new Vector3(0f, 5f, 0f));
+				up.doRotateTo = true;
+				up.stayAtPosition = false;
+				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f, easeType = iTween.EaseType.linear };
+				Tween(sequence, box, Vector3.zero);
+			});
+			// Delay 1 s, then up and turn (1 s), down (1 s), up and turn again, down again.
+			List<float> heights = new List<float>();
+			for (int i = 0; i < 10; i++)
+			{
+				game.Run("wait 0.5");
+				heights.Add(box.transform.position.y);
+				for (int k = 0; k < 15; k++) { game.Frames(1); Console.Error.WriteLine(Time.time + " " + box.transform.position.y + " " + box.GetComponents<iTween>().Length + " " + box.transform.eulerAngles.y); }
+			}
+			Console.Error.WriteLine(string.Join(",", heights));
+			Assert.Equal(new[] { 0f, 0f, 2f, 5f, 3f, 0f, 2f, 5f, 3f, 0f }, heights.Select(h => (float)Math.Round(h)).ToArray());
+			Assert.Equal(90f, box.transform.eulerAngles.y, 3);
+		}
+
+		static TweenObject Tween(TweenSequence sequence, GameObject target, Vector3 position)
+		{
+			TweenObject tween = new GameObject("Tween").AddComponent<TweenObject>();
+			tween.transform.parent = sequence.transform;
+			tween.moveTo = new TweenObject.TweenMoveTo { objectToTween = target, position = position, time = 1f, easeType = iTween.EaseType.linear };
+			return tween;
+		}
+
+		[Fact]
+		public void RecordingReadsBackWhatItWrites()
+		{
+			Boot.Start();
+			Recorder recorder = new GameObject("Recorder").AddComponent<Recorder>();
+			recorder.frameRate = 10;
+			Recording recording = new Recording(recorder, 3);
+			recording.AddFirstFrameProperty(new FrameProperty { i = 0, p = "0,1,2", t = 1 });
+			recording.AddProperty(2, new FrameProperty { i = 1, p = "1.5,0,0,0,90,0", t = 5 });
+			recording.f[2].rt = 0.2f;
+			string json = recording.ToString();
+			Recording back = Recording.ParseRecording(json);
+			Assert.Equal(json, back.ToString());
+			Assert.Equal(3, back.totalFrames);
+			Assert.Equal("0,1,2", back.z.sp[0].p);
+			back.SetRecorder(recorder);
+			back.ApplyProperties(back.GetClosestFrame(0.25f), null);
+			Assert.Equal(new Vector3(1.5f, 0f, 0f), recorder.transform.localPosition);
+		}
+
+		[Fact]
+		public void CannonShotCollectsAndScores()
+		{
+			GameHost game = Load(DebugScenes.Cannon);
+			game.Run("wait 0.5");
+			CannonScoreManager score = (CannonScoreManager)UnityEngine.Object.FindObjectOfType(typeof(CannonScoreManager));
+			Assert.Equal(CannonScoreManager.playerResult.low, score.result);
+			game.Run("tap", "wait 1");
+			GameObject ball = GameObject.Find("CannonBall");
+			Assert.True(ball.transform.position.y > 10f);
+			game.Run("wait 8");
+			Assert.Equal(CannonScoreManager.playerResult.medium, score.result);
+			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Count(r => !r.enabled));
+			Assert.Equal(new Vector3(0f, 0f, 1f), ball.transform.position);
+		}
+
+		[Fact]
+		public void WebServiceJsonAndXmlServeTheirCallers()
+		{
+			GameHost game = Boot.Start();
+			string answer = null;
+			WebService.Call(GameHost.FirmwareUrl + "verifyFirmware/1/5", call => answer = call.CheckCall() ? call.WWW.text : "error");
+			for (int i = 0; i < 200 && answer == null; i++)
+			{
+				Thread.Sleep(5);
+				game.Frames(1);
+			}
+			Assert.True((bool)JSonManager.ToData(answer)["needUpdate"]);
+			Assert.Equal(5, JSonManager.ToObject<Dictionary<string, int>>("{'a': 5 /* five */}")["a"]);
+			XMLNode root = new XMLNode(), item = new XMLNode();
+			item["_text"] = "hello";
+			root["item"] = new XMLNodeList { item };
+			Assert.Equal("hello", root.GetValue("item>0>_text"));
+			Assert.Equal("hello", XMLUtil.GetNodeValue(root, "item"));
+		}
+	}
+}
