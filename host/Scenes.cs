@@ -42,7 +42,6 @@ namespace Host
 			bluetooth.AddComponent<BluetoothClientManager>();
 			ZenvivelBTClientManager band = bluetooth.AddComponent<ZenvivelBTClientManager>();
 			band.FIRMWARE_SERVER = band.FIRMWARE_SERVER_TEST_APP = GameHost.FirmwareUrl;
-			bluetooth.AddComponent<BluetoothDFUManager>();
 			foreach (string unit in new[] { "day", "days", "hour", "hours", "minute", "minutes", "second", "seconds" })
 			{
 				TextID text = (TextID)typeof(StatsManager).GetField(unit).GetValue(root.GetComponentInChildren<StatsManager>());

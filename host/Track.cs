@@ -1,8 +1,8 @@
 /*
  * The level generator's data under Resources "Generator/": containers of plain straight track sections, and the gameplay
  * patterns (GPI) placed on them by label. In the run ("Main") the section of each spawn index is fixed, so a run meets,
- * 50 m apart from the start: tokens, a boost pad, a trampoline, a crate, a hurdle, a target, a portal (right lane), a wall
- * (middle lane), then tokens only. The warp zone ("Special") ends in a wall across the road.
+ * 50 m apart from the start (Run): tokens, a boost pad, a trampoline, a crate, tokens, a hurdle, a target, a portal (right
+ * lane), a wall (middle lane), then tokens only. The warp zone ("Special") ends in a wall across the road.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,7 +17,7 @@ namespace Host
 		// The player and the gameplay items sit on layers outside the player's ground ray mask (layers 0, 14, 18).
 		public const int PlayerLayer = 8, ItemLayer = 9;
 		public const float Length = 50f, Width = 8f, Lane = 2.5f;
-		public static readonly string[] Run = { "Tokens", "Boost", "Trampoline", "Crate", "Hurdle", "Target", "Portal", "Wall" };
+		public static readonly string[] Run = { "Tokens", "Boost", "Trampoline", "Crate", "Tokens", "Hurdle", "Target", "Portal", "Wall" };
 
 		public static void Register()
 		{

@@ -15,6 +15,7 @@ namespace Host
 
 		static void Build()
 		{
+			BandScenes.Reward();
 			GameObject camera = new GameObject("PlayerCamera");
 			camera.AddComponent<Camera>();
 			camera.AddComponent<RenderCamFX>().skyCam = camera.camera;
@@ -32,6 +33,11 @@ namespace Host
 			MenuCamera menu = new GameObject("MenuCamera").AddComponent<MenuCamera>();
 			menu.introScene = Intro("Intro");
 			menu.introTutorialScene = Intro("IntroTutorial");
+			new GameObject("TheVoid").AddComponent<MeshRenderer>().gameObject.AddComponent<TheVoid>();
+			CameraSky sky = new GameObject("Sky").AddComponent<CameraSky>();
+			sky.EarthTransform = sky.SpaceTransform = sky.EarthRoot = sky.SkyCamera = sky.VisualEarth = sky.transform;
+			sky.Boreal = new GameObject("Boreal");
+			sky.Earth = new GameObject("Earth");
 		}
 
 		// An intro camera scene of one checkpoint and no clips: it ends as soon as it starts.

@@ -108,6 +108,7 @@ public class TimeManager : Manager<TimeManager>
 		{
 			return;
 		}
+		TimeManager.previousScale = Time.timeScale;
 		TimeManager.timer = time;
 		TimeManager.delay = time;
 		TimeManager.targetScale = scale;

@@ -149,10 +149,9 @@ namespace Game.Tests
 			for (int i = 0; i < 10; i++)
 			{
 				game.Run("wait 0.5");
-				heights.Add(box.transform.position.y);
-				for (int k = 0; k < 15; k++) { game.Frames(1); Console.Error.WriteLine(Time.time + " " + box.transform.position.y + " " + box.GetComponents<iTween>().Length + " " + box.transform.eulerAngles.y); }
+				heights.Add(box.transform.position.y); Console.Error.WriteLine("T " + Time.time + " " + box.transform.position.y + " " + box.transform.eulerAngles.y);
 			}
-			Console.Error.WriteLine(string.Join(",", heights));
+			Console.Error.WriteLine(string.Join(",", heights)); lock (Boot.Printed) foreach (string l in Boot.Printed) Console.Error.WriteLine("P " + l);
 			Assert.Equal(new[] { 0f, 0f, 2f, 5f, 3f, 0f, 2f, 5f, 3f, 0f }, heights.Select(h => (float)Math.Round(h)).ToArray());
 			Assert.Equal(90f, box.transform.eulerAngles.y, 3);
 		}

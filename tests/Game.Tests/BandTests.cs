@@ -3,7 +3,6 @@
  */
 using System;
 using System.Linq;
-using System.Threading;
 using Host;
 using UnityEngine;
 using UnityEngine.StandIn.Android;
@@ -16,12 +15,11 @@ namespace Game.Tests
 	{
 		const string Name = "Zenvivel/AA:BB:CC:DD:EE:01";
 
-		// Runs frames until done, waiting a little between them where the firmware server's answer (real HTTP) must reach the game.
-		static void Until(GameHost game, Func<bool> done, int frames = 300, int sleep = 5)
+		// Runs frames until done.
+		static void Until(GameHost game, Func<bool> done, int frames = 300)
 		{
 			for (int i = 0; i < frames && !done(); i++)
 			{
-				Thread.Sleep(sleep);
 				game.Frames(1);
 			}
 		}
@@ -66,7 +64,7 @@ namespace Game.Tests
 			Assert.Equal(energy + 0.15f * Manager<EnergyManager>.Instance.maxEnergy, Manager<EnergyManager>.Instance.Energy, 3);
 			Assert.Equal(2150, Manager<StatsManager>.Instance.EnergyScanned);
 			Assert.Equal(1, Manager<StatsManager>.Instance.ScanBand);
-			Until(game, () => Last("flash> showView").StartsWith("flash> showView HomeScreen"), 900, 0);
+			Until(game, () => Last("flash> showView").StartsWith("flash> showView HomeScreen"), 900);
 			Assert.StartsWith("flash> showView HomeScreen", Last("flash> showView"));
 		}
 
@@ -94,7 +92,7 @@ namespace Game.Tests
 				GameHost game = Absorb(1000);
 				Band band = Bands.Get(Name);
 				game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
-				Until(game, () => Last("flash> showPrompt BandUpdate") != null, 900, 0);
+				Until(game, () => Last("flash> showPrompt BandUpdate") != null, 900);
 				FirmwareServer.CorruptImage = corrupt;
 				try
 				{
@@ -105,7 +103,7 @@ namespace Game.Tests
 				{
 					FirmwareServer.CorruptImage = false;
 				}
-				Until(game, () => !band.Bootloader, 4000, 0);
+				Until(game, () => !band.Bootloader, 4000);
 				if (corrupt)
 				{
 					Assert.Equal("flash> BandUpdate updateFailure", Last("flash> BandUpdate"));

@@ -178,13 +178,15 @@ namespace UnityEngine
             if (t == typeof(string)) return "";
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
             if (typeof(Object).IsAssignableFrom(t) || depth > 7 || t.IsAbstract || !t.IsClass) return null;
-            return New(t);
+            object o = New(t);
+            Normalize(o, depth + 1);
+            return o;
         }
 
-        internal static void Normalize(object o)
+        internal static void Normalize(object o, int depth = 0)
         {
             foreach (FieldInfo f in Fields(o.GetType()))
-                if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(o) == null) f.SetValue(o, Fresh(f.FieldType, 0));
+                if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(o) == null) f.SetValue(o, Fresh(f.FieldType, depth));
         }
 
         static object New(Type t)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW download (real HTTP on a background task), WWWForm, and AssetBundle (no bundle is served, so none holds assets).
+// Stand-in for Unity's WWW download (real HTTP on a background task, which the first look at isDone waits for, so runs repeat), WWWForm, and AssetBundle (no bundle is served, so none holds assets).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		volatile bool done;
+		readonly Task task;
 		byte[] data;
 		string err;
 		AssetBundle bundle;
@@ -23,7 +24,7 @@ namespace UnityEngine
 		WWW(string url, byte[] postData, IDictionary headers)
 		{
 			this.url = url;
-			Task.Run(async () =>
+			task = Task.Run(async () =>
 			{
 				try
 				{
@@ -44,7 +45,7 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc = 0) => new WWW(url);
 
 		public string url { get; }
-		public bool isDone => done;
+		public bool isDone => task.Wait(10000) && done;
 		public string error => done ? err : null;
 		public byte[] bytes => done && data != null ? data : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);
