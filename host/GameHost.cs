@@ -18,7 +18,14 @@ namespace Host
 	{
 		public static string FirmwareUrl;
 
-		public void Boot()
+		// Launches the game at its first scene ("00 - Loader"; the debug build starts at "_Dispatch").
+		public void Boot(string scene = Scenes.Loader)
+		{
+			Reset();
+			Start(scene);
+		}
+
+		public void Reset()
 		{
 			Engine.Reset();
 			Plugins.RegisterAll();
@@ -27,7 +34,11 @@ namespace Host
 				FirmwareUrl = FirmwareServer.Start();
 			}
 			Scenes.Register();
-			Application.LoadLevel(Scenes.Loader);
+		}
+
+		public void Start(string scene)
+		{
+			Application.LoadLevel(scene);
 			Engine.Step();
 		}
 
@@ -57,7 +68,7 @@ namespace Host
 					return false;
 				case "wait":
 					Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
-					break;
+					return true;
 				case "flash":
 					Flash(words[1], words[2], words.Skip(3).ToArray());
 					break;

@@ -37,6 +37,7 @@ namespace Host
 			ball.AddComponent<Rigidbody>();
 			GameObject projectile = Assets.Prefab("Basketball");
 			projectile.AddComponent<ProjectileEquip>().projectile = ball.AddComponent<BasketBall>();
+			ball.GetComponent<BasketBall>().interactiveFX = Child(ball, "FX");
 			Item(new ProjectileData(), "Basketball", PROJECTILE, 150, 0, Part(projectile, ItemAttachment.RightHand));
 
 			GameObject jump = Assets.Prefab("NinjaHop");

@@ -32,7 +32,7 @@ namespace Host
 			"UI_BandResultLargeScreen", "tloc_connecting=Connecting",
 			"Time", "day=day|days=days|hour=hour|hours=hours|minute=minute|minutes=minutes|second=second|seconds=seconds",
 			"Items", "Cap=Cap|CapDescription=A plain cap.|MagnetSkill=Magnet|MagnetSkillDescription=Pulls sparks to you.|Basketball=Basketball|BasketballDescription=Throw it at targets.|NinjaHop=Ninja hop|NinjaHopDescription=Hop again in the air.|ExtraLife=Extra life|ExtraLifeDescription=Run on after a crash.|HeadStart=Head start|HeadStartDescription=Fly ahead at the start.|Misc=Misc",
-			"Tutorial_Crate", "Tuto4_PowerGo=Power mode, go!",
+			"Tutorial_Crate", "Tuto4_PowerGo=Power mode, go!|Tuto1_Jump=Swipe up to jump!|Tuto1_Great=Great!|Tuto2_EnergyCell=Energy cell\rTap the battery for power mode.",
 		};
 
 		public static void Register()

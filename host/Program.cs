@@ -1,6 +1,7 @@
 /*
- * The start: what Unity does on launch. Builds the first scene, then runs frames and reads the
- * commands of DESIGN.md between them, from the file named on the command line or from standard input.
+ * The start: what Unity does on launch. Builds the first scene ("_Dispatch" with --dispatch, as the
+ * debug build), then runs frames and reads the commands of DESIGN.md between them, from the file named
+ * on the command line or from standard input.
  */
 using System;
 using System.IO;
@@ -12,8 +13,10 @@ namespace Host
 		public static int Main(string[] args)
 		{
 			GameHost game = new GameHost();
-			game.Boot();
-			TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+			bool dispatch = args.Length > 0 && args[0] == "--dispatch";
+			game.Boot(dispatch ? DebugScenes.Dispatch : Scenes.Loader);
+			int file = dispatch ? 1 : 0;
+			TextReader input = args.Length > file ? new StreamReader(args[file]) : Console.In;
 			string line;
 			while ((line = input.ReadLine()) != null)
 			{

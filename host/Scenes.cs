@@ -36,6 +36,7 @@ namespace Host
 			{
 				Child(root, manager.Name).AddComponent(manager);
 			}
+			Child(root, "DebugShortcut").AddComponent<DisplayDebugAndDebugShortcut>().Debugger = root.transform.Find("Debugger").gameObject;
 			Child(root, "VideoManager").AddComponent<VideoManager>();
 			Child(root, "LoadingScene").AddComponent<LoadingScene>();
 			GameObject bluetooth = Child(root, "Bluetooth");

@@ -43,7 +43,7 @@ namespace Host
 			}
 			Assets.Register("Generator/" + Container, main);
 			GeneratorContainer tutorial = Generator(patterns);
-			tutorial.LevelDifficulties.Add(Difficulty("Any", 0, 100000, Section(Run[0])));
+			tutorial.LevelDifficulties.Add(Difficulty("Any", 0, 100000, TutorialTrack.Section()));
 			Assets.Register("Generator/" + Tutorial, tutorial);
 			GameObject warp = Section("Warp");
 			Box(warp, "Wall", new Vector3(0f, 2f, 40f), new Vector3(Width, 3f, 1f), false);

@@ -27,7 +27,6 @@ public class ScanManager : MonoBehaviour
 
 	private void Awake()
 	{
-		Manager<Preloader>.Instance.Reset();
 		this.vortex.SetActive(false);
 		this.rocketBall.SetActive(false);
 	}

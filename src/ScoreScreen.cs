@@ -226,6 +226,7 @@ public class ScoreScreen : BSFScreen, IUpdatable
 	private void OpenLocker()
 	{
 		Preloader.OnLoaded -= OpenLocker;
+		UIScreenDefinition.HOME.ShowView();
 		this.Close();
 	}
 

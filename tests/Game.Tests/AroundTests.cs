@@ -1,6 +1,6 @@
 /*
- * The jobs around the game: logic blocks (D4), scene timeline (D5), tween sequences (D6), data recorder (D7),
- * cannon mini-game (D8) and the utilities (D9).
+ * The jobs around the game: analytics (D1), intro video (D2), the debug build's dispatch menu and keys (D3), toy scan (C5),
+ * logic blocks (D4), scene timeline (D5), tween sequences (D6), data recorder (D7), cannon mini-game (D8), utilities (D9).
  */
 using System;
 using System.Collections.Generic;
@@ -15,6 +15,7 @@ using EvveRen.Variable;
 using Host;
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.StandIn.Android;
 using Xunit;
 
 namespace Game.Tests
@@ -24,13 +25,78 @@ namespace Game.Tests
 		// A fresh start straight into a scene of the debug build, or into one that build fills as a scene file would.
 		static GameHost Load(string scene, Action build = null)
 		{
-			GameHost game = Boot.Start();
-			Engine.Reset();
-			DebugScenes.Register();
-			if (build != null)
-				Engine.RegisterScene(scene, build);
-			Application.LoadLevel(scene);
+			return Boot.Start(null, scene, build);
+		}
+
+		// A player past the tutorial, at the home screen.
+		static GameHost Home()
+		{
+			string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "around-" + Guid.NewGuid() + ".json");
+			System.IO.File.WriteAllText(prefs, "{\"TutorialDone\":1,\"DailyRewardDay\":" + DateTime.Now.Ticks / TimeSpan.TicksPerDay + "}");
+			GameHost game = Boot.Start(prefs);
+			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
 			return game;
+		}
+
+		static bool Printed(string line) { lock (Boot.Printed) { return Boot.Printed.Contains(line); } }
+
+		[Fact]
+		public void RunAndScoreReachTheAnalytics()
+		{
+			GameHost game = Home();
+			game.Run("flash HomeScreen RunButtonClicked", "wait 3");
+			Assert.Contains("tagScreen GameplayTutorial", LocalyticsPlugin.Calls);
+			Player.Instance.Die(DeathType.Wall);
+			game.Run("wait 4");
+			string summary = LocalyticsPlugin.Calls.Single(c => c.StartsWith("tagEventWithAttributes Game-Play-Summary "));
+			Assert.Equal("{\"Summary-Sparks\":\"0-99\",\"Summary-Distance\":\"0-999\",\"Summary-Score\":\"0-999\",\"Summary-Death-Cause\":\"Wall\",\"Summary-Levelup\":\"0\"}",
+				summary.Substring(summary.IndexOf('{')));
+			Assert.Contains(LocalyticsPlugin.Calls, c => c.StartsWith("tagEventWithAttributes Game-Play {\"Gameplay-Skills\":"));
+		}
+
+		[Fact]
+		public void IntroVideoEndStartsTheGame()
+		{
+			GameHost game = Home();
+			Manager<VideoManager>.Instance.PlayVideo("intro", "mp4", false, true, false);
+			game.Run("wait 3");
+			Assert.True(Printed("video> play Videos/intro.mp4"));
+			Assert.Equal(typeof(PlayerRunState), Player.Instance.CurrentState);
+		}
+
+		[Fact]
+		public void DispatchButtonsLoadTheirScenesAndKeysSetTheTimeScale()
+		{
+			GameHost game = Load(DebugScenes.Dispatch);
+			game.Run("gui Localytics", "gui Init", "gui Tag Event + Attributes", "wait 0.1");
+			Assert.Equal("LocalyticsTestScene", Application.loadedLevelName);
+			Assert.Equal(new[] { "init", "tagEventWithAttributes even fancier event {\"key\":\"value\",\"another\":\"one\"}" }, LocalyticsPlugin.Calls);
+			game.Run("gui BACK", "wait 0.1", "gui Bluetooth", "wait 0.1");
+			Assert.Equal(BandScenes.TestScene, Application.loadedLevelName);
+			game.Run("gui BACK", "wait 0.1", "gui Play Game", "wait 3");
+			Assert.Equal(Preloader.WORLD, Application.loadedLevelName);
+			Assert.Null(GameObject.Find("BackButton"));
+			game.Run("key UpArrow", "wait 0.1");
+			Assert.Equal(5f, Time.timeScale);
+			game.Run("key DownArrow", "wait 0.1");
+			Assert.Equal(0.5f, Time.timeScale);
+		}
+
+		[Fact]
+		public void SyncScreenCheatPlaysTheScanThenShowsTheSyncScreen()
+		{
+			GameHost game = Home();
+			Manager<UserManager>.Instance.BatteriesInGame = 1;
+			UIScreenDefinition.SYNC.ShowView();
+			game.Run("wait 0.1", "flash SyncScreen OnCheat", "wait 0.1");
+			Assert.Equal("ScanVortexScene", Application.loadedLevelName);
+			Assert.Empty(BSFManager.Instance.Views);
+			game.Run("wait 5");
+			Assert.True(GameObject.Find("Vortex").activeSelf);
+			game.Run("wait 3");
+			Assert.Equal(Preloader.WORLD, Application.loadedLevelName);
+			Assert.NotNull(SyncScreen.Instance);
+			Assert.Equal(0, Manager<UserManager>.Instance.BatteriesInGame);
 		}
 
 		static LogicReference Ref(GameObject go) { return new LogicReference { gameObject = go }; }
@@ -144,15 +210,14 @@ namespace Game.Tests
 				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f, easeType = iTween.EaseType.linear };
 				Tween(sequence, box, Vector3.zero);
 			});
-			// Delay 1 s, then up and turn (1 s), down (1 s), up and turn again, down again.
-			List<float> heights = new List<float>();
-			for (int i = 0; i < 10; i++)
+			// After the 1 s delay, linear, one second each: up and turn, then down, then up again (the loop).
+			List<double> heights = new List<double>();
+			foreach (string wait in new[] { "wait 1", "wait 0.5", "wait 0.5", "wait 0.5", "wait 0.5", "wait 1" })
 			{
-				game.Run("wait 0.5");
-				heights.Add(box.transform.position.y); Console.Error.WriteLine("T " + Time.time + " " + box.transform.position.y + " " + box.transform.eulerAngles.y);
+				game.Run(wait);
+				heights.Add(Math.Round(box.transform.position.y));
 			}
-			Console.Error.WriteLine(string.Join(",", heights)); lock (Boot.Printed) foreach (string l in Boot.Printed) Console.Error.WriteLine("P " + l);
-			Assert.Equal(new[] { 0f, 0f, 2f, 5f, 3f, 0f, 2f, 5f, 3f, 0f }, heights.Select(h => (float)Math.Round(h)).ToArray());
+			Assert.Equal(new double[] { 0, 2, 5, 2, 0, 5 }, heights);
 			Assert.Equal(90f, box.transform.eulerAngles.y, 3);
 		}
 

@@ -39,8 +39,8 @@ namespace Game.Tests
 			return list;
 		}
 
-		// A new start; prefs names a PlayerPrefs file to keep between starts (a new empty one when null).
-		public static GameHost Start(string prefs = null)
+		// A new start at scene (built by build when given); prefs names a PlayerPrefs file to keep between starts (a new empty one when null).
+		public static GameHost Start(string prefs = null, string scene = Scenes.Loader, Action build = null)
 		{
 			foreach (KeyValuePair<FieldInfo, object> pair in statics)
 			{
@@ -49,7 +49,12 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json"));
 			lock (Printed) { Printed.Clear(); }
 			GameHost game = new GameHost();
-			game.Boot();
+			game.Reset();
+			if (build != null)
+			{
+				Engine.RegisterScene(scene, build);
+			}
+			game.Start(scene);
 			return game;
 		}
 

@@ -131,28 +131,55 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TutorialRunsOnTheFirstStart()
+		public void TutorialRunsOnTheFirstStartAndOnlyThen()
 		{
-			GameHost game = Home(null);
+			string prefs = Prefs("{}");
+			GameHost game = Home(prefs);
 			game.Run("flash HomeScreen ShowTapToStart", "flash HomeScreen RunButtonClicked", "wait 2");
 			Assert.True(Shown("HomeScreen TutorialReady") && Shown("HomeScreen showTap"));
 			Assert.DoesNotContain(Boot.Printed, l => l.StartsWith("flash> showPrompt HudScreen") || l.StartsWith("flash> showPrompt DailyRewardsScreen"));
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt GesturesScreen"));
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt FeedbackScreen"));
+			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> GesturesScreen ShowGesture SwipeUp "));
+			Assert.DoesNotContain(Boot.Printed, l => l.StartsWith("flash> FeedbackScreen ShowGreat"));
+
+			game.Run("swipe up", "wait 3");
+			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> FeedbackScreen ShowGreat"));
+			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> TutorialScreen ShowPopup") && l.Contains(" true Battery"));
+			game.Run("flash TutorialScreen OkButtonClicked", "wait 0.1");
+			Assert.True(Shown("IngameHudScreen highlightBattery") && Manager<GameManager>.Instance.Tutorial);
+			game.Run("flash IngameHudScreen TutorialBatteryClicked", "wait 0.1");
+			Assert.True(Shown("IngameHudScreen EndTutorial") && Shown("TutorialScreen close"));
+			Assert.False(Manager<GameManager>.Instance.Tutorial);
+
+			Home(prefs);
+			Assert.False(Shown("HomeScreen TutorialReady"));
+			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt HudScreen"));
 		}
 
 		[Fact]
 		public void RunExperienceRaisesTheLevel()
 		{
+			// Two runs, each ending on the track's wall; their scores together pass the first level.
 			GameHost game = Home(Returning());
-			game.Run("flash HomeScreen RunButtonClicked", "wait 30");
-			Player.Instance.Die(DeathType.Wall); // what a wall ahead does (B4)
-			game.Run("wait 4", "flash ScoreScreen AskForPreCoreAnimation", "flash ScoreScreen MakeAllUpdate False", "wait 0.1",
-				"flash PlayerLevelUpScreen OkButtonClicked", "wait 0.1", "flash NewAbilityScreen GetTrad Dash", "flash NewAbilityScreen OkButtonClicked", "wait 0.1");
+			game.Run("flash HomeScreen RunButtonClicked", "wait 26");
+			int experience = ScoreManager.scoreForScreen, sparks = Manager<UserManager>.Instance.Sparks;
+			game.Run("flash ScoreScreen OnRetry", "wait 28");
+			ScoreManager score = Manager<ScoreManager>.Instance;
+			experience += ScoreManager.scoreForScreen;
+			sparks += ScoreManager.scoreForScreen - (int)score.Distance - (int)score.Energy; // this run's sparks (sparkValue 1)
+			LevelCap[] caps = Manager<PlayerLevelManager>.Instance.levels;
+			int level = caps.Count(c => c.experienceUnlock <= experience) - 1;
+			PlayerAbility gained = caps[level].unlockAbility;
+			game.Run("flash ScoreScreen AskForPreCoreAnimation", "flash ScoreScreen MakeAllUpdate False", "wait 0.1",
+				"flash PlayerLevelUpScreen OkButtonClicked", "wait 0.1", "flash NewAbilityScreen GetTrad " + gained, "flash NewAbilityScreen OkButtonClicked", "wait 0.1");
 			PlayerLevelManager levels = Manager<PlayerLevelManager>.Instance;
-			Assert.Equal((1, PlayerAbility.Dash, 50), (levels.PlayerLevel, levels.abilities, Manager<UserManager>.Instance.Sparks));
-			Assert.True(Shown("PlayerLevelUpScreen SetLevelUpData 0 50  Dash 0"));
-			Assert.True(Shown("NewAbilityScreen localize New ability Dash Swipe left or right. Level up!"));
+			Assert.Equal(2, Boot.Printed.Count(l => l.Contains("\"Summary-Death-Cause\":\"Wall\"")));
+			Assert.Equal((level, caps.Take(level + 1).Aggregate(PlayerAbility.None, (a, c) => a | c.unlockAbility), sparks + caps[level].reward.sparks),
+				(levels.PlayerLevel, levels.abilities, Manager<UserManager>.Instance.Sparks));
+			Assert.True(Shown("PlayerLevelUpScreen SetLevelUpData 0 " + caps[level].reward.sparks + "  " + gained + " 0"));
+			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt NewAbilityScreen") && l.EndsWith(" " + gained));
+			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> NewAbilityScreen localize New ability "));
 		}
 
 		[Fact]
