@@ -111,7 +111,14 @@ namespace Host
 			}
 			object[] call = new object[] { view, function }.Concat(values).ToArray();
 			MethodInfo receive = typeof(BSFManager).GetMethods().First(m => m.Name == "OnFunctionReceive" && m.GetParameters().Length == call.Length);
-			receive.Invoke(BSFManager.Instance, call);
+			try
+			{
+				receive.Invoke(BSFManager.Instance, call);
+			}
+			catch (TargetInvocationException e)
+			{
+				Output.Print("error> " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+			}
 		}
 
 		public void Quit()

@@ -28,6 +28,7 @@ namespace Host
 			magnet.AddComponent<BoxCollider>().isTrigger = true;
 			magnet.transform.localScale = new Vector3(8f, 8f, 8f);
 			magnet.AddComponent<TokenMagnet>();
+			magnet.AddComponent<Rigidbody>().isKinematic = true;
 			GameObject skill = Assets.Prefab("MagnetSkill");
 			skill.AddComponent<MagnetPlayerSkill>().magnet = magnet;
 			Item(new MiscSkillData { subtype = Text("Misc") }, "MagnetSkill", SKILL, 300, 2, Part(skill, ItemAttachment.Head));

@@ -21,12 +21,12 @@ namespace Host
 			camera.AddComponent<RenderCamFX>().skyCam = camera.camera;
 			GameObject player = new GameObject("Player");
 			player.layer = Track.PlayerLayer;
-			BoxCollider body = player.AddComponent<BoxCollider>();
-			body.size = new Vector3(1f, 2f, 1f);
-			body.center = Vector3.up;
+			player.AddComponent<CapsuleCollider>().center = Vector3.up;
 			Player p = player.AddComponent<Player>();
 			player.GetComponent<Rigidbody>().useGravity = false;
 			p.stats = new[] { new PlayerStat(), new PlayerStat { isPower = true } };
+			p.counterGravity = 5f;
+			p.energyDistance = 3f;
 			p.cameraBehaviour = camera.AddComponent<CameraBehaviour>();
 			foreach (string spawner in new[] { "PlayerSpawner", "PlayerTutorialSpawner", "PlayerRespawn" })
 				new GameObject(spawner);

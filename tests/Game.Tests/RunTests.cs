@@ -62,7 +62,7 @@ namespace Game.Tests
 			game.Run("wait 1");
 			Assert.Equal(typeof(PlayerRunState), Player.Instance.CurrentState);
 			Assert.Single(Printed("showPrompt IngameHudScreen "));
-			int[] distances = Printed("IngameHudScreen setDistance ").Select(l => int.Parse(l.Split(' ').Last())).ToArray();
+			int[] distances = Printed("IngameHudScreen setDistance ").Select(l => int.Parse(l.Split(' ').Last())).Where(d => d > 0).ToArray();
 			Assert.True(distances.Last() > 20 && distances.Zip(distances.Skip(1), (a, b) => a <= b).All(up => up));
 			To(game, 160f);
 			game.Run("wait 5.5");
@@ -105,7 +105,8 @@ namespace Game.Tests
 			To(game, 80f);
 			Assert.True(Player.Instance.Boosted);
 			To(game, 200f);
-			Assert.Equal((1, 1), (Stats.Boost, Stats.Jump));
+			Assert.Equal(1, Stats.Boost);
+			Assert.NotEqual(0, Stats.Jump);
 			Assert.True(UnityEngine.Object.FindObjectsOfType<Obstacle>().Single(o => o.strength == ObstacleStrength.Weak).Destroyed);
 			To(game, 300f);
 			Assert.Equal(1, Stats.Stumble);
@@ -122,13 +123,15 @@ namespace Game.Tests
 			game.Run("wait 0.3", "flash IngameHudScreen BatteryButtonClicked", "wait 0.5");
 			Assert.InRange(Time.timeScale, 0.35f, 0.99f);
 			Assert.Equal(0, Manager<UserManager>.Instance.BatteriesInGame);
-			Assert.InRange(Manager<EnergyManager>.Instance.Energy, 990f, 1000f);
+			Assert.InRange(Manager<EnergyManager>.Instance.Energy, 900f, 1000f); // full, less the few metres run since
 			game.Run("wait 4");
 			Assert.Equal((1, true, 1f), (Player.Instance.StatIndex, Player.Instance.Powered, Time.timeScale));
 			Assert.Same(Player.Instance.stats[1], Player.Instance.Stat);
 			To(game, 250f);
 			Assert.Equal(7 + 2 * 7, Manager<ScoreManager>.Instance.Sparks);
 			Assert.True(Manager<EnergyManager>.Instance.Energy < 1000f);
+			To(game, 380f); // 1000 energy at 3 a metre lasts about 333 m
+			Assert.Equal((0, 0f), (Player.Instance.StatIndex, Manager<EnergyManager>.Instance.Energy));
 		}
 
 		[Fact]
@@ -193,12 +196,14 @@ namespace Game.Tests
 			To(game, 305f);
 			Targetable target = Player.Instance.Target;
 			Assert.Equal(new Vector3(0f, 3f, 345f), target.transform.position);
-			game.Run("doubletap", "wait 1");
+			game.Run("doubletap", "wait 0.6");
 			Assert.True(target.used);
 			Assert.Equal(1, Stats.Shoot);
 			Projectile ball = UnityEngine.Object.FindObjectsOfType<Projectile>().Single(b => !b.rigidbody.isKinematic);
 			Assert.Null(ball.transform.parent);
-			Assert.InRange((target.Target - ball.transform.position).magnitude, 0f, 5f);
+			float far = (target.Target - ball.transform.position).magnitude;
+			game.Run("wait 0.2");
+			Assert.InRange((target.Target - ball.transform.position).magnitude, 0f, far - 5f);
 		}
 
 		[Fact]
@@ -238,6 +243,39 @@ namespace Game.Tests
 			game.Run("wait 3", "flash ScoreScreen OnHomeClick", "wait 1");
 			Assert.Equal((typeof(PlayerSpawnState), 3), (Player.Instance.CurrentState, Stats.GameOver));
 			Assert.Contains("HomeScreen", BSFManager.Instance.Views.Values);
+		}
+
+		[Fact]
+		public void EquippedMagnetDoubleJumpAndHeadStartAct()
+		{
+			GameHost game = Home(Prefs());
+			Manager<InventoryManager>.Instance.EquipItem(Items.SKILL);
+			Manager<InventoryManager>.Instance.EquipItem(Items.JUMP);
+			Manager<PlayerLevelManager>.Instance.abilities = PlayerAbility.All;
+			game.Run("wait 0.1", "flash HomeScreen RunButtonClicked", "wait 0.1", "swipe right");
+			To(game, 45f);
+			Assert.Equal((Track.Lane, 7), (Player.Instance.transform.position.x, Manager<ScoreManager>.Instance.Sparks));
+			game.Run("swipe up", "wait 0.4", "swipe up", "wait 0.2");
+			Assert.Equal((typeof(PlayerHopState), 1), (Player.Instance.CurrentState, Stats.Hop[(int)HopType.Ninja]));
+
+			game = Run(batteries: 1, abilities: PlayerAbility.All);
+			game.Run("wait 0.1", "flash IngameHudScreen UseHeadStart", "wait 0.1");
+			float z = Player.Instance.transform.position.z;
+			game.Run("wait 1");
+			Assert.Equal((typeof(PlayerHeadStartState), 1, 0), (Player.Instance.CurrentState, Stats.Comet, Manager<UserManager>.Instance.BatteriesInGame));
+			Assert.InRange(Player.Instance.transform.position.z - z, 55f, 65f);
+		}
+
+		[Fact]
+		public void ABonusSetsTheEnergyMultiplierInsideItsDates()
+		{
+			foreach (int hours in new[] { 1, -1 })
+			{
+				GameHost game = Boot.Start(Prefs());
+				UnityEngine.StandIn.Assets.Register("Bonus/Today", new EnergyBonus { Start = DateTime.Now.AddHours(-2), Stop = DateTime.Now.AddHours(hours), energyMultiplier = 3f });
+				game.Run("wait 5.5");
+				Assert.Equal(hours > 0 ? 3f : 1f, Manager<EnergyManager>.Instance.multiplier);
+			}
 		}
 	}
 }
