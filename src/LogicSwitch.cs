@@ -23,6 +23,7 @@ public class LogicSwitch : MonoBehaviour
         // Enable blocks
         if(this.condition)
         {
+            this.condition.Init();
             this.condition.Enable();
         }
 

@@ -149,6 +149,16 @@ namespace Game.Tests
 				pass.targets = new[] { Ref(gate) };
 				zone.AddComponent<Trigger>().onEnter = pass;
 				player = new GameObject("Runner");
+				// The same zone as a LogicSwitch's trigger condition: the player inside it opens the door.
+				zone.AddComponent<EvveRen.EventRouter>();
+				LogicSwitch inside = new GameObject("Inside").AddComponent<LogicSwitch>();
+				TriggerCondition entered = inside.gameObject.AddComponent<TriggerCondition>();
+				entered.target = Ref(player);
+				entered.trigger = Ref(zone);
+				ActivateAction enter = inside.gameObject.AddComponent<ActivateAction>();
+				enter.targets = new[] { Ref(door) };
+				inside.condition = entered;
+				inside.onTrue = new LogicAction[] { enter };
 				player.tag = "Player";
 				player.AddComponent<BoxCollider>();
 				player.AddComponent<Rigidbody>().useGravity = false;
@@ -160,9 +170,10 @@ namespace Game.Tests
 			Assert.True(door.activeSelf);
 			Assert.Equal(60f, camera.fieldOfView);
 			Assert.False(gate.activeSelf);
+			door.SetActive(false);
 			player.transform.position = new Vector3(0f, 0f, 10f);
 			game.Run("wait 0.2");
-			Assert.True(gate.activeSelf);
+			Assert.True(gate.activeSelf && door.activeSelf);
 		}
 
 		[Fact]
