@@ -65,11 +65,16 @@ namespace Host
 				levels.levels[i].reward.sparks = 50 * i;
 			}
 			RewardManager rewards = root.GetComponentInChildren<RewardManager>();
+			// A spark: the body that is thrown out, and under it the token that the player collects (Token moves its parent).
 			rewards.spark = Assets.Prefab("Spark");
-			rewards.spark.AddComponent<SphereCollider>().isTrigger = true;
+			rewards.spark.AddComponent<SphereCollider>();
 			rewards.spark.AddComponent<Rigidbody>().isKinematic = true;
 			rewards.spark.AddComponent<MakeDrop>();
-			rewards.spark.AddComponent<Token>();
+			GameObject token = Assets.Prefab("Token");
+			token.transform.parent = rewards.spark.transform;
+			token.layer = Track.ItemLayer;
+			token.AddComponent<SphereCollider>().isTrigger = true;
+			token.AddComponent<Token>().collectFX = Assets.Prefab("SparkFX");
 			rewards.bandReward.sparks = 20;
 			rewards.firstSyncReward.sparks = 100;
 			rewards.dailyRewards = new Reward[7];

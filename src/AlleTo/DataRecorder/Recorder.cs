@@ -1,5 +1,5 @@
 /*
- * Owns the recordings of a group of objects: the frame rate they are taken at, its own transform,
+ * What a Recording plays back onto: the frame rate it is taken at, the recorder's own transform,
  * and the recorded objects, found by index.
  */
 using UnityEngine;
