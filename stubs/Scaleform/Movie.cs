@@ -12,7 +12,7 @@ using UnityEngine.StandIn;
 
 namespace Scaleform
 {
-	public enum ScaleModeType { SM_NoScale, SM_ShowAll, SM_ExactFit, SM_NoBorder }
+	public enum ScaleModeType { SM_ShowAll = 1 }
 
 	public class Movie
 	{

@@ -1,13 +1,12 @@
-// Stand-in for the iTween library: MoveTo/RotateTo add an iTween component that eases the object's position or rotation
+// Stand-in for the iTween library: MoveTo/RotateTo add an iTween component that eases (linear, else easeOutExpo) the object's position or rotation
 // over "time" after "delay", loops, and sends the onstart/onupdate/oncomplete callbacks by SendMessage.
-using System;
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, bounce, easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, elastic, easeInElastic, easeOutElastic, easeInOutElastic, punch }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { easeOutExpo = 16, linear = 21 }
+	public enum LoopType { none, pingPong = 2 }
 
 	Hashtable args;
 	bool rotate, local, started;
@@ -80,36 +79,5 @@ public class iTween : MonoBehaviour
 
 	static float Angle(float a, float b, float e) { return a + (((b - a) % 360 + 540) % 360 - 180) * e; }
 
-	static float Ease(EaseType type, float t)
-	{
-		string n = type.ToString();
-		if (n.StartsWith("easeInOut")) return t < .5f ? In(n.Substring(9), 2 * t) / 2 : 1 - In(n.Substring(9), 2 - 2 * t) / 2;
-		if (n.StartsWith("easeIn")) return In(n.Substring(6), t);
-		if (n.StartsWith("easeOut")) return 1 - In(n.Substring(7), 1 - t);
-		return n == "linear" ? t : 1 - In(n == "spring" ? "Back" : n == "bounce" ? "Bounce" : "Elastic", 1 - t);
-	}
-
-	static float In(string f, float t)
-	{
-		int k = Array.IndexOf(new[] { "Quad", "Cubic", "Quart", "Quint" }, f);
-		if (k >= 0) return Mathf.Pow(t, k + 2);
-		switch (f)
-		{
-			case "Sine": return 1 - Mathf.Cos(t * Mathf.PI / 2);
-			case "Expo": return t <= 0 ? 0 : Mathf.Pow(2, 10 * (t - 1));
-			case "Circ": return 1 - Mathf.Sqrt(1 - t * t);
-			case "Back": return t * t * (2.70158f * t - 1.70158f);
-			case "Bounce": return 1 - BounceOut(1 - t);
-			default: return t <= 0 || t >= 1 ? t : -Mathf.Pow(2, 10 * (t - 1)) * Mathf.Sin((t - 1.075f) * 2 * Mathf.PI / .3f);
-		}
-	}
-
-	static float BounceOut(float t)
-	{
-		if (t < 1 / 2.75f) return 7.5625f * t * t;
-		if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + .75f; }
-		if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + .9375f; }
-		t -= 2.625f / 2.75f;
-		return 7.5625f * t * t + .984375f;
-	}
+	static float Ease(EaseType type, float t) { return type == EaseType.linear ? t : 1 - Mathf.Pow(2, -10 * t); }
 }

@@ -7,27 +7,10 @@ namespace UnityEngine
 
         public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
 
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
-            return new Matrix4x4
-            {
-                m00 = x.x, m10 = x.y, m20 = x.z, m01 = y.x, m11 = y.y, m21 = y.z,
-                m02 = z.x, m12 = z.y, m22 = z.z, m03 = pos.x, m13 = pos.y, m23 = pos.z, m33 = 1
-            };
-        }
-
         // Zero matrix when singular, as Unity.
         public Matrix4x4 inverse => System.Numerics.Matrix4x4.Invert(N(this), out var i) ? M(i) : new Matrix4x4();
 
-        public Vector3 MultiplyPoint3x4(Vector3 p) => MultiplyVector(p) + new Vector3(m03, m13, m23);
-        public Vector3 MultiplyVector(Vector3 v) => new Vector3(
-            m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
-        public Vector3 MultiplyPoint(Vector3 p) => MultiplyPoint3x4(p) / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
-
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => M(N(a) * N(b));
-
-        // Same element layout in System.Numerics (Mrc = m(r-1)(c-1)), so products and inverses carry over.
+        // Same element layout in System.Numerics (Mrc = m(r-1)(c-1)), so inverses carry over.
         static System.Numerics.Matrix4x4 N(Matrix4x4 m) => new System.Numerics.Matrix4x4(
             m.m00, m.m01, m.m02, m.m03, m.m10, m.m11, m.m12, m.m13, m.m20, m.m21, m.m22, m.m23, m.m30, m.m31, m.m32, m.m33);
         static Matrix4x4 M(System.Numerics.Matrix4x4 i) => new Matrix4x4

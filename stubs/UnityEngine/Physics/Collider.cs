@@ -34,20 +34,15 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
-		public float radius { get; set; } = 0.5f;
-		internal override Vector3 Center => center;
-		internal override Vector3 Size => Vector3.one * (2 * radius);
 	}
 
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center { get; set; } = Vector3.zero;
 		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2;
-		public int direction { get; set; } = 1;
 		internal override Vector3 Center => center;
-		internal override Vector3 Size => Vector3.one * (2 * radius) + Physics.Axis(direction, Mathf.Max(height - 2 * radius, 0));
+		// Height 2 along y.
+		internal override Vector3 Size => new Vector3(2 * radius, Mathf.Max(2, 2 * radius), 2 * radius);
 	}
 
 	public class MeshCollider : Collider

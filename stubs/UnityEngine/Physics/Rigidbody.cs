@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public bool isKinematic, useGravity = true;
-		public float mass = 1, maxAngularVelocity = 7;
+		public float maxAngularVelocity = 7;
 		Vector3 dv, dw;
 		Vector3? movePos;
 		Quaternion? moveRot;
@@ -17,12 +17,12 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			if (!isKinematic) dv += mode == ForceMode.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
+			if (!isKinematic) dv += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
 		}
 
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
-			if (!isKinematic) dw += mode == ForceMode.Impulse ? torque / mass : torque * (Time.fixedDeltaTime / mass);
+			if (!isKinematic) dw += mode == ForceMode.Impulse ? torque : torque * Time.fixedDeltaTime;
 		}
 
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)

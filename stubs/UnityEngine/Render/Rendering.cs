@@ -1,6 +1,5 @@
-// Stand-in for Unity's rendering types: renderers, materials, shaders, textures, lights, meshes, gizmos. They only keep what is set on them.
+// Stand-in for Unity's rendering types: renderers, materials, shaders, textures, lights, meshes, gizmos. They keep at most what is set on their properties.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -23,12 +22,10 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<object, object> values = new Dictionary<object, object>();
 		internal Material() { }
-		public void SetColor(string propertyName, Color color) => values[propertyName] = color;
-		public void SetFloat(string propertyName, float value) => values[propertyName] = value;
-		public void SetTexture(string propertyName, Texture texture) => values[propertyName] = texture;
-		public void SetTexture(int nameID, Texture texture) => values[nameID] = texture;
+		public void SetColor(string propertyName, Color color) { }
+		public void SetFloat(string propertyName, float value) { }
+		public void SetTexture(int nameID, Texture texture) { }
 	}
 
 	public class Shader : Object
