@@ -229,6 +229,7 @@ namespace Game.Tests
 			To(game, 430f);
 			game.Run("wait 3", "flash ScoreScreen StatsButtonClicked", "wait 0.1");
 			Assert.Single(Printed("showPrompt StatsScreen "));
+			Assert.Single(Printed("StatsScreen setStat SingleStatData{label:Game overs, value:1}")); // the stats after this run
 			BoosterBase.data.currentState.quantity = 1;
 			Assert.Equal(0, Manager<PlayerLevelManager>.Instance.PlayerLevel);
 			game.Run("flash ScoreScreen UseScoreBooster", "flash ScoreScreen OnRetry", "wait 2");
