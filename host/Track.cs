@@ -52,14 +52,14 @@ namespace Host
 			Assets.Register("Generator/" + Special, special);
 		}
 
-		// A straight section along +z: a linear Path from its origin to Length ahead and a ground box whose top is at y = 0.
-		static GameObject Section(string label)
+		// A straight section along +z: a linear Path from its origin to length ahead and a ground box whose top is at y = 0.
+		internal static GameObject Section(string label, float length = Length)
 		{
 			GameObject section = Assets.Prefab(label);
 			Path path = section.AddComponent<Path>();
 			path.Type = Path.PathType.Linear;
-			path.Nodes = new List<Path.Node> { new Path.Node { Position = Vector3.zero }, new Path.Node { Position = new Vector3(0f, 0f, Length) } };
-			GameObject ground = Box(section, "Ground", new Vector3(0f, -0.5f, Length / 2f), new Vector3(Width, 1f, Length), false);
+			path.Nodes = new List<Path.Node> { new Path.Node { Position = Vector3.zero }, new Path.Node { Position = new Vector3(0f, 0f, length) } };
+			GameObject ground = Box(section, "Ground", new Vector3(0f, -0.5f, length / 2f), new Vector3(Width, 1f, length), false);
 			ground.layer = 0;
 			return section;
 		}
@@ -72,7 +72,7 @@ namespace Host
 		}
 
 		// A blank box collider on the item layer, placed in its parent.
-		static GameObject Box(GameObject parent, string name, Vector3 position, Vector3 size, bool trigger)
+		internal static GameObject Box(GameObject parent, string name, Vector3 position, Vector3 size, bool trigger)
 		{
 			GameObject box = Assets.Prefab(name);
 			box.layer = ItemLayer;

@@ -4,7 +4,6 @@
  * second zone the energy-cell prompt (its OK highlights the battery, the battery's tap closes it), then the tutorial
  * completed. A wall across the road further on ends the run.
  */
-using System.Collections.Generic;
 using EvveRen;
 using EvveRen.Logic;
 using EvveRen.Scene;
@@ -20,12 +19,8 @@ namespace Host
 
 		public static GameObject Section()
 		{
-			GameObject section = Assets.Prefab(Track.Tutorial);
-			Path path = section.AddComponent<Path>();
-			path.Type = Path.PathType.Linear;
-			path.Nodes = new List<Path.Node> { new Path.Node { Position = Vector3.zero }, new Path.Node { Position = new Vector3(0f, 0f, Length) } };
-			Box(section, "Ground", new Vector3(0f, -0.5f, Length / 2f), new Vector3(Track.Width, 1f, Length), false).layer = 0;
-			Box(section, "Wall", new Vector3(0f, 2f, Wall), new Vector3(Track.Width, 3f, 1f), false);
+			GameObject section = Track.Section(Track.Tutorial, Length);
+			Track.Box(section, "Wall", new Vector3(0f, 2f, Wall), new Vector3(Track.Width, 3f, 1f), false);
 			GameObject start = Zone(section, "JumpZone", Jump), cell = Zone(section, "EnergyCellZone", Battery);
 
 			// The clips follow each other on the player actor's track. A scene plays each clip every frame until it is done,
@@ -74,21 +69,9 @@ namespace Host
 		// A trigger zone across the road, 10 m deep, that reports its triggers.
 		static GameObject Zone(GameObject section, string name, float z)
 		{
-			GameObject zone = Box(section, name, new Vector3(0f, 1.5f, z + 5f), new Vector3(Track.Width, 3f, 10f), true);
+			GameObject zone = Track.Box(section, name, new Vector3(0f, 1.5f, z + 5f), new Vector3(Track.Width, 3f, 10f), true);
 			zone.AddComponent<EventRouter>();
 			return zone;
-		}
-
-		static GameObject Box(GameObject parent, string name, Vector3 position, Vector3 size, bool trigger)
-		{
-			GameObject box = Assets.Prefab(name);
-			box.layer = Track.ItemLayer;
-			box.transform.parent = parent.transform;
-			box.transform.localPosition = position;
-			BoxCollider collider = box.AddComponent<BoxCollider>();
-			collider.size = size;
-			collider.isTrigger = trigger;
-			return box;
 		}
 	}
 }
