@@ -28,22 +28,12 @@ namespace Game.Tests
 			return Boot.Start(null, scene, build);
 		}
 
-		// A player past the tutorial, at the home screen.
-		static GameHost Home()
-		{
-			string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "around-" + Guid.NewGuid() + ".json");
-			System.IO.File.WriteAllText(prefs, "{\"TutorialDone\":1,\"DailyRewardDay\":" + DateTime.Now.Ticks / TimeSpan.TicksPerDay + "}");
-			GameHost game = Boot.Start(prefs);
-			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
-			return game;
-		}
-
 		static bool Printed(string line) { lock (Boot.Printed) { return Boot.Printed.Contains(line); } }
 
 		[Fact]
 		public void RunAndScoreReachTheAnalytics()
 		{
-			GameHost game = Home();
+			GameHost game = Boot.Home(Boot.Returning());
 			game.Run("flash HomeScreen RunButtonClicked", "wait 3");
 			Assert.Contains("tagScreen GameplayTutorial", LocalyticsPlugin.Calls);
 			Player.Instance.Die(DeathType.Wall);
@@ -57,7 +47,7 @@ namespace Game.Tests
 		[Fact]
 		public void IntroVideoEndStartsTheGame()
 		{
-			GameHost game = Home();
+			GameHost game = Boot.Home(Boot.Returning());
 			Manager<VideoManager>.Instance.PlayVideo("intro", "mp4", false, true, false);
 			game.Run("wait 3");
 			Assert.True(Printed("video> play Videos/intro.mp4"));
@@ -85,7 +75,7 @@ namespace Game.Tests
 		[Fact]
 		public void SyncScreenCheatPlaysTheScanThenShowsTheSyncScreen()
 		{
-			GameHost game = Home();
+			GameHost game = Boot.Home(Boot.Returning());
 			Manager<UserManager>.Instance.BatteriesInGame = 1;
 			UIScreenDefinition.SYNC.ShowView();
 			game.Run("wait 0.1", "flash SyncScreen OnCheat", "wait 0.1");

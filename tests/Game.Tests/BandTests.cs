@@ -24,16 +24,6 @@ namespace Game.Tests
 			}
 		}
 
-		// The game started on a profile past the tutorial, at the home screen.
-		static GameHost Home()
-		{
-			string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
-			System.IO.File.WriteAllText(prefs, "{\"TutorialDone\":1}");
-			GameHost game = Boot.Start(prefs);
-			game.Run("wait 4", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
-			return game;
-		}
-
 		static string Last(string start) { lock (Boot.Printed) { return Boot.Printed.LastOrDefault(l => l.StartsWith(start)); } }
 
 		// What the band test GUI shows, its console included.
@@ -42,7 +32,7 @@ namespace Game.Tests
 		// From home through the search (the list kept past the scan's end), the pick and the absorb of a band with 150 activity and 2 full cells, to the unlock screen.
 		static GameHost Absorb(long firmwareAge)
 		{
-			GameHost game = Home();
+			GameHost game = Boot.Home(Boot.Returning());
 			Band band = Bands.Add(Name, 150, 2);
 			band.FirmwareVersion -= firmwareAge;
 			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1), "flash BandResultLargeScreen OnBandSelected " + Name, "wait 2");
@@ -71,7 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void SearchAndSyncErrorsShowTheirScreens()
 		{
-			GameHost game = Home();
+			GameHost game = Boot.Home(Boot.Returning());
 			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1));
 			Assert.Equal("flash> BandErrorScreen setMessage No band found", Last("flash> BandErrorScreen setMessage"));
 			game.Run("flash BandErrorScreen OnMute", "flash BandErrorScreen OnAutoConnect", "flash BandErrorScreen OnRetry", "wait 1");

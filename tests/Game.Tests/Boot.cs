@@ -58,6 +58,30 @@ namespace Game.Tests
 			return game;
 		}
 
+		public static long Today { get { return DateTime.Now.Ticks / TimeSpan.TicksPerDay; } }
+
+		// A PlayerPrefs file holding json, kept between the starts that name it.
+		public static string Prefs(string json)
+		{
+			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+			File.WriteAllText(path, json);
+			return path;
+		}
+
+		// A player past the tutorial who took today's reward.
+		public static string Returning()
+		{
+			return Prefs("{\"TutorialDone\":1,\"DailyRewardDay\":" + Today + "}");
+		}
+
+		// A start through the intro loading and the two logos to home.
+		public static GameHost Home(string prefs)
+		{
+			GameHost game = Start(prefs);
+			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
+			return game;
+		}
+
 		public static void Run(this GameHost game, params string[] commands)
 		{
 			foreach (string command in commands)

@@ -3,7 +3,6 @@
  * batteries, daily rewards, tutorial and level up, each driven from the start through Flash's calls.
  */
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -13,29 +12,6 @@ namespace Game.Tests
 {
 	public class MenuTests
 	{
-		static long Today { get { return DateTime.Now.Ticks / TimeSpan.TicksPerDay; } }
-
-		// A PlayerPrefs file holding json, kept between the starts that name it.
-		static string Prefs(string json)
-		{
-			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "menus-" + Guid.NewGuid() + ".json");
-			File.WriteAllText(path, json);
-			return path;
-		}
-
-		// A player past the tutorial who took today's reward.
-		static string Returning()
-		{
-			return Prefs("{\"TutorialDone\":1,\"DailyRewardDay\":" + Today + "}");
-		}
-
-		static GameHost Home(string prefs)
-		{
-			GameHost game = Boot.Start(prefs);
-			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "wait 1", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
-			return game;
-		}
-
 		static bool Shown(string line)
 		{
 			lock (Boot.Printed) { return Boot.Printed.Contains("flash> " + line); }
@@ -44,7 +20,7 @@ namespace Game.Tests
 		[Fact]
 		public void OptionsChangeAtOnceAndShowNextTime()
 		{
-			GameHost game = Home(Returning());
+			GameHost game = Boot.Home(Boot.Returning());
 			game.Run("flash HudScreen OptionsButtonClicked", "wait 0.1", "flash OptionsScreen SFXPercentTracking 40",
 				"flash OptionsScreen OnToggleMusic False", "flash OptionsScreen MouseSensitivityPercentTracking 100",
 				"flash OptionsScreen HowToPlay", "wait 0.1", "flash HowToPlayScreen ChangeText 2", "flash HowToPlayScreen Close",
@@ -69,7 +45,7 @@ namespace Game.Tests
 		[Fact]
 		public void MeAndStatsShowTheProfile()
 		{
-			GameHost game = Home(Returning());
+			GameHost game = Boot.Home(Boot.Returning());
 			Manager<UserManager>.Instance.Sparks = 120;
 			game.Run("flash HomeScreen MeButtonClicked", "wait 0.1", "flash MeScreen StatsButtonClicked", "wait 0.1",
 				"flash StatsScreen SetCaller HOME", "flash StatsScreen HomeButtonClicked", "wait 0.1");
@@ -82,8 +58,8 @@ namespace Game.Tests
 		[Fact]
 		public void StoreBuysAndEquipsAndKeepsIt()
 		{
-			string prefs = Returning();
-			GameHost game = Home(prefs);
+			string prefs = Boot.Returning();
+			GameHost game = Boot.Home(prefs);
 			Manager<UserManager>.Instance.Sparks = 1000;
 			game.Run("flash HomeScreen MeButtonClicked", "wait 0.1", "flash MeScreen StoreButtonClicked", "wait 0.1",
 				"flash EquipScreen StoreButtonClicked 0", "wait 0.2", "flash StoreScreen BuyItem 100 " + Items.HAT,
@@ -93,7 +69,7 @@ namespace Game.Tests
 			Assert.Equal(900, Manager<UserManager>.Instance.Sparks);
 			Assert.Contains(Player.Instance.FindBone("Head").GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Cap"));
 
-			Home(prefs);
+			Boot.Home(prefs);
 			ItemData hat = Manager<InventoryManager>.Instance.GetItem(Items.HAT);
 			Assert.True(hat.currentState.owned && hat.currentState.equiped);
 			Assert.Equal(900, Manager<UserManager>.Instance.Sparks);
@@ -102,15 +78,15 @@ namespace Game.Tests
 		[Fact]
 		public void CharacterSelectedIsTheOnlyOneAndStays()
 		{
-			string prefs = Returning();
-			GameHost game = Home(prefs);
+			string prefs = Boot.Returning();
+			GameHost game = Boot.Home(prefs);
 			Assert.Equal("Boy", Player.Instance.Character.name);
 			game.Run("flash HomeScreen MeButtonClicked", "wait 0.1", "flash MeScreen CharacterButtonClicked", "wait 0.1",
 				"flash CharacterSelectionScreen CharacterSelected " + Items.GIRL, "wait 0.1");
 			Assert.Equal("Girl", Player.Instance.Character.name);
 			Assert.True(Shown("MeScreen setUserInfo 0 0 0"));
 
-			Home(prefs);
+			Boot.Home(prefs);
 			Assert.Equal(new[] { "Girl" }, Manager<InventoryManager>.Instance.GetItemsByType<CharacterData>().Where(c => c.currentState.equiped).Select(c => c.name));
 			Assert.Equal("Girl", Player.Instance.Character.name);
 		}
@@ -118,7 +94,7 @@ namespace Game.Tests
 		[Fact]
 		public void BatteryCostsSparksOrSaysThereAreTooFew()
 		{
-			GameHost game = Home(Returning());
+			GameHost game = Boot.Home(Boot.Returning());
 			Manager<UserManager>.Instance.Sparks = 300;
 			game.Run("flash HudScreen BatteryButtonClicked", "wait 0.1", "flash BuyBatteryScreen OnOkClicked");
 			Assert.Equal((50, 1), (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame));
@@ -133,8 +109,8 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialRunsOnTheFirstStartAndOnlyThen()
 		{
-			string prefs = Prefs("{}");
-			GameHost game = Home(prefs);
+			string prefs = Boot.Prefs("{}");
+			GameHost game = Boot.Home(prefs);
 			game.Run("flash HomeScreen ShowTapToStart", "flash HomeScreen RunButtonClicked", "wait 2");
 			Assert.True(Shown("HomeScreen TutorialReady") && Shown("HomeScreen showTap"));
 			Assert.DoesNotContain(Boot.Printed, l => l.StartsWith("flash> showPrompt HudScreen") || l.StartsWith("flash> showPrompt DailyRewardsScreen"));
@@ -152,7 +128,7 @@ namespace Game.Tests
 			Assert.True(Shown("IngameHudScreen EndTutorial") && Shown("TutorialScreen close"));
 			Assert.False(Manager<GameManager>.Instance.Tutorial);
 
-			Home(prefs);
+			Boot.Home(prefs);
 			Assert.False(Shown("HomeScreen TutorialReady"));
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt HudScreen"));
 		}
@@ -161,7 +137,7 @@ namespace Game.Tests
 		public void RunExperienceRaisesTheLevel()
 		{
 			// Two runs, each ending on the track's wall; their scores together pass the first level.
-			GameHost game = Home(Returning());
+			GameHost game = Boot.Home(Boot.Returning());
 			game.Run("flash HomeScreen RunButtonClicked", "wait 26");
 			int experience = ScoreManager.scoreForScreen, sparks = Manager<UserManager>.Instance.Sparks;
 			game.Run("flash ScoreScreen OnRetry", "wait 28");
@@ -185,15 +161,15 @@ namespace Game.Tests
 		[Fact]
 		public void DailyRewardCountsTheDaysInARow()
 		{
-			string prefs = Prefs("{\"TutorialDone\":1,\"DailyRewardDay\":" + (Today - 1) + ",\"DailyRewardDayInRow\":2}");
-			GameHost game = Home(prefs);
+			string prefs = Boot.Prefs("{\"TutorialDone\":1,\"DailyRewardDay\":" + (Boot.Today - 1) + ",\"DailyRewardDayInRow\":2}");
+			GameHost game = Boot.Home(prefs);
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> DailyRewardsScreen initUI 3 "));
 			game.Run("flash DailyRewardsScreen RewardRedeemed", "flash DailyRewardsScreen CloseDailyReward", "wait 0.2");
 			Assert.Equal(75, Manager<UserManager>.Instance.Sparks);
 			Assert.True(Shown("DailyRewardsScreen ShowRewardAwarded Reward{energy:0, sparks:75}"));
 			Assert.Equal(3, Manager<RewardManager>.Instance.DayInRow);
 
-			Home(prefs);
+			Boot.Home(prefs);
 			Assert.False(Manager<RewardManager>.Instance.ShowDailyReward);
 			Assert.DoesNotContain(Boot.Printed, l => l.StartsWith("flash> showPrompt DailyRewardsScreen"));
 			Assert.Equal(75, Manager<UserManager>.Instance.Sparks);

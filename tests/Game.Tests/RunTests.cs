@@ -3,7 +3,6 @@
  * target, portal, wall, 50 m apart) to the score screen, driven by Flash's calls and the touch screen.
  */
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -13,24 +12,10 @@ namespace Game.Tests
 {
 	public class RunTests
 	{
-		static string Prefs()
-		{
-			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "run-" + Guid.NewGuid() + ".json");
-			File.WriteAllText(path, "{\"TutorialDone\":1,\"DailyRewardDay\":" + DateTime.Now.Ticks / TimeSpan.TicksPerDay + "}");
-			return path;
-		}
-
-		static GameHost Home(string prefs)
-		{
-			GameHost game = Boot.Start(prefs);
-			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
-			return game;
-		}
-
 		// Home, then the run started from it; abilities and batteries as the profile would hold them.
 		static GameHost Run(string prefs = null, int batteries = 0, PlayerAbility abilities = PlayerAbility.None)
 		{
-			GameHost game = Home(prefs ?? Prefs());
+			GameHost game = Boot.Home(prefs ?? Boot.Returning());
 			Manager<UserManager>.Instance.BatteriesInGame = batteries;
 			Manager<PlayerLevelManager>.Instance.abilities = abilities;
 			game.Run("flash HomeScreen RunButtonClicked");
@@ -137,7 +122,7 @@ namespace Game.Tests
 		[Fact]
 		public void DeathEndsTheRunWithItsScoreSaved()
 		{
-			string prefs = Prefs();
+			string prefs = Boot.Returning();
 			GameHost game = Run(prefs);
 			To(game, 430f);
 			game.Run("wait 3");
@@ -147,7 +132,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "14", "0", "0", distance.ToString(), "1", "1", score.ToString() }, data.Skip(6).Take(7).Select(v => v.Split('.')[0]));
 			Assert.Equal((score, distance, 1), (Stats.BestScore, Stats.BestDistance, Stats.GameOver));
 			game.Run("wait 1");
-			Home(prefs);
+			Boot.Home(prefs);
 			Assert.Equal((score, distance, 1, 14), (Stats.BestScore, Stats.TotalDistance, Stats.GameOver, Manager<UserManager>.Instance.Sparks));
 			Assert.Equal(score / 500f, Manager<PlayerLevelManager>.Instance.PercentageToNextLevel);
 		}
@@ -189,8 +174,7 @@ namespace Game.Tests
 		[Fact]
 		public void DoubleTapThrowsABallAtTheTarget()
 		{
-			GameHost game = Boot.Start(Prefs());
-			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
+			GameHost game = Boot.Home(Boot.Returning());
 			Manager<InventoryManager>.Instance.EquipItem(Items.PROJECTILE);
 			game.Run("wait 0.1", "flash HomeScreen RunButtonClicked");
 			To(game, 305f);
@@ -249,7 +233,7 @@ namespace Game.Tests
 		[Fact]
 		public void EquippedMagnetDoubleJumpAndHeadStartAct()
 		{
-			GameHost game = Home(Prefs());
+			GameHost game = Boot.Home(Boot.Returning());
 			Manager<InventoryManager>.Instance.EquipItem(Items.SKILL);
 			Manager<InventoryManager>.Instance.EquipItem(Items.JUMP);
 			Manager<PlayerLevelManager>.Instance.abilities = PlayerAbility.All;
@@ -272,7 +256,7 @@ namespace Game.Tests
 		{
 			foreach (int hours in new[] { 1, -1 })
 			{
-				GameHost game = Boot.Start(Prefs());
+				GameHost game = Boot.Start(Boot.Returning());
 				UnityEngine.StandIn.Assets.Register("Bonus/Today", new EnergyBonus { Start = DateTime.Now.AddHours(-2), Stop = DateTime.Now.AddHours(hours), energyMultiplier = 3f });
 				game.Run("wait 5.5");
 				Assert.Equal(hours > 0 ? 3f : 1f, Manager<EnergyManager>.Instance.multiplier);

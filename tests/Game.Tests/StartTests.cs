@@ -2,7 +2,6 @@
  * The start (A1), the profile kept between starts (A2) and the texts that reach Flash (A3).
  */
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using Xunit;
@@ -11,22 +10,6 @@ namespace Game.Tests
 {
 	public class StartTests
 	{
-		// A new PlayerPrefs file of a profile past the tutorial.
-		static string Prefs()
-		{
-			string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
-			File.WriteAllText(prefs, "{\"TutorialDone\":1}");
-			return prefs;
-		}
-
-		// A start through the intro loading and the two logos to home.
-		static GameHost Home(string prefs)
-		{
-			GameHost game = Boot.Start(prefs);
-			game.Run("wait 3", "flash LogoRalreliaScreen OnAnimationOver", "flash LogoTorrotorScreen OnAnimationOver", "wait 1");
-			return game;
-		}
-
 		static string[] Printed(string start)
 		{
 			lock (Boot.Printed) { return Boot.Printed.Where(l => l.StartsWith(start)).ToArray(); }
@@ -35,7 +18,7 @@ namespace Game.Tests
 		[Fact]
 		public void StartReachesHomeWithTheHud()
 		{
-			Home(Prefs());
+			Boot.Home(Boot.Prefs("{\"TutorialDone\":1}"));
 			int[] progress = Printed("flash> LoadingIntroScreen updateProgressBar ").Select(l => int.Parse(l.Split(' ').Last())).ToArray();
 			Assert.True(progress.Length > 40 && progress.Zip(progress.Skip(1), (a, b) => a < b).All(up => up));
 			Assert.Single(Printed("flash> LoadingIntroScreen changeTips "));
@@ -54,9 +37,9 @@ namespace Game.Tests
 		[Fact]
 		public void ProfileIsThereAfterARestart()
 		{
-			string prefs = Prefs();
-			Home(prefs).Run("flash DailyRewardsScreen RewardRedeemed", "wait 1");
-			Home(prefs);
+			string prefs = Boot.Prefs("{\"TutorialDone\":1}");
+			Boot.Home(prefs).Run("flash DailyRewardsScreen RewardRedeemed", "wait 1");
+			Boot.Home(prefs);
 			Assert.Equal(25, Manager<UserManager>.Instance.Sparks);
 			Assert.Equal(new[] { "flash> HudScreen setUserInfo 0 0 25 0" }, Printed("flash> HudScreen setUserInfo "));
 			Assert.Empty(Printed("flash> showPrompt DailyRewardsScreen "));
@@ -65,7 +48,7 @@ namespace Game.Tests
 		[Fact]
 		public void ScreensGetTheirTexts()
 		{
-			Home(Prefs());
+			Boot.Home(Boot.Prefs("{\"TutorialDone\":1}"));
 			Assert.Contains("flash> setLocalizationBundle LocalizationBundle{bundleID:UI_HomeScreen}", Printed("flash> setLocalizationBundle "));
 			Assert.Contains("flash> setLocalizationText LocalizationText{locID:tloc_run, locText:Run}", Printed("flash> setLocalizationText "));
 			string tip = Printed("flash> LoadingIntroScreen changeTips ")[0].Substring(37);
