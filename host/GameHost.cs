@@ -1,6 +1,6 @@
 /*
  * Drives the engine stand-in: boots "00 - Loader", advances frames and turns the host's commands
- * (wait, flash, gui, swipe, tap, doubletap, key, band, quit) into what Flash, the touch screen and
+ * (wait, flash, gui, type, swipe, tap, doubletap, key, band, drop, firmware, quit) into what Flash, the touch screen and
  * the band would send.
  */
 using System;
@@ -78,14 +78,27 @@ namespace Host
 				case "swipe":
 					InputFeed.Swipe(words[1]);
 					break;
+				case "type":
+					GuiFeed.Type(string.Join(" ", words.Skip(1)));
+					break;
 				case "tap":
-					InputFeed.Tap();
+					if (words.Length == 3)
+						InputFeed.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+					else
+						InputFeed.Tap();
 					break;
 				case "doubletap":
 					InputFeed.DoubleTap();
 					break;
 				case "band":
 					Bands.Add(words[1], int.Parse(words[2]), int.Parse(words[3]));
+					break;
+				case "drop":
+					Bands.Disconnect(words[1]);
+					break;
+				case "firmware":
+					FirmwareServer.LatestVersion = long.Parse(words[1]);
+					FirmwareServer.CorruptImage = words.Length > 2 && words[2] == "corrupt";
 					break;
 				case "key":
 					InputFeed.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -101,6 +114,11 @@ namespace Host
 		// What Flash sends on a touch: each argument converted to the type the handler declares.
 		public void Flash(string view, string function, string[] args)
 		{
+			if (BSFManager.Instance == null)
+			{
+				Output.Print("host> no Flash movie is playing yet");
+				return;
+			}
 			Type screen = typeof(BSFManager).Assembly.GetType(view);
 			MethodInfo handler = screen == null ? null : screen.GetMethods().FirstOrDefault(m => m.Name == function && m.GetParameters().Length == args.Length);
 			object[] values = new object[args.Length];
@@ -117,7 +135,8 @@ namespace Host
 			}
 			catch (TargetInvocationException e)
 			{
-				Output.Print("error> " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+				Exception inner = e.GetBaseException();
+				Output.Print("error> " + inner.GetType().Name + ": " + inner.Message);
 			}
 		}
 

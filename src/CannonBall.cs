@@ -41,6 +41,7 @@ public class CannonBall : MonoBehaviour {
 		{
 			transform.position = new Vector3(0, 0, 1);
 			rigidbody2D.isKinematic = true;
+			rigidbody2D.velocity = Vector2.zero;
 			canMove = false;
 			myCannon.reset();
 			manager.GetComponent<CannonScoreManager>().setResult();

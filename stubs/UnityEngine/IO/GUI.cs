@@ -9,6 +9,7 @@ namespace UnityEngine
 		internal static readonly List<string> fed = new List<string>();
 		static readonly List<string> armed = new List<string>(), drawn = new List<string>();
 		static string shown = "";
+		internal static string typed;
 
 		public static Color color { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
@@ -20,14 +21,15 @@ namespace UnityEngine
 			var s = string.Join(" | ", drawn);
 			if (s != shown) { shown = s; Output.Print(("gui> " + s).TrimEnd()); }
 		}
-		internal static void ResetState() { fed.Clear(); armed.Clear(); drawn.Clear(); shown = ""; color = Color.white; enabled = true; }
+		internal static void ResetState() { typed = null; fed.Clear(); armed.Clear(); drawn.Clear(); shown = ""; color = Color.white; enabled = true; }
 
 		internal static string Draw(string text) { text = (text ?? "").Replace('\n', ' '); if (!drawn.Contains(text)) drawn.Add(text); return text; }
+		internal static string Type(string text) { string t = typed ?? text; typed = null; return t; }
 		internal static bool Hit(string text) => armed.Remove(Draw(text)) && enabled;
 
 		public static bool Button(Rect position, string text, GUIStyle style = null) => Hit(text);
 		public static void Label(Rect position, string text, GUIStyle style = null) => Draw(text);
-		public static string TextField(Rect position, string text, GUIStyle style = null) => text;
+		public static string TextField(Rect position, string text, GUIStyle style = null) => Type(text);
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style = null) { Draw(text); return value; }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
@@ -45,7 +47,7 @@ namespace UnityEngine
 		public static bool Button(string text, params GUILayoutOption[] options) => GUI.Hit(text);
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Hit(text);
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Draw(text);
-		public static string TextField(string text, params GUILayoutOption[] options) => text;
+		public static string TextField(string text, params GUILayoutOption[] options) => GUI.Type(text);
 		public static void Space(float pixels) { }
 		public static GUILayoutOption Width(float width) => new GUILayoutOption();
 		public static GUILayoutOption Height(float height) => new GUILayoutOption();

@@ -18,23 +18,23 @@ namespace UnityEngine.StandIn
 			Set(i + 3, TouchPhase.Ended, Center + d);
 		}
 
-		public static void Tap()
+		public static void Tap(float x = 320, float y = 568)
 		{
-			TapAt(Start());
+			TapAt(Start(), new Vector3(x, y, 0));
 		}
 
 		// Two taps with an empty frame between them, well inside the game's 0.2 s double-tap delay.
 		public static void DoubleTap()
 		{
 			int i = Start();
-			TapAt(i);
-			TapAt(i + 3);
+			TapAt(i, Center);
+			TapAt(i + 3, Center);
 		}
 
-		static void TapAt(int i)
+		static void TapAt(int i, Vector3 at)
 		{
-			Set(i, TouchPhase.Began, Center);
-			Set(i + 1, TouchPhase.Ended, Center);
+			Set(i, TouchPhase.Began, at);
+			Set(i + 1, TouchPhase.Ended, at);
 		}
 
 		public static void Key(KeyCode key)
