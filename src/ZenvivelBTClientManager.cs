@@ -192,7 +192,6 @@ public class ZenvivelBTClientManager : MonoBehaviour, BluetoothClientCallbackInt
 	//functions
 	void Start()
 	{
-        instance = this;
         bluetoothManager = GetComponent<BluetoothClientManager>();
         dfuManager = GetComponent<BluetoothDFUManager>();
         dfuManager.SetAddToConsoleCallback(AddTextToConsole);

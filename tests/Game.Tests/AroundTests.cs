@@ -250,20 +250,24 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(1.5f, 0f, 0f), recorder.transform.localPosition);
 		}
 
+		// The cannon under the screen centre; a touch in flight is ignored; the second shot takes what the first left.
 		[Fact]
-		public void CannonShotCollectsAndScores()
+		public void CannonShotsCollectAndScoreInTurn()
 		{
 			GameHost game = Load(DebugScenes.Cannon);
 			game.Run("wait 0.5");
 			CannonScoreManager score = (CannonScoreManager)UnityEngine.Object.FindObjectOfType(typeof(CannonScoreManager));
 			Assert.Equal(CannonScoreManager.playerResult.low, score.result);
-			game.Run("tap", "wait 1");
 			GameObject ball = GameObject.Find("CannonBall");
-			Assert.True(ball.transform.position.y > 10f);
-			game.Run("wait 8");
-			Assert.Equal(CannonScoreManager.playerResult.medium, score.result);
-			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Count(r => !r.enabled));
-			Assert.Equal(new Vector3(0f, 0f, 1f), ball.transform.position);
+			foreach (CannonScoreManager.playerResult result in new[] { CannonScoreManager.playerResult.medium, CannonScoreManager.playerResult.low })
+			{
+				game.Run("tap 320 568", "wait 1", "tap");
+				Assert.True(ball.transform.position.y > 10f);
+				game.Run("wait 8");
+				Assert.Equal(result, score.result);
+				Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Count(r => !r.enabled));
+				Assert.Equal(new Vector3(0f, 0f, 1f), ball.transform.position);
+			}
 		}
 
 		[Fact]

@@ -4,7 +4,6 @@
 using System;
 using System.Linq;
 using Host;
-using UnityEngine;
 using UnityEngine.StandIn.Android;
 using UnityEngine.StandIn.Servers;
 using Xunit;
@@ -29,14 +28,14 @@ namespace Game.Tests
 		// What the band test GUI shows, its console included.
 		static string Gui() { return Last("gui> "); }
 
-		// From home through the search (the list kept past the scan's end), the pick and the absorb of a band with 150 activity and 2 full cells, to the unlock screen.
-		static GameHost Absorb(long firmwareAge)
+		// From home, after the commands given, through the search (the list kept past the scan's end), the pick and the absorb
+		// of a band with 150 activity and 2 full cells, to the unlock screen.
+		static GameHost Absorb(params string[] before)
 		{
 			GameHost game = Boot.Home(Boot.Returning());
-			Band band = Bands.Add(Name, 150, 2);
-			band.FirmwareVersion -= firmwareAge;
-			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1), "flash BandResultLargeScreen OnBandSelected " + Name, "wait 2");
-			Until(game, () => ZenvivelBTClientManager.Instance.NeedsUpdate || firmwareAge == 0);
+			game.Run(before);
+			game.Run("band " + Name + " 150 2", "flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1), "flash BandResultLargeScreen OnBandSelected " + Name, "wait 2");
+			Until(game, () => ZenvivelBTClientManager.Instance.NeedsUpdate || before.Length == 0);
 			Assert.EndsWith(" 2150,1000", Last("flash> showPrompt BandSelectedScreen"));
 			game.Run("flash BandSelectedScreen OnAbsorb 2150 1000", "wait 1");
 			return game;
@@ -45,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void SyncAddsTheBandsEnergyAndLeavesItErasedAndSynced()
 		{
-			GameHost game = Absorb(0);
+			GameHost game = Absorb();
 			float energy = Manager<EnergyManager>.Instance.Energy;
 			game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
 			Band band = Bands.Get(Name);
@@ -66,9 +65,7 @@ namespace Game.Tests
 			Assert.Equal("flash> BandErrorScreen setMessage No band found", Last("flash> BandErrorScreen setMessage"));
 			game.Run("flash BandErrorScreen OnMute", "flash BandErrorScreen OnAutoConnect", "flash BandErrorScreen OnRetry", "wait 1");
 			Assert.Equal("flash> BandSearchScreen setOptions true true", Last("flash> BandSearchScreen"));
-			game.Run("band " + Name + " 150 2", "wait 1", "flash BandResultLargeScreen OnBandSelected " + Name, "wait 0.2");
-			Bands.Disconnect(Name);
-			game.Run("wait 1");
+			game.Run("band " + Name + " 150 2", "wait 1", "flash BandResultLargeScreen OnBandSelected " + Name, "wait 0.2", "drop " + Name, "wait 1");
 			Assert.Equal("flash> BandErrorScreen setMessage The band disconnected", Last("flash> BandErrorScreen setMessage"));
 			game.Run("flash BandErrorScreen OnCancel", "wait 1");
 			Assert.Null(BandErrorScreen.Instance);
@@ -77,48 +74,48 @@ namespace Game.Tests
 		[Fact]
 		public void UpdateSendsTheLatestFirmwareAndABadCrcFails()
 		{
-			foreach (bool corrupt in new[] { true, false })
+			long latest = FirmwareServer.LatestVersion;
+			foreach (string corrupt in new[] { " corrupt", "" })
 			{
-				GameHost game = Absorb(1000);
-				Band band = Bands.Get(Name);
-				game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
-				Until(game, () => Last("flash> showPrompt BandUpdate") != null, 900);
-				FirmwareServer.CorruptImage = corrupt;
+				GameHost game = null;
 				try
 				{
+					game = Absorb("firmware " + (latest + 1000) + corrupt);
+					Band band = Bands.Get(Name);
+					game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
+					Until(game, () => Last("flash> showPrompt BandUpdate") != null, 900);
 					game.Run("flash BandUpdate OnUpdateClicked");
 					Until(game, () => band.Bootloader || Last("flash> BandUpdate updateFailure") != null);
+					Until(game, () => !band.Bootloader, 4000);
+					if (corrupt != "")
+					{
+						Assert.Equal("flash> BandUpdate updateFailure", Last("flash> BandUpdate"));
+						Assert.Null(BandUpdate.Instance);
+						Assert.Equal(latest, band.FirmwareVersion);
+						continue;
+					}
+					Assert.Equal("flash> BandUpdate updateSuccess", Last("flash> BandUpdate"));
+					Assert.Contains("flash> BandUpdate updatePercent 100.00", Boot.Printed);
+					Assert.True(band.ImageValid && band.FirmwareVersion == latest + 1000 && band.Level == 5 && !band.Bootloader);
 				}
 				finally
 				{
-					FirmwareServer.CorruptImage = false;
+					game.Run("firmware " + latest);
 				}
-				Until(game, () => !band.Bootloader, 4000);
-				if (corrupt)
-				{
-					Assert.Equal("flash> BandUpdate updateFailure", Last("flash> BandUpdate"));
-					Assert.Null(BandUpdate.Instance);
-					Assert.Equal(FirmwareServer.LatestVersion - 1000, band.FirmwareVersion);
-					continue;
-				}
-				Assert.Equal("flash> BandUpdate updateSuccess", Last("flash> BandUpdate"));
-				Assert.Contains("flash> BandUpdate updatePercent 100.00", Boot.Printed);
-				Assert.True(band.ImageValid && band.FirmwareVersion == FirmwareServer.LatestVersion && band.Level == 5 && !band.Bootloader);
 			}
 		}
 
 		[Fact]
 		public void TestScreenReadsAndSetsTheBand()
 		{
-			GameHost game = Boot.Start();
-			game.Run("wait 4");
-			Application.LoadLevel(DebugScenes.Dispatch);
+			GameHost game = Boot.Start(null, DebugScenes.Dispatch);
 			game.Run("wait 1", "gui Bluetooth", "band " + Name + " 150 2", "wait 1", "gui Start Scan NEW", "wait 1", "gui " + Name, "wait 1", "gui Firmware Version");
 			Until(game, () => Gui().Contains("CRC16: "));
-			game.Run("gui Others", "wait 1", "gui Set Mute Sound", "wait 1", "gui Global Settings", "wait 1", "gui Request Activity", "wait 1",
+			game.Run("gui Others", "wait 1", "gui Set Mute Sound", "wait 1", "gui Set NB Enabled Cells", "type 3", "gui Use Value", "wait 1",
+				"gui Global Settings", "wait 1", "gui Request Activity", "wait 1",
 				"gui Request Game Info", "wait 1", "gui Radio Power", "wait 1");
 			string console = Gui();
-			foreach (string line in new[] { "CRC16: ", "Nordic SN: 0123456789ABCDEF", "Mute Setting: True", "Cell Unlocked Settings: 5", "Total Accumulated Activity Recorded: 150",
+			foreach (string line in new[] { "CRC16: ", "Nordic SN: 0123456789ABCDEF", "Mute Setting: True", "Cell Unlocked Settings: 3", "Total Accumulated Activity Recorded: 150",
 				"Number of Full Cells: 2", "Game Slot: LED_5", "RadioPower: -4 dBm", "WRITING: E2" })
 			{
 				Assert.Contains(line, console);
