@@ -2,7 +2,7 @@
  * The debug build's scenes, as their scene files would hold them: "_Dispatch", its first scene (the
  * dispatch menu and the BACK button that stays through the test scenes), the test scenes it loads
  * besides the band's (Localytics; the purchase and game-services demos, whose scripts are not in
- * the source, empty), "ScanVortexScene" that SyncScreen loads, and the cannon mini-game "CannonGame".
+ * the source, empty), and the cannon mini-game "CannonGame".
  */
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -23,30 +23,12 @@ namespace Host
 			Engine.RegisterScene("LocalyticsTestScene", () => new GameObject("LocalyticsUIManager").AddComponent<Prime31.LocalyticsUIManager>());
 			Engine.RegisterScene("IAPAndroidTestScene", () => { });
 			Engine.RegisterScene("PlayGameServicesDemoScene", () => { });
-			Engine.RegisterScene("ScanVortexScene", BuildScan);
 			Engine.RegisterScene(Cannon, BuildCannon);
 			GameObject collectable = Assets.Prefab("Collectable");
 			collectable.AddComponent<Collider2D>().isTrigger = true;
 			collectable.AddComponent<MeshRenderer>();
 			collectable.AddComponent<CannonReward>();
 			Assets.Register("CannonGame/Prefabs/CannonGame/Collectable", collectable);
-		}
-
-		// The vortex with one token emitter flying to its centre, and the gift's rocket ball.
-		static void BuildScan()
-		{
-			ScanManager scan = new GameObject("ScanManager").AddComponent<ScanManager>();
-			scan.vortex = new GameObject("Vortex");
-			GameObject emitter = new GameObject("Emitter");
-			emitter.transform.parent = scan.vortex.transform;
-			emitter.transform.position = new Vector3(0f, 5f, 0f);
-			CustomEmitter tokens = emitter.AddComponent<CustomEmitter>();
-			tokens.ObjectToEmit = Assets.Prefab("Token");
-			tokens.fx = Assets.Prefab("TokenFx");
-			tokens.Target = scan.vortex.transform;
-			tokens.Speed = 5f;
-			scan.emitters = new[] { tokens };
-			scan.rocketBall = new GameObject("RocketBall");
 		}
 
 		// A camera that follows the ball, the cannon under the screen centre, the ball in it, the

@@ -27,6 +27,7 @@ public class ScanManager : MonoBehaviour
 
 	private void Awake()
 	{
+		Manager<Preloader>.Instance.Reset();
 		this.vortex.SetActive(false);
 		this.rocketBall.SetActive(false);
 	}

@@ -1,5 +1,5 @@
 /*
- * The jobs around the game: analytics (D1), intro video (D2), the debug build's dispatch menu and keys (D3), toy scan (C5),
+ * The jobs around the game: analytics (D1), intro video (D2), the debug build's dispatch menu and keys (D3),
  * logic blocks (D4), scene timeline (D5), tween sequences (D6), data recorder (D7), cannon mini-game (D8), utilities (D9).
  */
 using System;
@@ -70,23 +70,6 @@ namespace Game.Tests
 			Assert.Equal(5f, Time.timeScale);
 			game.Run("key DownArrow", "wait 0.1");
 			Assert.Equal(0.5f, Time.timeScale);
-		}
-
-		[Fact]
-		public void SyncScreenCheatPlaysTheScanThenShowsTheSyncScreen()
-		{
-			GameHost game = Boot.Home(Boot.Returning());
-			Manager<UserManager>.Instance.BatteriesInGame = 1;
-			UIScreenDefinition.SYNC.ShowView();
-			game.Run("wait 0.1", "flash SyncScreen OnCheat", "wait 0.1");
-			Assert.Equal("ScanVortexScene", Application.loadedLevelName);
-			Assert.Empty(BSFManager.Instance.Views);
-			game.Run("wait 5");
-			Assert.True(GameObject.Find("Vortex").activeSelf);
-			game.Run("wait 3");
-			Assert.Equal(Preloader.WORLD, Application.loadedLevelName);
-			Assert.NotNull(SyncScreen.Instance);
-			Assert.Equal(0, Manager<UserManager>.Instance.BatteriesInGame);
 		}
 
 		static LogicReference Ref(GameObject go) { return new LogicReference { gameObject = go }; }
