@@ -194,14 +194,14 @@ namespace Game.Tests
 				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f, easeType = iTween.EaseType.linear };
 				Tween(sequence, box, Vector3.zero);
 			});
-			// After the 1 s delay, linear, one second each: up and turn, then down, then up again (the loop).
+			// After the 1 s delay, linear, one second each: up and turn, then down, then up and down again (the loop).
 			List<double> heights = new List<double>();
-			foreach (string wait in new[] { "wait 1", "wait 0.5", "wait 0.5", "wait 0.5", "wait 0.5", "wait 1" })
+			foreach (string wait in new[] { "wait 1", "wait 0.5", "wait 0.5", "wait 0.5", "wait 0.5", "wait 1", "wait 0.5", "wait 0.5" })
 			{
 				game.Run(wait);
 				heights.Add(Math.Round(box.transform.position.y));
 			}
-			Assert.Equal(new double[] { 0, 2, 5, 2, 0, 5 }, heights);
+			Assert.Equal(new double[] { 0, 2, 5, 2, 0, 5, 2, 0 }, heights);
 			Assert.Equal(90f, box.transform.eulerAngles.y, 3);
 		}
 

@@ -109,7 +109,9 @@ namespace Game.Tests
 			Assert.InRange(Time.timeScale, 0.35f, 0.99f);
 			Assert.Equal(0, Manager<UserManager>.Instance.BatteriesInGame);
 			Assert.InRange(Manager<EnergyManager>.Instance.Energy, 900f, 1000f); // full, less the few metres run since
-			game.Run("wait 4");
+			game.Run("wait 2.4");
+			Assert.InRange(Time.timeScale, 0.4f, 0.99f); // easing back from the slow motion
+			game.Run("wait 1.6");
 			Assert.Equal((1, true, 1f), (Player.Instance.StatIndex, Player.Instance.Powered, Time.timeScale));
 			Assert.Same(Player.Instance.stats[1], Player.Instance.Stat);
 			To(game, 250f);

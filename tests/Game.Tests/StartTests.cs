@@ -23,6 +23,7 @@ namespace Game.Tests
 			Assert.True(progress.Length > 40 && progress.Zip(progress.Skip(1), (a, b) => a < b).All(up => up));
 			Assert.Single(Printed("flash> LoadingIntroScreen changeTips "));
 			Assert.Single(Printed("flash> showView HomeScreen "));
+			Assert.Empty(Printed("error> "));
 			UserManager user = Manager<UserManager>.Instance;
 			Assert.Equal(new[] { "flash> HudScreen setUserInfo " + (int)Manager<EnergyManager>.Instance.Energy + " " + Manager<StatsManager>.Instance.BestDistance + " " + user.Sparks + " " + user.BatteriesInGame },
 				Printed("flash> HudScreen setUserInfo "));
