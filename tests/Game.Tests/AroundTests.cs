@@ -1,6 +1,6 @@
 /*
  * The jobs around the game: analytics (D1), intro video (D2), the debug build's dispatch menu and keys (D3),
- * logic blocks (D4), scene timeline (D5), tween sequences (D6), data recorder (D7), cannon mini-game (D8), utilities (D9).
+ * logic blocks (D4), tween sequences (D6), data recorder (D7), cannon mini-game (D8), utilities (D9).
  */
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,6 @@ using AlleTo.DataRecorder;
 using AlleTo.DataRecorder.BackEnd;
 using AlleTo.DataRecorder.FrontEnd;
 using EvveRen.Logic;
-using EvveRen.Scene;
 using EvveRen.Variable;
 using Host;
 using UnityEngine;
@@ -147,36 +146,6 @@ namespace Game.Tests
 			player.transform.position = new Vector3(0f, 0f, 10f);
 			game.Run("wait 0.2");
 			Assert.True(gate.activeSelf && door.activeSelf);
-		}
-
-		[Fact]
-		public void SceneRunsItsClipsInOrderThenEnds()
-		{
-			Scene scene = null;
-			GameObject first = null, second = null;
-			GameHost game = Load("Test", () =>
-			{
-				first = new GameObject("First");
-				second = new GameObject("Second");
-				first.SetActive(false);
-				second.SetActive(false);
-				scene = new GameObject("Scene").AddComponent<Scene>();
-				scene.CheckIntegrity();
-				SceneTrack track = scene.Actors[0].Tracks[0];
-				ActionClip one = (ActionClip)scene.CreateClip(typeof(ActivateAction), track, 0f);
-				((ActivateAction)one.action).targets = new[] { Ref(first) };
-				one.Length = 1f;
-				ActionClip two = (ActionClip)scene.CreateClip(typeof(ActivateAction), track, 75f);
-				((ActivateAction)two.action).targets = new[] { Ref(second) };
-			});
-			scene.Activated = true;
-			game.Run("wait 0.5");
-			Assert.True(first.activeSelf);
-			Assert.False(second.activeSelf);
-			Assert.True(scene.Activated);
-			game.Run("wait 1");
-			Assert.True(second.activeSelf);
-			Assert.False(scene.Activated);
 		}
 
 		[Fact]

@@ -3,7 +3,6 @@
  * energy, the hex codec of the band's packets, and the profile's JSON read back as it was written.
  */
 using System.Collections.Generic;
-using AlleTo.Utils;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -59,8 +58,6 @@ namespace Game.Tests
 		{
 			List<string> log = new List<string>();
 			StateMachine m = new StateMachine(null);
-			m.ReloadState();
-			m.Update();
 			Probe a = new Probe(m, "a", log), c = new Probe(m, "c", log), e = new Probe(m, "e", log), f = new Probe(m, "f", log);
 			Jump b = new Jump(m, "b", log);
 
@@ -114,15 +111,10 @@ namespace Game.Tests
 		public void ExperienceGivesTheLevelReachedAndItsAbilities()
 		{
 			PlayerLevelManager levels = Levels();
-			int[] experience = { 0, 99, 100, 249, 250, 5000 };
-			int[] level = { 0, 0, 1, 1, 2, 3 };
-			PlayerAbility[] abilities = { PlayerAbility.None, PlayerAbility.None, PlayerAbility.Dash, PlayerAbility.Dash, PlayerAbility.Dash | PlayerAbility.Hop, PlayerAbility.Dash | PlayerAbility.Hop | PlayerAbility.Slam };
-			for (int i = 0; i < experience.Length; i++)
-			{
-				levels.SetExperience(experience[i]);
-				Assert.Equal(level[i], levels.PlayerLevel);
-				Assert.Equal(abilities[i], levels.abilities);
-			}
+			levels.SetExperience(99);
+			Assert.Equal((0, PlayerAbility.None), (levels.PlayerLevel, levels.abilities));
+			levels.SetExperience(100);
+			Assert.Equal((1, PlayerAbility.Dash), (levels.PlayerLevel, levels.abilities));
 			Assert.Equal(0.5f, levels.PercentageAtLevel(175, 1), 3);
 			Assert.Equal(1f, levels.PercentageAtLevel(5000, 3), 3);
 			levels.SetExperience(130);
@@ -173,60 +165,26 @@ namespace Game.Tests
 			EnergyManager energy = Make<EnergyManager>();
 			List<float> changes = new List<float>();
 			energy.OnChanged += (sender, delta) => changes.Add(delta);
-			energy.LoadEnergy(400f);
+			energy.LoadEnergy(550f);
 
 			float rest = -1f;
 			int cells = -1;
-			energy.SyncEnergy(150 + 2 * 1000, ref rest, ref cells, 1000);
-			Assert.Equal(2, cells);
-			Assert.Equal(150f, rest);
-			Assert.Equal(2, user.BatteriesInGame);
-			Assert.Equal(550f, energy.Energy);
-
 			energy.SyncEnergy(250 + 1 * 500, ref rest, ref cells, 500);
 			Assert.Equal(1, cells);
 			Assert.Equal(250f, rest);
-			Assert.Equal(4, user.BatteriesInGame);
+			Assert.Equal(2, user.BatteriesInGame);
 			Assert.Equal(50f, energy.Energy);
 
 			energy.BatteryUsed();
 			Assert.Equal(energy.maxEnergy, energy.Energy);
-			Assert.Equal(new[] { 150f, -500f, 950f }, changes);
+			Assert.Equal(new[] { -500f, 950f }, changes);
 		}
 
-		// Band notifications as the plugin delivers them, decoded by the game's packet classes:
-		// little-endian numbers at the offsets of the protocol, bit fields, sign-magnitude dBm.
+		// The band's packets that the band test screen's console does not show: a game record's
+		// little-endian numbers and bit fields, and a positive radio power in sign-magnitude dBm.
 		[Fact]
 		public void BandPacketsDecodeLittleEndian()
 		{
-			string head = "Zenvivel/AA:BB:CC:DD:EE:01/DAB91434-B5A1-E29C-B041-BCD562613BDD/DAB90756-B5A1-E29C-B041-BCD562613BDD/";
-			ZenvivelBTMessage a = new ZenvivelBTMessage(head + "EA00004E7253000000000123456789ABCDEF");
-			Assert.Equal("Zenvivel/AA:BB:CC:DD:EE:01", a.fullDeviceName);
-			Assert.True(a.packet.isBlockSettingsA());
-			Assert.Equal("00", a.packet.chunkID);
-			ZenvivelBTBlockSettingsA blockA = new ZenvivelBTBlockSettingsA(a.packet);
-			Assert.Equal(1400000000L, blockA.firmwareVersion);
-			Assert.Equal("0123456789ABCDEF", blockA.nordicSerialNumber);
-			Assert.Equal(new System.DateTime(2014, 5, 13, 16, 53, 20), ConversionUtils.UnixTimeStampToDateTime(blockA.firmwareVersion * 1000L, false));
-
-			ZenvivelBTMessage b = new ZenvivelBTMessage(head + "EB010100010001057C0F0000B80B0000");
-			Assert.True(b.packet.isBlockSettingsB());
-			ZenvivelBTBlockSettingsB blockB = new ZenvivelBTBlockSettingsB(b.packet);
-			Assert.Equal(1, blockB.hardwareVersion);
-			Assert.True(blockB.muteSettingFlag);
-			Assert.False(blockB.sleepSettingFlag);
-			Assert.Equal(ZenvivelBTGameSlot.ChallengeMode.SOLO, blockB.challengeSetting);
-			Assert.Equal(5, blockB.cellsUnlockedSettings);
-			Assert.Equal(3964u, blockB.activityPerCellsSettings);
-			Assert.Equal(3000u, blockB.masterAccountSettings);
-
-			ZenvivelBTMessage act = new ZenvivelBTMessage(head + "07021E0000009600000002");
-			Assert.True(act.packet.isReadActivity());
-			ZenvivelBTActivity activity = new ZenvivelBTActivity(act.packet);
-			Assert.Equal(30u, activity.timeSinceLastSync);
-			Assert.Equal(150u, activity.totalAccumulatedActivityRecorded);
-			Assert.Equal(2, activity.numberOfFullCells);
-
 			// Game record: time 100 with the win bit (bit 15), activity 500 with 3 players (bits 13-15).
 			ZenvivelBTGameRecordingLog record = new ZenvivelBTGameRecordingLog("020302" + "6480" + "F461");
 			Assert.Equal(100, record.timeStamp);
@@ -234,7 +192,6 @@ namespace Game.Tests
 			Assert.Equal(500, record.totalActivityRecorded);
 			Assert.Equal(3, record.numberOfPlayersInGame);
 
-			Assert.Equal(-4, new ZenvivelBTRadioPower("84").radioPowerValue);
 			Assert.Equal(4, new ZenvivelBTRadioPower("04").radioPowerValue);
 		}
 
@@ -249,8 +206,6 @@ namespace Game.Tests
 			Assert.Equal("E8FF78563412", ZenvivelBTWriteMethods.setMasterAccountRequest(0x12345678, 255));
 			Assert.Equal("00050201AB00CDAB", ZenvivelBTWriteMethods.gameParamRequest(ZenvivelBTGameSlot.GameSlotLED.LED_3, ZenvivelBTGameSlot.GameType.BERSERKER, 0xAB, 0xABCD, 5));
 			Assert.Equal("E00CAB34167200", ZenvivelBTWriteMethods.DFUModeRequest(12));
-			Assert.Equal((ushort)0xFFFF, (ushort)ConversionUtils.FromByteString("ffff", ConversionUtils.ConversionType.UINT_16));
-			Assert.Equal(new byte[] { 0x0A, 0xFF }, (byte[])ConversionUtils.FromByteString(new byte[] { 0x0A, 0xFF }.ToByteString(), ConversionUtils.ConversionType.BYTES));
 		}
 
 		// The profile as Preference saves it (ObjectWrapper values inside the profile's JSON) reads

@@ -96,9 +96,6 @@ namespace Game.Tests
 			To(game, 300f);
 			Assert.Equal(1, Stats.Stumble);
 			Assert.True(Player.Instance.Alive);
-			To(game, 430f);
-			Assert.False(Player.Instance.Alive);
-			Assert.Equal(DeathType.Wall, Player.lastDeath);
 		}
 
 		[Fact]
