@@ -95,8 +95,6 @@ namespace UnityEngine.StandIn.Android
             services.Clear();
         }
 
-        public static void Destroy() { Clear(); }
-
         public static void ConnnectBluetoothWithDevice(string device)
         {
             Band b = Bands.all.Find(x => x.Advertised == device);
@@ -141,10 +139,6 @@ namespace UnityEngine.StandIn.Android
         }
 
         public static void DisableRSSIUpdate() { }
-        public static void ReadCharacteristic(string characteristic, string service, string device) { }
-        public static void ReadDescriptor(string descriptor, string characteristic, string service, string device) { }
-        public static void WriteDescriptor(string obj, string method, string descriptor, string characteristic, string service, string device, string value) { Native.UnitySendMessage(obj, method, "True"); }
-        public static bool IsWriteCharacteristic(string characteristic, string service, string device) { return false; }
     }
 
     // Ends a scan after ScanTime of game frames, as the plug-in's scan period does.

@@ -19,10 +19,8 @@ namespace UnityEngine.StandIn.Android
         public static void setCustomDimension(int dimension, string value) { Log("setCustomDimension " + dimension + " " + value); }
         public static void setLoggingEnabled(bool enabled) { Log("setLoggingEnabled " + enabled); }
         public static void setCustomerId(string id) { Log("setCustomerId " + id); }
-        public static void setValueForIdentifier(string identifier, string value) { Log("setValueForIdentifier " + identifier + " " + value); }
         public static void tagEvent(string name) { Log("tagEvent " + name); }
         public static void tagEventWithAttributes(string name, string json) { Log("tagEventWithAttributes " + name + " " + json); }
-        public static void tagEventWithAttributesAndCustomerValue(string name, string json, long value) { Log("tagEventWithAttributesAndCustomerValue " + name + " " + json + " " + value); }
         public static void tagScreen(string name) { Log("tagScreen " + name); }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine.StandIn.Android
         public static void SetVideoFinishedCallback(string obj, string method) { finished = new[] { obj, method }; }
         public static void SetErrorCallback(string obj, string method) { }
         public static void SetStreamUpdateCallback(string obj, string method) { }
-        public static void SetPlayerFrame(string x, string y, string width, string height) { Output.Print("video> frame " + x + " " + y + " " + width + " " + height); }
 
         public static void PlayVideo(string name, string extension, string repeat, string fullscreen, string prepareOnly)
         {
@@ -42,7 +41,5 @@ namespace UnityEngine.StandIn.Android
             if (video != null) Output.Print("video> stop " + video);
             video = null;
         }
-
-        public static void DestroyVideoPlayer() { video = null; }
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for the Scaleform GFx plug-in's camera and manager: the camera keeps its key and texture count and, each Update,
-// delivers the root movie's queued answers (see Movie.cs); the manager records replaced textures.
+// Stand-in for the Scaleform GFx plug-in's camera and manager: the camera, each Update, delivers the root movie's queued
+// answers (see Movie.cs); the key, the texture count, the font library and replaced textures are taken and dropped.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using Scaleform;
 using UnityEngine;
 
@@ -10,8 +9,6 @@ public class SFCamera : MonoBehaviour
 {
 	public static SFManager SFMgr = new SFManager();
 	public bool ignoreTimeScale;
-	public string Key;
-	public int TextureCount;
 
 	public IEnumerator Initialize()
 	{
@@ -19,8 +16,8 @@ public class SFCamera : MonoBehaviour
 		yield break;
 	}
 
-	public void SF_SetKey(string key) { Key = key; }
-	public void SF_SetTextureCount(int count) { TextureCount = count; }
+	public void SF_SetKey(string key) { }
+	public void SF_SetTextureCount(int count) { }
 	public void Update() { Movie.Deliver(); }
 
 	// The creation parameters are the game's own struct (src/Scaleform), so they are made by name; dynamic lets the
@@ -33,8 +30,6 @@ public class SFCamera : MonoBehaviour
 
 public class SFManager
 {
-	public static string DefaultFontLib;
-	public readonly Dictionary<string, Texture> Textures = new Dictionary<string, Texture>();
-	public static void SetDefaultFontLib(string fontLib) { DefaultFontLib = fontLib; }
-	public void ReplaceTexture(long movieId, string textureName, Texture texture) { Textures[textureName] = texture; }
+	public static void SetDefaultFontLib(string fontLib) { }
+	public void ReplaceTexture(long movieId, string textureName, Texture texture) { }
 }

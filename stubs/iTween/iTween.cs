@@ -1,12 +1,13 @@
-// Stand-in for the iTween library: MoveTo/RotateTo add an iTween component that eases (linear, else easeOutExpo) the object's position or rotation
-// over "time" after "delay", loops, and sends the onstart/onupdate/oncomplete callbacks by SendMessage.
+// Stand-in for the iTween library: MoveTo/RotateTo add an iTween component that moves the object's position or rotation
+// linearly over "time" after "delay", once, and sends the onstart/onupdate/oncomplete callbacks by SendMessage. The ease
+// and loop types are there as the types of the callers' inspector fields.
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeOutExpo = 16, linear = 21 }
-	public enum LoopType { none, pingPong = 2 }
+	public enum EaseType { }
+	public enum LoopType { }
 
 	Hashtable args;
 	bool rotate, local, started;
@@ -58,15 +59,12 @@ public class iTween : MonoBehaviour
 			Call("onstart");
 		}
 		elapsed += dt;
-		float p = time > 0 ? Mathf.Clamp01(elapsed / time) : 1, e = p < 1 ? Ease(Get(args, "easetype", EaseType.easeOutExpo), p) : 1;
-		Current = rotate ? new Vector3(Angle(from.x, to.x, e), Angle(from.y, to.y, e), Angle(from.z, to.z, e)) : from + (to - from) * e;
+		float p = time > 0 ? Mathf.Clamp01(elapsed / time) : 1;
+		Current = rotate ? new Vector3(Angle(from.x, to.x, p), Angle(from.y, to.y, p), Angle(from.z, to.z, p)) : from + (to - from) * p;
 		if (!rotate && args["looktarget"] is GameObject look && look) transform.LookAt(look.transform.position);
 		Call("onupdate");
 		if (p < 1) return;
-		LoopType loop = Get(args, "looptype", LoopType.none);
-		elapsed = 0;
-		if (loop == LoopType.pingPong) { var s = from; from = to; to = s; }
-		if (loop == LoopType.none) Destroy(this);
+		Destroy(this);
 		Call("oncomplete");
 	}
 
@@ -78,6 +76,4 @@ public class iTween : MonoBehaviour
 	}
 
 	static float Angle(float a, float b, float e) { return a + (((b - a) % 360 + 540) % 360 - 180) * e; }
-
-	static float Ease(EaseType type, float t) { return type == EaseType.linear ? t : 1 - Mathf.Pow(2, -10 * t); }
 }

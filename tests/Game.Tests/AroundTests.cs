@@ -160,7 +160,7 @@ namespace Game.Tests
 				TweenObject up = Tween(sequence, box, new Vector3(0f, 5f, 0f));
 				up.doRotateTo = true;
 				up.stayAtPosition = false;
-				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f, easeType = iTween.EaseType.linear };
+				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f };
 				Tween(sequence, box, Vector3.zero);
 			});
 			// After the 1 s delay, linear, one second each: up and turn, then down, then up and down again (the loop).
@@ -178,7 +178,7 @@ namespace Game.Tests
 		{
 			TweenObject tween = new GameObject("Tween").AddComponent<TweenObject>();
 			tween.transform.parent = sequence.transform;
-			tween.moveTo = new TweenObject.TweenMoveTo { objectToTween = target, position = position, time = 1f, easeType = iTween.EaseType.linear };
+			tween.moveTo = new TweenObject.TweenMoveTo { objectToTween = target, position = position, time = 1f };
 			return tween;
 		}
 

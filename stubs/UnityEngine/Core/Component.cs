@@ -24,14 +24,14 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Animation animation { get { return gameObject.animation; } }
+        public Camera camera { get { return gameObject.camera; } }
+        public Collider collider { get { return gameObject.collider; } }
         public Light light { get { return GetComponent<Light>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
+        public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
+        public Renderer renderer { get { return gameObject.renderer; } }
+        public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
+        public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
     }
 
     public class Behaviour : Component

@@ -1,5 +1,4 @@
 // Stand-in for Unity's animation: Animator keeps its parameters and the state last played, Animation its states; clips take no time here.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,7 +30,7 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object { }
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
@@ -40,7 +39,6 @@ namespace UnityEngine
 		public bool Play() => true;
 		public bool Play(string animation) => this[animation].enabled = true;
 		public bool IsPlaying(string name) => false;
-		public IEnumerator GetEnumerator() => states.Values.GetEnumerator();
 	}
 
 	public class AnimationState

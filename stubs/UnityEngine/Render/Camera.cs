@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static Camera current => main;
 
 		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+		public CameraClearFlags clearFlags { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
 		public float fieldOfView { get; set; } = 60;
@@ -74,5 +74,5 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
+	public enum CameraClearFlags { SolidColor = 2 }
 }
