@@ -27,7 +27,7 @@ public class GameManager : Manager<GameManager>
 
 	public bool ShowLockerOnLoad { get; set; }
 
-	public ScanInfo ScanInfo { get; private set; } = new ScanInfo();
+	public ScanInfo ScanInfo { get; private set; }
 
 	[Inspect]
 	public bool Pause

@@ -114,14 +114,14 @@ public class VariableContainer
 
     static float[] Parts(object value)
     {
-        if (value is Vector2 v2)
-            return new float[] { v2.x, v2.y };
-        if (value is Vector3 v3)
-            return new float[] { v3.x, v3.y, v3.z };
-        if (value is Vector4 v4)
-            return new float[] { v4.x, v4.y, v4.z, v4.w };
-        if (value is Color c)
-            return new float[] { c.r, c.g, c.b, c.a };
+        if (value is Vector2)
+            return new float[] { ((Vector2)value).x, ((Vector2)value).y };
+        if (value is Vector3)
+            return new float[] { ((Vector3)value).x, ((Vector3)value).y, ((Vector3)value).z };
+        if (value is Vector4)
+            return new float[] { ((Vector4)value).x, ((Vector4)value).y, ((Vector4)value).z, ((Vector4)value).w };
+        if (value is Color)
+            return new float[] { ((Color)value).r, ((Color)value).g, ((Color)value).b, ((Color)value).a };
         return new float[] { Convert.ToSingle(value) };
     }
 }
