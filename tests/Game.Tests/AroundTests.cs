@@ -1,6 +1,6 @@
 /*
- * The jobs around the game: analytics (D1), intro video (D2), the debug build's dispatch menu and keys (D3),
- * logic blocks (D4), tween sequences (D6), data recorder (D7), cannon mini-game (D8), utilities (D9).
+ * The jobs around the game: analytics, intro video, the debug build's dispatch menu and keys, logic blocks, tween
+ * sequences, data recorder, cannon mini-game, utilities. The scene timeline runs in the tutorial's test (MenuTests).
  */
 using System;
 using System.Collections.Generic;

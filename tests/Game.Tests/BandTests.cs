@@ -1,5 +1,5 @@
 /*
- * The band jobs through the simulated band and the firmware server: sync (C1), errors (C2), firmware update (C3) and the band test GUI (C4).
+ * The band jobs through the simulated band and the firmware server: sync, errors, firmware update and the band test GUI.
  */
 using System;
 using System.Linq;

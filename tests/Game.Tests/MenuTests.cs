@@ -1,6 +1,7 @@
 /*
- * The menus around the run (A4-A11): options, me and stats, locker and store, characters,
- * batteries, daily rewards, tutorial and level up, each driven from the start through Flash's calls.
+ * The menus around the run: options, me and stats, locker and store, characters, batteries, daily rewards,
+ * tutorial (its track's Scene runs its clips in order to the end) and level up, each driven from the start
+ * through Flash's calls.
  */
 using System;
 using System.Linq;

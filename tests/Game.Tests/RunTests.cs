@@ -1,5 +1,5 @@
 /*
- * The run (B1-B12): from home through the track of Host.Track (tokens, boost pad, trampoline, crate, tokens, hurdle,
+ * The run: from home through the track of Host.Track (tokens, boost pad, trampoline, crate, tokens, hurdle,
  * target, portal, wall, 50 m apart) to the score screen, driven by Flash's calls and the touch screen.
  */
 using System;

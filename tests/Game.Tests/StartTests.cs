@@ -1,5 +1,5 @@
 /*
- * The start (A1), the profile kept between starts (A2) and the texts that reach Flash (A3).
+ * The start, the profile kept between starts and the texts that reach Flash.
  */
 using System;
 using System.Linq;
