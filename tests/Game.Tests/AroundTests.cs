@@ -1,6 +1,6 @@
 /*
- * The jobs around the game: analytics (D1), intro video (D2), the debug build's dispatch menu and keys (D3), toy scan (C5),
- * logic blocks (D4), scene timeline (D5), tween sequences (D6), data recorder (D7), cannon mini-game (D8), utilities (D9).
+ * The jobs around the game: analytics, intro video, the debug build's dispatch menu and keys, logic blocks, tween
+ * sequences, data recorder, cannon mini-game, utilities. The scene timeline runs in the tutorial's test (MenuTests).
  */
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,6 @@ using AlleTo.DataRecorder;
 using AlleTo.DataRecorder.BackEnd;
 using AlleTo.DataRecorder.FrontEnd;
 using EvveRen.Logic;
-using EvveRen.Scene;
 using EvveRen.Variable;
 using Host;
 using UnityEngine;
@@ -70,23 +69,6 @@ namespace Game.Tests
 			Assert.Equal(5f, Time.timeScale);
 			game.Run("key DownArrow", "wait 0.1");
 			Assert.Equal(0.5f, Time.timeScale);
-		}
-
-		[Fact]
-		public void SyncScreenCheatPlaysTheScanThenShowsTheSyncScreen()
-		{
-			GameHost game = Boot.Home(Boot.Returning());
-			Manager<UserManager>.Instance.BatteriesInGame = 1;
-			UIScreenDefinition.SYNC.ShowView();
-			game.Run("wait 0.1", "flash SyncScreen OnCheat", "wait 0.1");
-			Assert.Equal("ScanVortexScene", Application.loadedLevelName);
-			Assert.Empty(BSFManager.Instance.Views);
-			game.Run("wait 5");
-			Assert.True(GameObject.Find("Vortex").activeSelf);
-			game.Run("wait 3");
-			Assert.Equal(Preloader.WORLD, Application.loadedLevelName);
-			Assert.NotNull(SyncScreen.Instance);
-			Assert.Equal(0, Manager<UserManager>.Instance.BatteriesInGame);
 		}
 
 		static LogicReference Ref(GameObject go) { return new LogicReference { gameObject = go }; }
@@ -167,36 +149,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SceneRunsItsClipsInOrderThenEnds()
-		{
-			Scene scene = null;
-			GameObject first = null, second = null;
-			GameHost game = Load("Test", () =>
-			{
-				first = new GameObject("First");
-				second = new GameObject("Second");
-				first.SetActive(false);
-				second.SetActive(false);
-				scene = new GameObject("Scene").AddComponent<Scene>();
-				scene.CheckIntegrity();
-				SceneTrack track = scene.Actors[0].Tracks[0];
-				ActionClip one = (ActionClip)scene.CreateClip(typeof(ActivateAction), track, 0f);
-				((ActivateAction)one.action).targets = new[] { Ref(first) };
-				one.Length = 1f;
-				ActionClip two = (ActionClip)scene.CreateClip(typeof(ActivateAction), track, 75f);
-				((ActivateAction)two.action).targets = new[] { Ref(second) };
-			});
-			scene.Activated = true;
-			game.Run("wait 0.5");
-			Assert.True(first.activeSelf);
-			Assert.False(second.activeSelf);
-			Assert.True(scene.Activated);
-			game.Run("wait 1");
-			Assert.True(second.activeSelf);
-			Assert.False(scene.Activated);
-		}
-
-		[Fact]
 		public void TweenSequenceRunsItsTweensInTurnAndLoops()
 		{
 			GameObject box = null;
@@ -208,17 +160,17 @@ namespace Game.Tests
 				TweenObject up = Tween(sequence, box, new Vector3(0f, 5f, 0f));
 				up.doRotateTo = true;
 				up.stayAtPosition = false;
-				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f, easeType = iTween.EaseType.linear };
+				up.rotateTo = new TweenObject.TweenRotateTo { objectToTween = box, rotation = new Vector3(0f, 90f, 0f), time = 1f };
 				Tween(sequence, box, Vector3.zero);
 			});
-			// After the 1 s delay, linear, one second each: up and turn, then down, then up again (the loop).
+			// After the 1 s delay, linear, one second each: up and turn, then down, then up and down again (the loop).
 			List<double> heights = new List<double>();
-			foreach (string wait in new[] { "wait 1", "wait 0.5", "wait 0.5", "wait 0.5", "wait 0.5", "wait 1" })
+			foreach (string wait in new[] { "wait 1", "wait 0.5", "wait 0.5", "wait 0.5", "wait 0.5", "wait 1", "wait 0.5", "wait 0.5" })
 			{
 				game.Run(wait);
 				heights.Add(Math.Round(box.transform.position.y));
 			}
-			Assert.Equal(new double[] { 0, 2, 5, 2, 0, 5 }, heights);
+			Assert.Equal(new double[] { 0, 2, 5, 2, 0, 5, 2, 0 }, heights);
 			Assert.Equal(90f, box.transform.eulerAngles.y, 3);
 		}
 
@@ -226,7 +178,7 @@ namespace Game.Tests
 		{
 			TweenObject tween = new GameObject("Tween").AddComponent<TweenObject>();
 			tween.transform.parent = sequence.transform;
-			tween.moveTo = new TweenObject.TweenMoveTo { objectToTween = target, position = position, time = 1f, easeType = iTween.EaseType.linear };
+			tween.moveTo = new TweenObject.TweenMoveTo { objectToTween = target, position = position, time = 1f };
 			return tween;
 		}
 

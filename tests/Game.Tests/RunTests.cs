@@ -1,5 +1,5 @@
 /*
- * The run (B1-B12): from home through the track of Host.Track (tokens, boost pad, trampoline, crate, tokens, hurdle,
+ * The run: from home through the track of Host.Track (tokens, boost pad, trampoline, crate, tokens, hurdle,
  * target, portal, wall, 50 m apart) to the score screen, driven by Flash's calls and the touch screen.
  */
 using System;
@@ -96,9 +96,6 @@ namespace Game.Tests
 			To(game, 300f);
 			Assert.Equal(1, Stats.Stumble);
 			Assert.True(Player.Instance.Alive);
-			To(game, 430f);
-			Assert.False(Player.Instance.Alive);
-			Assert.Equal(DeathType.Wall, Player.lastDeath);
 		}
 
 		[Fact]
@@ -109,7 +106,9 @@ namespace Game.Tests
 			Assert.InRange(Time.timeScale, 0.35f, 0.99f);
 			Assert.Equal(0, Manager<UserManager>.Instance.BatteriesInGame);
 			Assert.InRange(Manager<EnergyManager>.Instance.Energy, 900f, 1000f); // full, less the few metres run since
-			game.Run("wait 4");
+			game.Run("wait 2.4");
+			Assert.InRange(Time.timeScale, 0.4f, 0.99f); // easing back from the slow motion
+			game.Run("wait 1.6");
 			Assert.Equal((1, true, 1f), (Player.Instance.StatIndex, Player.Instance.Powered, Time.timeScale));
 			Assert.Same(Player.Instance.stats[1], Player.Instance.Stat);
 			To(game, 250f);

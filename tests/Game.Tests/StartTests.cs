@@ -1,5 +1,5 @@
 /*
- * The start (A1), the profile kept between starts (A2) and the texts that reach Flash (A3).
+ * The start, the profile kept between starts and the texts that reach Flash.
  */
 using System;
 using System.Linq;
@@ -23,6 +23,7 @@ namespace Game.Tests
 			Assert.True(progress.Length > 40 && progress.Zip(progress.Skip(1), (a, b) => a < b).All(up => up));
 			Assert.Single(Printed("flash> LoadingIntroScreen changeTips "));
 			Assert.Single(Printed("flash> showView HomeScreen "));
+			Assert.Empty(Printed("error> "));
 			UserManager user = Manager<UserManager>.Instance;
 			Assert.Equal(new[] { "flash> HudScreen setUserInfo " + (int)Manager<EnergyManager>.Instance.Energy + " " + Manager<StatsManager>.Instance.BestDistance + " " + user.Sparks + " " + user.BatteriesInGame },
 				Printed("flash> HudScreen setUserInfo "));
