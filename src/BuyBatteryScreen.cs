@@ -42,6 +42,7 @@ public class BuyBatteryScreen : BSFScreen
 	        Manager<UserManager>.Instance.BatteriesInGame++;
 	        
 	        Manager<StatsManager>.Instance.SpendSpark(batteryValue);
+	        Manager<UserManager>.Instance.Save();
 			
 			AudioManager.Play("MenuForward");
 			

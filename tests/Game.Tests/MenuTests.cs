@@ -94,7 +94,8 @@ namespace Game.Tests
 		[Fact]
 		public void BatteryCostsSparksOrSaysThereAreTooFew()
 		{
-			GameHost game = Boot.Home(Boot.Returning());
+			string prefs = Boot.Returning();
+			GameHost game = Boot.Home(prefs);
 			Manager<UserManager>.Instance.Sparks = 300;
 			game.Run("flash HudScreen BatteryButtonClicked", "wait 0.1", "flash BuyBatteryScreen OnOkClicked");
 			Assert.Equal((50, 1), (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame));
@@ -104,6 +105,9 @@ namespace Game.Tests
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt MessageScreen") && l.Contains("Not enough sparks"));
 			game.Run("flash MessageScreen OkButtonClicked", "wait 0.1");
 			Assert.Null(BuyBatteryScreen.Instance);
+
+			Boot.Home(prefs);
+			Assert.Equal((50, 1), (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame));
 		}
 
 		[Fact]
