@@ -99,6 +99,7 @@ public class UnlockScreen : BSFScreen
 
         displayReward = energy;
         Manager<UserManager>.Instance.Sparks += energy;
+        Manager<UserManager>.Instance.Save();
         totalrewards += displayReward;
         if (displayReward > 0)
         {

@@ -30,9 +30,9 @@ namespace Game.Tests
 		static string Gui() { return Last("gui> "); }
 
 		// From home through the search (the list kept past the scan's end), the pick and the absorb of a band with 150 activity and 2 full cells, to the unlock screen.
-		static GameHost Absorb(long firmwareAge)
+		static GameHost Absorb(long firmwareAge, string prefs = null)
 		{
-			GameHost game = Boot.Home(Boot.Returning());
+			GameHost game = Boot.Home(prefs ?? Boot.Returning());
 			Band band = Bands.Add(Name, 150, 2);
 			band.FirmwareVersion -= firmwareAge;
 			game.Run("flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1), "flash BandResultLargeScreen OnBandSelected " + Name, "wait 2");
@@ -45,7 +45,8 @@ namespace Game.Tests
 		[Fact]
 		public void SyncAddsTheBandsEnergyAndLeavesItErasedAndSynced()
 		{
-			GameHost game = Absorb(0);
+			string prefs = Boot.Returning();
+			GameHost game = Absorb(0, prefs);
 			float energy = Manager<EnergyManager>.Instance.Energy;
 			game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
 			Band band = Bands.Get(Name);
@@ -56,6 +57,10 @@ namespace Game.Tests
 			Assert.Equal(1, Manager<StatsManager>.Instance.ScanBand);
 			Until(game, () => Last("flash> showView").StartsWith("flash> showView HomeScreen"), 900);
 			Assert.StartsWith("flash> showView HomeScreen", Last("flash> showView"));
+
+			(int, int, float) synced = (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame, Manager<EnergyManager>.Instance.Energy);
+			Boot.Home(prefs);
+			Assert.Equal(synced, (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame, Manager<EnergyManager>.Instance.Energy));
 		}
 
 		[Fact]
