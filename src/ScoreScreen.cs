@@ -339,6 +339,7 @@ public class ScoreScreen : BSFScreen, IUpdatable
 		Manager<PlayerLevelManager>.Instance.AddExperience(valueToIncrement);
 		this.AnimateScore(0);
 		scoreBooster.currentState.quantity--;
+		Manager<InventoryManager>.Instance.SaveStates();
 	}
 
 	#endregion

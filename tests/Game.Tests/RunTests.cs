@@ -209,12 +209,15 @@ namespace Game.Tests
 		[Fact]
 		public void ScoreScreenButtonsLeadOn()
 		{
-			GameHost game = Run();
+			string prefs = Boot.Returning();
+			GameHost game = Run(prefs);
 			To(game, 430f);
 			game.Run("wait 3", "flash ScoreScreen StatsButtonClicked", "wait 0.1");
 			Assert.Single(Printed("showPrompt StatsScreen "));
 			Assert.Single(Printed("StatsScreen setStat SingleStatData{label:Game overs, value:1}")); // the stats after this run
 			BoosterBase.data.currentState.quantity = 1;
+			Manager<InventoryManager>.Instance.SaveStates();
+			Guid booster = BoosterBase.data.ID;
 			Assert.Equal(0, Manager<PlayerLevelManager>.Instance.PlayerLevel);
 			game.Run("flash ScoreScreen UseScoreBooster", "flash ScoreScreen OnRetry", "wait 2");
 			Assert.Equal((0, 1), (BoosterBase.data.currentState.quantity, Manager<PlayerLevelManager>.Instance.PlayerLevel));
@@ -228,6 +231,9 @@ namespace Game.Tests
 			game.Run("wait 3", "flash ScoreScreen OnHomeClick", "wait 1");
 			Assert.Equal((typeof(PlayerSpawnState), 3), (Player.Instance.CurrentState, Stats.GameOver));
 			Assert.Contains("HomeScreen", BSFManager.Instance.Views.Values);
+
+			Boot.Home(prefs);
+			Assert.Equal(0, Manager<InventoryManager>.Instance.GetItem(booster.ToString()).currentState.quantity);
 		}
 
 		[Fact]
