@@ -75,6 +75,7 @@ public class StoreScreen : BSFScreen
     {
         _abortCoroutine = true;
         Universe.Instance.StopCoroutine(loadItemCoroutine);
+        Manager<UserManager>.Instance.OnSparksChanged -= OnMoneyChanged;
         base.Dispose();
     }
 
@@ -87,6 +88,8 @@ public class StoreScreen : BSFScreen
     public override void OnInit(Scaleform.Value movie, int instanceId)
     {
         base.OnInit(movie, instanceId);
+
+        Manager<UserManager>.Instance.OnSparksChanged += OnMoneyChanged;
 
         if (_category != null)
             ShowFlashInventory();

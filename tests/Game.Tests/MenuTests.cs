@@ -67,6 +67,7 @@ namespace Game.Tests
 			Assert.True(Shown("EquipScreen setItem None hats false"));
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> StoreScreen addItem StoreItem{id:" + Items.HAT + ", currency:0, value:100,"));
 			Assert.Equal(900, Manager<UserManager>.Instance.Sparks);
+			Assert.True(Shown("StoreScreen setCurrencies 900"));
 			Assert.Contains(Player.Instance.FindBone("Head").GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Cap"));
 
 			Boot.Home(prefs);
