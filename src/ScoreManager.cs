@@ -67,6 +67,9 @@ public class ScoreManager : Manager<ScoreManager>
 
 	private void FinishRun(object sender, bool isFinish)
 	{
+		UserManager.Instance.OnSparksChanged -= new IntEventHandler(OnSparksChanged);
+		EnergyManager.Instance.OnChanged -= new FloatEventHandler(OnEnergyChanged);
+
 		if (isFinish)
 		{
 			score = 0;
@@ -86,9 +89,6 @@ public class ScoreManager : Manager<ScoreManager>
 			firstFinish = true;
 			AddExperienceAnimation();
 		}
-
-		UserManager.Instance.OnSparksChanged -= new IntEventHandler(OnSparksChanged);
-		EnergyManager.Instance.OnChanged -= new FloatEventHandler(OnEnergyChanged);
 	}
 
 	public void ApplyBooster(float booster)

@@ -148,14 +148,16 @@ namespace Game.Tests
 			game.Run("flash ScoreScreen OnRetry", "wait 28");
 			ScoreManager score = Manager<ScoreManager>.Instance;
 			experience += ScoreManager.scoreForScreen;
-			sparks += ScoreManager.scoreForScreen - (int)score.Distance - (int)score.Energy; // this run's sparks (sparkValue 1)
+			int runSparks = ScoreManager.scoreForScreen - (int)score.Distance - (int)score.Energy; // this run's sparks (sparkValue 1)
+			sparks += runSparks;
 			LevelCap[] caps = Manager<PlayerLevelManager>.Instance.levels;
 			int level = caps.Count(c => c.experienceUnlock <= experience) - 1;
 			PlayerAbility gained = caps[level].unlockAbility;
 			game.Run("flash ScoreScreen AskForPreCoreAnimation", "flash ScoreScreen MakeAllUpdate False", "wait 0.1",
 				"flash PlayerLevelUpScreen OkButtonClicked", "wait 0.1", "flash NewAbilityScreen GetTrad " + gained, "flash NewAbilityScreen OkButtonClicked", "wait 0.1");
 			PlayerLevelManager levels = Manager<PlayerLevelManager>.Instance;
-			Assert.Equal(2, Boot.Printed.Count(l => l.Contains("\"Summary-Death-Cause\":\"Wall\"")));
+			string[] data = Boot.Printed.Last(l => l.StartsWith("flash> ScoreScreen SetScoreData ")).Split(' ');
+			Assert.Equal(runSparks.ToString(), data[6]); // after the title "Good run!" and the sparks held before
 			Assert.Equal((level, caps.Take(level + 1).Aggregate(PlayerAbility.None, (a, c) => a | c.unlockAbility), sparks + caps[level].reward.sparks),
 				(levels.PlayerLevel, levels.abilities, Manager<UserManager>.Instance.Sparks));
 			Assert.True(Shown("PlayerLevelUpScreen SetLevelUpData 0 " + caps[level].reward.sparks + "  " + gained + " 0"));
