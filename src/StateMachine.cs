@@ -1,7 +1,7 @@
 /*
  * Runs one State at a time for its owner. A switch sets NextState, runs the old state's Destructor,
  * makes it PreviousState and runs the new state's Constructor; a state may switch again from there.
- * SwitchState is ignored while Locked, ForceSwitchState is not.
+ * SwitchState is ignored while Locked; ForceSwitchState is not, and ends the lock.
  */
 using System;
 
@@ -27,6 +27,7 @@ public class StateMachine
 
 	public void ForceSwitchState(State state)
 	{
+		Locked = false;
 		NextState = state;
 		State old = CurrentState;
 		if (old != null)

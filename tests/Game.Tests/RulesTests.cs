@@ -77,7 +77,6 @@ namespace Game.Tests
 			m.SwitchState(c);
 			Assert.Same(b, m.CurrentState);
 			m.ForceSwitchState(c);
-			m.Locked = false;
 			m.SwitchState(m.PreviousState);
 			e.then = f;
 			m.SwitchState(e);

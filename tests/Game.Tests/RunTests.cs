@@ -255,6 +255,8 @@ namespace Game.Tests
 			game.Run("wait 1");
 			Assert.Equal((typeof(PlayerHeadStartState), 1, 0), (Player.Instance.CurrentState, Stats.Comet, Manager<UserManager>.Instance.BatteriesInGame));
 			Assert.InRange(Player.Instance.transform.position.z - z, 55f, 65f);
+			game.Run("wait 9"); // through the trampoline the head start meets
+			Assert.True(Player.Instance.Alive && Player.Instance.transform.position.z > 300f);
 		}
 
 		[Fact]
