@@ -28,11 +28,11 @@ namespace Game.Tests
 		// What the band test GUI shows, its console included.
 		static string Gui() { return Last("gui> "); }
 
-		// From home, after the commands given, through the search (the list kept past the scan's end), the pick and the absorb
-		// of a band with 150 activity and 2 full cells, to the unlock screen.
-		static GameHost Absorb(params string[] before)
+		// From home on the profile prefs, after the commands given, through the search (the list kept past the scan's end), the pick
+		// and the absorb of a band with 150 activity and 2 full cells, to the unlock screen.
+		static GameHost Absorb(string prefs, params string[] before)
 		{
-			GameHost game = Boot.Home(Boot.Returning());
+			GameHost game = Boot.Home(prefs);
 			game.Run(before);
 			game.Run("band " + Name + " 150 2", "flash HomeScreen AbsorbButtonClicked", "wait " + (BluetoothClientBridge.ScanTime + 1), "flash BandResultLargeScreen OnBandSelected " + Name, "wait 2");
 			Until(game, () => ZenvivelBTClientManager.Instance.NeedsUpdate || before.Length == 0);
@@ -44,7 +44,8 @@ namespace Game.Tests
 		[Fact]
 		public void SyncAddsTheBandsEnergyAndLeavesItErasedAndSynced()
 		{
-			GameHost game = Absorb();
+			string prefs = Boot.Returning();
+			GameHost game = Absorb(prefs);
 			float energy = Manager<EnergyManager>.Instance.Energy;
 			game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
 			Band band = Bands.Get(Name);
@@ -55,6 +56,10 @@ namespace Game.Tests
 			Assert.Equal(1, Manager<StatsManager>.Instance.ScanBand);
 			Until(game, () => Last("flash> showView").StartsWith("flash> showView HomeScreen"), 900);
 			Assert.StartsWith("flash> showView HomeScreen", Last("flash> showView"));
+
+			(int, int, float) synced = (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame, Manager<EnergyManager>.Instance.Energy);
+			Boot.Home(prefs);
+			Assert.Equal(synced, (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame, Manager<EnergyManager>.Instance.Energy));
 		}
 
 		[Fact]
@@ -80,7 +85,7 @@ namespace Game.Tests
 				GameHost game = null;
 				try
 				{
-					game = Absorb("firmware " + (latest + 1000) + corrupt);
+					game = Absorb(Boot.Returning(), "firmware " + (latest + 1000) + corrupt);
 					Band band = Bands.Get(Name);
 					game.Run("flash UnlockScreen SetUnlocks 0 1 2150 0 1000");
 					Until(game, () => Last("flash> showPrompt BandUpdate") != null, 900);

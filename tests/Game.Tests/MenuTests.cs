@@ -68,6 +68,7 @@ namespace Game.Tests
 			Assert.True(Shown("EquipScreen setItem None hats false"));
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> StoreScreen addItem StoreItem{id:" + Items.HAT + ", currency:0, value:100,"));
 			Assert.Equal(900, Manager<UserManager>.Instance.Sparks);
+			Assert.True(Shown("StoreScreen setCurrencies 900"));
 			Assert.Contains(Player.Instance.FindBone("Head").GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Cap"));
 
 			Boot.Home(prefs);
@@ -95,7 +96,8 @@ namespace Game.Tests
 		[Fact]
 		public void BatteryCostsSparksOrSaysThereAreTooFew()
 		{
-			GameHost game = Boot.Home(Boot.Returning());
+			string prefs = Boot.Returning();
+			GameHost game = Boot.Home(prefs);
 			Manager<UserManager>.Instance.Sparks = 300;
 			game.Run("flash HudScreen BatteryButtonClicked", "wait 0.1", "flash BuyBatteryScreen OnOkClicked");
 			Assert.Equal((50, 1), (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame));
@@ -105,6 +107,9 @@ namespace Game.Tests
 			Assert.Contains(Boot.Printed, l => l.StartsWith("flash> showPrompt MessageScreen") && l.Contains("Not enough sparks"));
 			game.Run("flash MessageScreen OkButtonClicked", "wait 0.1");
 			Assert.Null(BuyBatteryScreen.Instance);
+
+			Boot.Home(prefs);
+			Assert.Equal((50, 1), (Manager<UserManager>.Instance.Sparks, Manager<UserManager>.Instance.BatteriesInGame));
 		}
 
 		[Fact]
@@ -144,14 +149,16 @@ namespace Game.Tests
 			game.Run("flash ScoreScreen OnRetry", "wait 28");
 			ScoreManager score = Manager<ScoreManager>.Instance;
 			experience += ScoreManager.scoreForScreen;
-			sparks += ScoreManager.scoreForScreen - (int)score.Distance - (int)score.Energy; // this run's sparks (sparkValue 1)
+			int runSparks = ScoreManager.scoreForScreen - (int)score.Distance - (int)score.Energy; // this run's sparks (sparkValue 1)
+			sparks += runSparks;
 			LevelCap[] caps = Manager<PlayerLevelManager>.Instance.levels;
 			int level = caps.Count(c => c.experienceUnlock <= experience) - 1;
 			PlayerAbility gained = caps[level].unlockAbility;
 			game.Run("flash ScoreScreen AskForPreCoreAnimation", "flash ScoreScreen MakeAllUpdate False", "wait 0.1",
 				"flash PlayerLevelUpScreen OkButtonClicked", "wait 0.1", "flash NewAbilityScreen GetTrad " + gained, "flash NewAbilityScreen OkButtonClicked", "wait 0.1");
 			PlayerLevelManager levels = Manager<PlayerLevelManager>.Instance;
-			Assert.Equal(2, Boot.Printed.Count(l => l.Contains("\"Summary-Death-Cause\":\"Wall\"")));
+			string[] data = Boot.Printed.Last(l => l.StartsWith("flash> ScoreScreen SetScoreData ")).Split(' ');
+			Assert.Equal(runSparks.ToString(), data[6]); // after the title "Good run!" and the sparks held before
 			Assert.Equal((level, caps.Take(level + 1).Aggregate(PlayerAbility.None, (a, c) => a | c.unlockAbility), sparks + caps[level].reward.sparks),
 				(levels.PlayerLevel, levels.abilities, Manager<UserManager>.Instance.Sparks));
 			Assert.True(Shown("PlayerLevelUpScreen SetLevelUpData 0 " + caps[level].reward.sparks + "  " + gained + " 0"));
