@@ -20,6 +20,7 @@ namespace Host
 			camera.AddComponent<Camera>();
 			camera.AddComponent<RenderCamFX>().skyCam = camera.camera;
 			GameObject player = new GameObject("Player");
+			player.tag = "Player";
 			player.layer = Track.PlayerLayer;
 			player.AddComponent<CapsuleCollider>().center = Vector3.up;
 			Player p = player.AddComponent<Player>();

@@ -101,58 +101,49 @@ namespace Game.Tests
 		[Fact]
 		public void LogicSwitchAndTriggerRunTheirActionsOnBoundVariablesAndZones()
 		{
-			Camera camera = null;
-			GameObject door = null, gate = null, player = null;
-			GameHost game = Load("Test", () =>
-			{
-				camera = new GameObject("Camera").AddComponent<Camera>();
-				door = new GameObject("Door");
-				door.SetActive(false);
-				gate = new GameObject("Gate");
-				gate.SetActive(false);
-				VariableBehaviour fov = new GameObject("Fov").AddComponent<VariableBehaviour>();
-				fov.Container = new VariableContainer();
-				fov.Type = VariableType.Float;
-				fov.GameObjectBinding = camera.gameObject;
-				fov.ComponentBinding = camera;
-				fov.PropertyBinding = "fieldOfView";
-				// Over 90 degrees: open the door and set the field of view back to 60.
-				LogicSwitch logic = new GameObject("Switch").AddComponent<LogicSwitch>();
-				CompareVariableCondition wide = logic.gameObject.AddComponent<CompareVariableCondition>();
-				wide.Variable = fov;
-				wide.Condition = VariableCompare.Bigger;
-				wide.Reference = VariableReference.Value;
-				wide.Container = Value(VariableType.Float, 90f);
-				ActivateAction open = logic.gameObject.AddComponent<ActivateAction>();
-				open.targets = new[] { Ref(door) };
-				ModifyVariableAction back = logic.gameObject.AddComponent<ModifyVariableAction>();
-				back.Target = fov;
-				back.Reference1 = VariableReference.Value;
-				back.Container1 = Value(VariableType.Float, 60f);
-				logic.condition = wide;
-				logic.onTrue = new LogicAction[] { open, back };
-				// A zone that opens the gate when the player enters it.
-				GameObject zone = new GameObject("Zone");
-				zone.transform.position = new Vector3(0f, 0f, 10f);
-				zone.AddComponent<BoxCollider>().isTrigger = true;
-				ActivateAction pass = zone.AddComponent<ActivateAction>();
-				pass.targets = new[] { Ref(gate) };
-				zone.AddComponent<Trigger>().onEnter = pass;
-				player = new GameObject("Runner");
-				// The same zone as a LogicSwitch's trigger condition: the player inside it opens the door.
-				zone.AddComponent<EvveRen.EventRouter>();
-				LogicSwitch inside = new GameObject("Inside").AddComponent<LogicSwitch>();
-				TriggerCondition entered = inside.gameObject.AddComponent<TriggerCondition>();
-				entered.target = Ref(player);
-				entered.trigger = Ref(zone);
-				ActivateAction enter = inside.gameObject.AddComponent<ActivateAction>();
-				enter.targets = new[] { Ref(door) };
-				inside.condition = entered;
-				inside.onTrue = new LogicAction[] { enter };
-				player.tag = "Player";
-				player.AddComponent<BoxCollider>();
-				player.AddComponent<Rigidbody>().useGravity = false;
-			});
+			GameHost game = Boot.Home(Boot.Returning());
+			Camera camera = new GameObject("Camera").AddComponent<Camera>();
+			GameObject door = new GameObject("Door"), gate = new GameObject("Gate");
+			door.SetActive(false);
+			gate.SetActive(false);
+			VariableBehaviour fov = new GameObject("Fov").AddComponent<VariableBehaviour>();
+			fov.Container = new VariableContainer();
+			fov.Type = VariableType.Float;
+			fov.GameObjectBinding = camera.gameObject;
+			fov.ComponentBinding = camera;
+			fov.PropertyBinding = "fieldOfView";
+			// Over 90 degrees: open the door and set the field of view back to 60.
+			LogicSwitch logic = new GameObject("Switch").AddComponent<LogicSwitch>();
+			CompareVariableCondition wide = logic.gameObject.AddComponent<CompareVariableCondition>();
+			wide.Variable = fov;
+			wide.Condition = VariableCompare.Bigger;
+			wide.Reference = VariableReference.Value;
+			wide.Container = Value(VariableType.Float, 90f);
+			ActivateAction open = logic.gameObject.AddComponent<ActivateAction>();
+			open.targets = new[] { Ref(door) };
+			ModifyVariableAction back = logic.gameObject.AddComponent<ModifyVariableAction>();
+			back.Target = fov;
+			back.Reference1 = VariableReference.Value;
+			back.Container1 = Value(VariableType.Float, 60f);
+			logic.condition = wide;
+			logic.onTrue = new LogicAction[] { open, back };
+			// A zone on the track that opens the gate when the Player enters it.
+			GameObject zone = new GameObject("Zone");
+			zone.transform.position = new Vector3(0f, 0f, 10f);
+			zone.AddComponent<BoxCollider>().isTrigger = true;
+			ActivateAction pass = zone.AddComponent<ActivateAction>();
+			pass.targets = new[] { Ref(gate) };
+			zone.AddComponent<Trigger>().onEnter = pass;
+			// The same zone as a LogicSwitch's trigger condition: the player inside it opens the door.
+			zone.AddComponent<EvveRen.EventRouter>();
+			LogicSwitch inside = new GameObject("Inside").AddComponent<LogicSwitch>();
+			TriggerCondition entered = inside.gameObject.AddComponent<TriggerCondition>();
+			entered.target = Ref(Player.Instance.gameObject);
+			entered.trigger = Ref(zone);
+			ActivateAction enter = inside.gameObject.AddComponent<ActivateAction>();
+			enter.targets = new[] { Ref(door) };
+			inside.condition = entered;
+			inside.onTrue = new LogicAction[] { enter };
 			game.Run("wait 0.5");
 			Assert.False(door.activeSelf);
 			camera.fieldOfView = 100f;
@@ -161,8 +152,7 @@ namespace Game.Tests
 			Assert.Equal(60f, camera.fieldOfView);
 			Assert.False(gate.activeSelf);
 			door.SetActive(false);
-			player.transform.position = new Vector3(0f, 0f, 10f);
-			game.Run("wait 0.2");
+			game.Run("flash HomeScreen RunButtonClicked", "wait 1");
 			Assert.True(gate.activeSelf && door.activeSelf);
 		}
 
