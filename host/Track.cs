@@ -28,7 +28,13 @@ namespace Host
 				AddToken(tokens, new Vector3(0f, 0f, 10f + 5f * i), fx);
 			}
 			Box(Pattern("Boost", patterns), "Pad", new Vector3(0f, 0.25f, 25f), new Vector3(Width, 0.5f, 2f), true).tag = "Boost";
-			Box(Pattern("Trampoline", patterns), "Pad", new Vector3(0f, 0.25f, 25f), new Vector3(Width, 0.5f, 2f), true).AddComponent<Trampoline>().followRoad = true;
+			// With the Player's counter-gravity of 5, a rise of 20 m/s under a gravity of 10 tops near 4 m (a swipe-up jump: 2 m),
+			// at the run's top speed of 30 m/s.
+			Trampoline trampoline = Box(Pattern("Trampoline", patterns), "Pad", new Vector3(0f, 0.25f, 25f), new Vector3(Width, 0.5f, 2f), true).AddComponent<Trampoline>();
+			trampoline.followRoad = true;
+			trampoline.impulse = 20f;
+			trampoline.speed = 30f;
+			trampoline.gravity = 10f;
 			Obstacle(Pattern("Crate", patterns), Vector3.one, ObstacleStrength.Weak);
 			Obstacle(Pattern("Hurdle", patterns), new Vector3(2f * Lane, 1f, 1f), ObstacleStrength.Strong);
 			Box(Pattern("Target", patterns), "Target", new Vector3(0f, 3f, 45f), Vector3.one, true).AddComponent<Targetable>();
