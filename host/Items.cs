@@ -1,5 +1,5 @@
 /*
- * The inventory under Resources "Inventory/" (characters, hats, skills, projectiles, jumps, boosters) and the time-limited bonuses, plainest form, blank icons.
+ * The inventory under Resources "Inventory/" (characters, hats, skills, pets, projectiles, jumps, boosters) and the time-limited bonuses, plainest form, blank icons.
  */
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,9 @@ namespace Host
 		public const string BOY = "00000000-0000-0000-0000-00000000c001", GIRL = "00000000-0000-0000-0000-00000000c002",
 			HAT = "00000000-0000-0000-0000-0000000000a1", SKILL = "00000000-0000-0000-0000-0000000000a2",
 			PROJECTILE = "00000000-0000-0000-0000-0000000000a3", JUMP = "00000000-0000-0000-0000-0000000000a4",
-			BOOSTER = "00000000-0000-0000-0000-0000000000a5", HEADSTART = "00000000-0000-0000-0000-0000000000a6";
+			BOOSTER = "00000000-0000-0000-0000-0000000000a5", HEADSTART = "00000000-0000-0000-0000-0000000000a6",
+			FAKIR = "00000000-0000-0000-0000-0000000000a7", DRAGON = "00000000-0000-0000-0000-0000000000b1",
+			FANBOT = "00000000-0000-0000-0000-0000000000b2", MUSHROOM = "00000000-0000-0000-0000-0000000000b3";
 
 		public static void Register()
 		{
@@ -32,6 +34,22 @@ namespace Host
 			GameObject skill = Assets.Prefab("MagnetSkill");
 			skill.AddComponent<MagnetPlayerSkill>().magnet = magnet;
 			Item(new MiscSkillData { subtype = Text("Misc") }, "MagnetSkill", SKILL, 300, 2, Part(skill, ItemAttachment.Head));
+
+			// The fakir floor that FanBotPet looks up by the item's name: a box under the player, its behaviour on the first child.
+			GameObject floor = Assets.Prefab("FakirFloor"), fakir = Assets.Prefab("FakirStepsSkill");
+			floor.tag = "FakirFloor";
+			floor.AddComponent<BoxCollider>();
+			Child(floor, "Behavior").AddComponent<FakirFloorBehavior>();
+			fakir.AddComponent<FakirStepsSkill>().prefab = floor;
+			Item(new MiscSkillData { subtype = Text("Misc") }, "FakirStepsSkill", FAKIR, 300, 0, Part(fakir, ItemAttachment.Head));
+
+			Pet<DragonPet>("DragonPet", DRAGON).explosionSize = 10f;
+			FanBotPet fan = Pet<FanBotPet>("FanBotPet", FANBOT);
+			fan.skillTimeLength = 2f;
+			FlyingMushroomPet mushroom = Pet<FlyingMushroomPet>("FlyingMushroomPet", MUSHROOM);
+			mushroom.slowTimeFactor = 0.5f;
+			mushroom.skillTimeLength = 2f;
+			mushroom.timeChangeRate = 1f;
 
 			GameObject ball = Assets.Prefab("Ball");
 			ball.AddComponent<SphereCollider>().isTrigger = true;
@@ -70,6 +88,21 @@ namespace Host
 		{
 			BoosterData b = Item(new BoosterData(), name, id, 50, 0, Part(prefab, ItemAttachment.Head));
 			b.defaultState.owned = b.defaultState.equiped = true;
+		}
+
+		// A pet is a skill that floats above the player's head; a touch on its box reaches its OnMouseDown.
+		static T Pet<T>(string name, string id) where T : BasePet
+		{
+			GameObject prefab = Assets.Prefab(name);
+			BoxCollider box = prefab.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, 3f, 0f);
+			box.isTrigger = true;
+			prefab.AddComponent<Rigidbody>().isKinematic = true;
+			T pet = prefab.AddComponent<T>();
+			pet.cooldownTime = 5f;
+			pet.canRepeat = true;
+			Item(new MiscSkillData { subtype = Text("Misc") }, name, id, 300, 0, Part(prefab, ItemAttachment.Head));
+			return pet;
 		}
 
 		static T Item<T>(T item, string name, string id, int cost, int level, SubItemData part = null) where T : ItemData

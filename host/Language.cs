@@ -31,7 +31,7 @@ namespace Host
 			"UI_BandErrorScreen", "tloc_notFound=No band found|tloc_deviceDisconnected=The band disconnected|tloc_failedConnect=Could not connect|tloc_bandError=Band error|tloc_bluetoothError=Bluetooth error|tloc_unexpectedError=Unexpected error",
 			"UI_BandResultLargeScreen", "tloc_connecting=Connecting",
 			"Time", "day=day|days=days|hour=hour|hours=hours|minute=minute|minutes=minutes|second=second|seconds=seconds",
-			"Items", "Cap=Cap|CapDescription=A plain cap.|MagnetSkill=Magnet|MagnetSkillDescription=Pulls sparks to you.|Basketball=Basketball|BasketballDescription=Throw it at targets.|NinjaHop=Ninja hop|NinjaHopDescription=Hop again in the air.|ExtraLife=Extra life|ExtraLifeDescription=Run on after a crash.|HeadStart=Head start|HeadStartDescription=Fly ahead at the start.|Misc=Misc",
+			"Items", "Cap=Cap|CapDescription=A plain cap.|MagnetSkill=Magnet|MagnetSkillDescription=Pulls sparks to you.|Basketball=Basketball|BasketballDescription=Throw it at targets.|NinjaHop=Ninja hop|NinjaHopDescription=Hop again in the air.|ExtraLife=Extra life|ExtraLifeDescription=Run on after a crash.|HeadStart=Head start|HeadStartDescription=Fly ahead at the start.|Misc=Misc|FakirStepsSkill=Fakir steps|FakirStepsSkillDescription=A floor under your feet.|DragonPet=Dragon|DragonPetDescription=Tap it to blast what is near you.|FanBotPet=Fan bot|FanBotPetDescription=Tap it for a boost you can't be hurt in.|FlyingMushroomPet=Flying mushroom|FlyingMushroomPetDescription=Tap it to slow time.",
 			"Tutorial_Crate", "Tuto4_PowerGo=Power mode, go!|Tuto1_Jump=Swipe up to jump!|Tuto1_Great=Great!|Tuto2_EnergyCell=Energy cell\rTap the battery for power mode.",
 		};
 

@@ -18,7 +18,9 @@ namespace Host
 			BandScenes.Reward();
 			GameObject camera = new GameObject("PlayerCamera");
 			camera.AddComponent<Camera>();
+			camera.tag = "MainCamera";
 			camera.AddComponent<RenderCamFX>().skyCam = camera.camera;
+			camera.AddComponent<CameraMouseDown>();
 			GameObject player = new GameObject("Player");
 			player.tag = "Player";
 			player.layer = Track.PlayerLayer;

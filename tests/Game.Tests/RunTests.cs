@@ -31,6 +31,25 @@ namespace Game.Tests
 			}
 		}
 
+		// Home with the pet equipped (its cooldown runs from then), the run up to z, and a touch on the pet.
+		static GameHost PetRun(string pet, float z)
+		{
+			GameHost game = Boot.Home(Boot.Returning());
+			Manager<InventoryManager>.Instance.EquipItem(pet);
+			game.Run("wait 2", "flash HomeScreen RunButtonClicked");
+			To(game, z);
+			TouchPet(game);
+			return game;
+		}
+
+		// A tap where the pet's box shows on the screen.
+		static void TouchPet(GameHost game)
+		{
+			BoxCollider box = (BoxCollider)UnityEngine.Object.FindObjectsOfType<BasePet>().Single().collider;
+			Vector3 spot = Camera.main.WorldToViewportPoint(box.transform.TransformPoint(box.center));
+			game.Run("tap " + (int)(spot.x * Screen.width) + " " + (int)(spot.y * Screen.height), "wait 0.1");
+		}
+
 		static string[] Printed(string start)
 		{
 			lock (Boot.Printed) { return Boot.Printed.Where(l => l.StartsWith("flash> " + start)).ToArray(); }
@@ -231,7 +250,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EquippedMagnetDoubleJumpAndHeadStartAct()
+		public void EquippedMagnetDoubleJumpHeadStartAndPetsAct()
 		{
 			GameHost game = Boot.Home(Boot.Returning());
 			Manager<InventoryManager>.Instance.EquipItem(Items.SKILL);
@@ -249,6 +268,19 @@ namespace Game.Tests
 			game.Run("wait 1");
 			Assert.Equal((typeof(PlayerHeadStartState), 1, 0), (Player.Instance.CurrentState, Stats.Comet, Manager<UserManager>.Instance.BatteriesInGame));
 			Assert.InRange(Player.Instance.transform.position.z - z, 55f, 65f);
+
+			// A touched pet uses its skill (a blast, a boost without harm, slow motion); a second touch inside its cooldown does nothing.
+			game = PetRun(Items.DRAGON, 165f);
+			Obstacle[] obstacles = UnityEngine.Object.FindObjectsOfType<Obstacle>();
+			bool crate = obstacles.Single(o => o.strength == ObstacleStrength.Weak).Destroyed;
+			To(game, 265f);
+			TouchPet(game);
+			Assert.Equal((true, false), (crate, obstacles.Single(o => o.strength == ObstacleStrength.Strong).Destroyed));
+			game = PetRun(Items.FANBOT, 200f);
+			TouchPet(game);
+			Assert.Equal((true, true, 2), (Player.Instance.Boosted, Manager<GameManager>.Instance.invincible, Stats.Boost)); // the pad's boost and the pet's
+			PetRun(Items.MUSHROOM, 200f);
+			Assert.InRange(Time.timeScale, 0.5f, 0.99f);
 		}
 
 		[Fact]
