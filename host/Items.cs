@@ -83,7 +83,7 @@ namespace Host
 			return c;
 		}
 
-		// ScoreScreen reads BoosterBase.data, which only a spawned booster sets: boosters start owned and equipped.
+		// A booster's default item state: owned and equipped.
 		static void Booster(string name, string id, GameObject prefab)
 		{
 			BoosterData b = Item(new BoosterData(), name, id, 50, 0, Part(prefab, ItemAttachment.Head));
