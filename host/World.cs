@@ -31,6 +31,7 @@ namespace Host
 			p.counterGravity = 5f;
 			p.energyDistance = 3f;
 			p.cameraBehaviour = camera.AddComponent<CameraBehaviour>();
+			p.cameraBehaviour.Default = p.airCamera = Follow(camera, player);
 			foreach (string spawner in new[] { "PlayerSpawner", "PlayerTutorialSpawner", "PlayerRespawn" })
 				new GameObject(spawner);
 			MenuCamera menu = new GameObject("MenuCamera").AddComponent<MenuCamera>();
@@ -41,6 +42,22 @@ namespace Host
 			sky.EarthTransform = sky.SpaceTransform = sky.EarthRoot = sky.SkyCamera = sky.VisualEarth = sky.transform;
 			sky.Boreal = new GameObject("Boreal");
 			sky.Earth = new GameObject("Earth");
+		}
+
+		// The run's camera context: 6 m behind and 3 m above the player, looking ahead 15 degrees down.
+		static CameraContext Follow(GameObject camera, GameObject player)
+		{
+			CameraGameObjectTarget spot = camera.AddComponent<CameraGameObjectTarget>();
+			spot.Target = player;
+			spot.Offset = new Vector3(0f, 3f, -6f);
+			CameraGameObjectTarget look = camera.AddComponent<CameraGameObjectTarget>();
+			look.Target = player;
+			look.Offset = new Vector3(15f, 0f, 0f);
+			CameraReferencePositionner positionner = camera.AddComponent<CameraReferencePositionner>();
+			positionner.target = spot;
+			CameraReferenceOrienter orienter = camera.AddComponent<CameraReferenceOrienter>();
+			orienter.Target = look;
+			return new CameraContext { PositionnerA = positionner, OrienterA = orienter };
 		}
 
 		// An intro camera scene of one checkpoint and no clips: it ends as soon as it starts.

@@ -42,12 +42,10 @@ namespace Game.Tests
 			return game;
 		}
 
-		// A tap where the pet's box shows on the screen.
+		// A tap where an equipped pet shows in a run, the camera following the player.
 		static void TouchPet(GameHost game)
 		{
-			BoxCollider box = (BoxCollider)UnityEngine.Object.FindObjectsOfType<BasePet>().Single().collider;
-			Vector3 spot = Camera.main.WorldToViewportPoint(box.transform.TransformPoint(box.center));
-			game.Run("tap " + (int)(spot.x * Screen.width) + " " + (int)(spot.y * Screen.height), "wait 0.1");
+			game.Run("tap 320 832", "wait 0.1");
 		}
 
 		static string[] Printed(string start)
@@ -68,6 +66,9 @@ namespace Game.Tests
 			Assert.Single(Printed("showPrompt IngameHudScreen "));
 			int[] distances = Printed("IngameHudScreen setDistance ").Select(l => int.Parse(l.Split(' ').Last())).Where(d => d > 0).ToArray();
 			Assert.True(distances.Last() > 20 && distances.Zip(distances.Skip(1), (a, b) => a <= b).All(up => up));
+			Assert.True(Camera.main.transform.position - Player.Instance.transform.position == new Vector3(0f, 3f, -6f));
+			game.Run("flash IngameHudScreen PauseButtonClicked", "wait 0.5", "flash PauseScreen ResumeButtonClicked", "flash IngameHudScreen ResumeGame", "wait 1");
+			Assert.True(Camera.main.transform.position - Player.Instance.transform.position == new Vector3(0f, 3f, -6f));
 			To(game, 160f);
 			game.Run("wait 5.5");
 			Assert.False(first);
