@@ -81,9 +81,8 @@ public class AudioSubItem
     {
         if (subItemType == AudioSubItemType.Clip) 
         {
-            // Reads clip.name without a null check, so this throws when a Clip entry has no clip
-            // assigned.
-            return "CLIP: " + clip.name;
+            // Reads clip.name only when a clip is assigned, otherwise the name part is left empty.
+            return "CLIP: " + (clip != null ? clip.name : string.Empty);
         }
         else 
         {
