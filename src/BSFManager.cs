@@ -407,6 +407,10 @@ public class BSFManager : Scaleform.BaseMovie
 					result = true;
 				}
 			}
+			if (!result)
+			{
+				return result;
+			}
 		}
 		return result;
 	}
