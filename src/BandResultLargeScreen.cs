@@ -109,6 +109,7 @@ public class BandResultLargeScreen : BSFScreen
 
             for (int i = 0; i < deviceNames.Length; i++) {
                 if (BandSearchScreen.autoconnect && deviceNames[i].Equals(BandSearchScreen.lastConnectedDevice)) {
+                    bandName = BandSearchScreen.lastConnectedDevice;
                     ZenvivelBTClientManager.Instance.SetDidConnectToDeviceCallback(DeviceConnected);
                     ZenvivelBTClientManager.Instance.ConnectToDevice(bandName);
                     break;
