@@ -178,7 +178,7 @@ public class BaterieProgressBar : MonoBehaviour {
         else
         {
             currentTargetPercent = ((percent + remaining) % 1);
-            bonusPercent = remaining - percent;
+            bonusPercent = remaining;
         }
         UnlockScreen.Instance.RemoveEnergyVisualBand(currentTargetPercent);
         isChanging = true;
