@@ -41,6 +41,8 @@ public class BluetoothDFUManager : MonoBehaviour {
 	protected int maxHexIndex;
 	protected int segmentNumber;
 	public int nbPacketBeforeAck = 100;
+	// Packet count used in place of a zero nbPacketBeforeAck setting
+	private int autoPacketBeforeAck = 0;
     public int bytesPerPacket = 20;
 	protected int hexIndex = 0;
 	protected bool dfuStarted = false;
@@ -300,8 +302,9 @@ public class BluetoothDFUManager : MonoBehaviour {
             // if nbPacketBeforeAck is set to zero it means that we need to have all the packet to send at a time
 			// Which means nbPacketBeforeAck must be equal to maxHexIndex ! (Max part of N bytes == Max Index)
 			this.errorCallback = onErrorCallback;
-            if (nbPacketBeforeAck == 0) {
+            if (nbPacketBeforeAck == 0 || (autoPacketBeforeAck > 0 && nbPacketBeforeAck == autoPacketBeforeAck)) {
                 nbPacketBeforeAck = maxHexIndex;
+                autoPacketBeforeAck = maxHexIndex;
             }
 
             this.hexIndex = 0;
