@@ -9,8 +9,8 @@ public abstract class BonusData : ScriptableObject {
     [Inspect]
     public DateTime Start
     {
-        get { return DateTime.Parse(start); }
-        set { start = value.ToString(); }
+        get { return string.IsNullOrEmpty(start) ? new DateTime() : DateTime.Parse(start); }
+        set { start = value.ToString(); startTime = value; }
     }
     private System.DateTime startTime = new System.DateTime();
 
@@ -19,8 +19,8 @@ public abstract class BonusData : ScriptableObject {
     [Inspect]
     public DateTime Stop
     {
-        get { return System.DateTime.Parse(stop); }
-        set { stop = value.ToString(); }
+        get { return string.IsNullOrEmpty(stop) ? new DateTime() : System.DateTime.Parse(stop); }
+        set { stop = value.ToString(); stopTime = value; }
     }
     private System.DateTime stopTime = new System.DateTime();
 
