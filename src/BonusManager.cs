@@ -29,6 +29,7 @@ public class BonusManager : Manager<BonusManager>
     #region Private Methods
     private void RetrieveItemBundle()
     {
+        bonuses.Clear();
         Object[] bonus = Resources.LoadAll<BonusData>(PATH);
         foreach (BonusData data in bonus)
         {
