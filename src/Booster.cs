@@ -16,7 +16,7 @@ public abstract class Booster<T> : BoosterBase where T : Booster<T>
 	/// <summary>
 	/// Returns true if the booster can be used.
 	/// </summary>
-	public bool CanBeUsed { get { return BoosterBase.data.currentState.quantity > 0; } }
+	public bool CanBeUsed { get { return Data.currentState.quantity > 0; } }
 	
 	/// <summary>
 	/// Code that runs each second while the booster is used.

@@ -7,9 +7,10 @@ using UnitySQL;
 public abstract class BoosterBase : MonoBehaviour
 {
 	public static BoosterData data;
+	private BoosterData ownData;
 	
 	/// <summary>
 	/// Gets or sets the stored data.
 	/// </summary>
-	public BoosterData Data { get { return data; } set { data = value; } }
+	public BoosterData Data { get { return ownData; } set { data = ownData = value; } }
 }

@@ -12,7 +12,7 @@ public class CurrencyBooster : Booster<CurrencyBooster>
 		if (!CanBeUsed) return;
 
 		Manager<ScoreManager>.Instance.ApplyBooster(multiplier);
-		data.currentState.quantity--;
+		Data.currentState.quantity--;
 		Manager<InventoryManager>.Instance.SaveStates();
 	}
 }

@@ -46,7 +46,7 @@ public class ExtraLifeBooster : Booster<ExtraLifeBooster>
 
 	void HandleOnExtraLifeUpdated ()
 	{
-		data.currentState.quantity += 1;
+		Data.currentState.quantity += 1;
 	}
 
 	public override void Use()
