@@ -63,6 +63,10 @@ public class ButterflySkill : MonoBehaviour
 	{
 		Player.Instance.OnSlam -= Slam;
 		if (instance != null)
+		{
 			Destroy(instance);
+			Player.Instance.gravity = realGravity;
+			Player.Instance.counterGravity = realCounterGravity;
+		}
 	}
 }
