@@ -131,7 +131,7 @@ public sealed class CameraBehaviour : CachedMonoBehaviour
 
     /// <summary>
     /// Swaps previous and current, so two calls return to the starting context; activeTransition
-    /// and previousTransform keep the values set by the last Transition call.
+    /// keeps the value set by the last Transition call and previousTransform is recaptured here.
     /// </summary>
     public void TransitionToPrevious(float transitionTime)
     {
@@ -148,7 +148,7 @@ public sealed class CameraBehaviour : CachedMonoBehaviour
         this.time = 0.0f;
 
         // Create our current transform reference.
-        CameraTransform cameraTransform = new CameraTransform(
+        CameraTransform cameraTransform = this.previousTransform = new CameraTransform(
             this.camera.fieldOfView,
             this.gameObject.transform.position,
             this.gameObject.transform.rotation);
@@ -311,6 +311,8 @@ public sealed class CameraBehaviour : CachedMonoBehaviour
                     {
                         this.additiveTransitionTime = 0.0f;
                         this.additiveContext = null;
+                        this.previousAdditive = new CameraTransform(0.0f, Vector3.zero, Quaternion.identity);
+                        this.additiveDelta = 0.0f;
                     }
                     else
                     {
