@@ -117,6 +117,8 @@ public sealed class CameraContext
 	public CameraContext Copy()
 	{
 		CameraContext copy = new CameraContext();
+		copy.positionnersWeight = positionnersWeight;
+		copy.orientersWeight = orientersWeight;
 		if(Banker)
 		{
 			copy.Banker = (CameraBanker) Banker.Instantiate();
