@@ -50,9 +50,11 @@ namespace Host
 			CameraGameObjectTarget spot = camera.AddComponent<CameraGameObjectTarget>();
 			spot.Target = player;
 			spot.Offset = new Vector3(0f, 3f, -6f);
-			CameraGameObjectTarget look = camera.AddComponent<CameraGameObjectTarget>();
-			look.Target = player;
-			look.Offset = new Vector3(15f, 0f, 0f);
+			CameraValueTarget down = camera.AddComponent<CameraValueTarget>();
+			down.Orientation = new Vector3(15f, 0f, 0f);
+			CameraMultiTarget look = camera.AddComponent<CameraMultiTarget>();
+			look.Targets.Add(spot);
+			look.Targets.Add(down);
 			CameraReferencePositionner positionner = camera.AddComponent<CameraReferencePositionner>();
 			positionner.target = spot;
 			CameraReferenceOrienter orienter = camera.AddComponent<CameraReferenceOrienter>();

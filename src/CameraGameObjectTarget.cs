@@ -35,8 +35,7 @@ public class CameraGameObjectTarget : CameraTarget
 
 	public override Quaternion GetOrientation()
 	{
-		// The same offset is also read as Euler angles in degrees, so a positional offset also
-		// tilts the orientation.
-		return this.target == null? Quaternion.identity : this.target.transform.rotation * Quaternion.Euler(this.offset);
+		// The offset is positional only, so the orientation is the object's own rotation.
+		return this.target == null? Quaternion.identity : this.target.transform.rotation;
 	}
 }
