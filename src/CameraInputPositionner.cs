@@ -100,11 +100,23 @@ public class CameraInputPositionner : CameraPositionner
 		this.orientation = Quaternion.Euler(this.defaultOrientation);
 	}
 
+	// How far the pitch of a rotation lies outside the angle limits.
+	private float Excess(Quaternion rotation)
+	{
+		float pitch = Mathf.DeltaAngle(0.0f, rotation.eulerAngles.x);
+		return Mathf.Abs(pitch - Mathf.Clamp(pitch, this.minimumAngle, this.maximumAngle));
+	}
+
 	public override CameraTransform Process(CameraTransform transform)
 	{
 		// Mouse Y drives pitch and Mouse X drives yaw; multiplying on the right turns about the
 		// already accumulated local axes.
-		this.orientation *= Quaternion.Euler(Input.GetAxis("Mouse Y") * this.yAxisSpeed, Input.GetAxis("Mouse X") * this.xAxisSpeed, 0);
+		Quaternion turned = this.orientation * Quaternion.Euler(Input.GetAxis("Mouse Y") * this.yAxisSpeed, Input.GetAxis("Mouse X") * this.xAxisSpeed, 0);
+		// A turn that would carry the pitch further outside the angle limits keeps only its yaw, or is refused.
+		if (Excess(turned) > Excess(this.orientation))
+			turned = this.orientation * Quaternion.Euler(0, Input.GetAxis("Mouse X") * this.xAxisSpeed, 0);
+		if (Excess(turned) <= Excess(this.orientation))
+			this.orientation = turned;
 		// Rotating (0,0,distance) by the target and orbit rotations gives the offset from the
 		// target; a target must be set before this runs.
 		transform.Position = (this.target.GetOrientation() * orientation * (Vector3.forward * this.distance)) + this.target.GetPosition();
