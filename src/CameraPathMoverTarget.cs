@@ -1,7 +1,7 @@
 /*
  * Moves a target along a path over time and faces along the path. A stored travel parameter
- * advances by deltaTime times speed on every GetPosition and every GetOrientation call, so calling
- * both in one frame advances it twice. The path is always sampled at that parameter plus
+ * advances by deltaTime times speed at most once per frame (or fixed step), on the first GetPosition or
+ * GetOrientation call of that frame. The path is always sampled at that parameter plus
  * pathOffset.
  */
 using UnityEngine;
@@ -28,6 +28,19 @@ public class CameraPathMoverTarget : CameraTarget
 	/// The accumulated travel parameter, starting at zero.
 	/// </summary>
 	private float position;
+
+	/// <summary>
+	/// The game time at which the travel parameter last advanced.
+	/// </summary>
+	private float lastAdvanceTime = -1.0f;
+
+	private void Advance()
+	{
+		if (lastAdvanceTime == Time.time)
+			return;
+		lastAdvanceTime = Time.time;
+		position += Time.deltaTime * speed;
+	}
 
 	[Inspect, AllowSceneObject]
 	public Path Path
@@ -61,7 +74,7 @@ public class CameraPathMoverTarget : CameraTarget
 	{
 		if (path == null)
 			return Vector3.zero;
-		position += Time.deltaTime * speed;
+		Advance();
 		return path.GetPosition(position + this.pathOffset) + this.offset;
 	}
 
@@ -69,7 +82,7 @@ public class CameraPathMoverTarget : CameraTarget
 	{
 		if (path == null)
 			return Quaternion.identity;
-		position += Time.deltaTime * speed;
+		Advance();
 		// Faces from the current point toward the point LOOKAT_OFFSET further on; for example,
 		// points (0,0,0) and (0,0,1) give the identity rotation.
 		return Quaternion.LookRotation(Vector3.Normalize(path.GetPosition(position + LOOKAT_OFFSET + this.pathOffset) - path.GetPosition(position + this.pathOffset)));
