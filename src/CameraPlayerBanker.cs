@@ -11,7 +11,7 @@ public class CameraPlayerBanker : CameraBanker
 	public override CameraTransform Process(CameraTransform transform)
 	{
 		var targetPosition = transform.Position - transform.Orientation * Vector3.forward;
-		transform.Orientation = Quaternion.LookRotation(targetPosition, Player.Instance.transform.up);
+		transform.Orientation = Quaternion.LookRotation(transform.Position - targetPosition, Player.Instance.transform.up);
 		return transform;
 	}
 
