@@ -94,6 +94,12 @@ public class CameraPlayerTarget : CameraTarget
 
 		var position = Player.Instance.transform.position;
 
+		if (Time.time == lastTime || Time.deltaTime <= 0.0f)
+		{
+			return Player.Instance.transform.TransformPoint(current);
+		}
+		lastTime = Time.time;
+
 		var mixture = Mathf.Clamp((Vector3.Magnitude(position - previous) / Time.deltaTime - MinVelocity) / (MaxVelocity - MinVelocity), 0.0f, 1.0f);
 		previous = position;
 
@@ -108,6 +114,12 @@ public class CameraPlayerTarget : CameraTarget
 		{
 			return Quaternion.identity;
 		}
+
+		if (Time.time == lastTime || Time.deltaTime <= 0.0f)
+		{
+			return Player.Instance.transform.rotation * Quaternion.Euler(current);
+		}
+		lastTime = Time.time;
 		
 		var position = Player.Instance.transform.position;
 		
@@ -115,6 +127,7 @@ public class CameraPlayerTarget : CameraTarget
 		
 		current = Vector3.SmoothDamp(current, Vector3.Lerp(minOffset, maxOffset, mixture), ref velocity, Smooth);
 
+		previous = position;
 		return Player.Instance.transform.rotation * Quaternion.Euler(current);
 	}
 
@@ -122,4 +135,5 @@ public class CameraPlayerTarget : CameraTarget
 	private Vector3 velocity;
 
 	private Vector3 previous = Vector3.zero;
+	private float lastTime = -1.0f;
 }
