@@ -7,6 +7,7 @@ public class CameraSmoothDamper : CameraDamper
 	[SerializeField] private float reachTime = 5.0f;
 
 	private Vector3 velocity;
+	private Vector3 angularVelocity;
 
 	[Inspect]
 	public float ReachTime
@@ -22,9 +23,9 @@ public class CameraSmoothDamper : CameraDamper
 
 	public override Quaternion Process (Quaternion from, Quaternion to)
 	{
-		float x = Mathf.SmoothDampAngle(from.eulerAngles.x, to.eulerAngles.x, ref velocity.x, reachTime);
-		float y = Mathf.SmoothDampAngle(from.eulerAngles.y, to.eulerAngles.y, ref velocity.y, reachTime);
-		float z = Mathf.SmoothDampAngle(from.eulerAngles.z, to.eulerAngles.z, ref velocity.z, reachTime);
+		float x = Mathf.SmoothDampAngle(from.eulerAngles.x, to.eulerAngles.x, ref angularVelocity.x, reachTime);
+		float y = Mathf.SmoothDampAngle(from.eulerAngles.y, to.eulerAngles.y, ref angularVelocity.y, reachTime);
+		float z = Mathf.SmoothDampAngle(from.eulerAngles.z, to.eulerAngles.z, ref angularVelocity.z, reachTime);
 
 		return Quaternion.Euler(x, y, z);
 	}
