@@ -83,12 +83,12 @@ public class CameraTransition : MonoBehaviour
 		}
 		
 		// Get behaviour.
-		if(Camera.current == null)
+		if(Camera.main == null)
 		{
 			return;
 		}
 		
-		cameraBehaviour = Camera.current.gameObject.GetComponent<CameraBehaviour>();
+		cameraBehaviour = Camera.main.gameObject.GetComponent<CameraBehaviour>();
 		if(cameraBehaviour == null)
 		{
 			return;
