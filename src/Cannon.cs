@@ -18,13 +18,15 @@ public class Cannon : MonoBehaviour {
 		fired = false;
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		//check if touch on cannon
 		RaycastHit2D info = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 		if (info.collider != null && info.transform.tag == "Cannon" && Input.GetMouseButtonUp (0)) {
 			shoot ();
 		}
-		
+	}
+
+	void FixedUpdate () {
 		//rotate checks
 		if (transform.rotation.z < -1*cannonAngle) {
 			rotateRight = false;
