@@ -81,7 +81,7 @@ public class Comet : MonoBehaviour {
 
 	public void FollowPlayer(){
 	
-		if(hip == null || !hip.gameObject.activeInHierarchy ){
+		if((hip == null || !hip.gameObject.activeInHierarchy) && Player.Instance != null){
 			hip = Player.Instance.FindBone("hip");
 		}
 		
