@@ -137,7 +137,11 @@ public abstract class ComponentMonoBehaviour : MonoBehaviour  {
         }
 
         for (int iC = 0; iC < original.Count; ++iC) {
-            list[iC] = CopyObject(go, owner, original[iC]);
+            if (t.IsArray) {
+                list[iC] = CopyObject(go, owner, original[iC]);
+            } else {
+                list.Add(CopyObject(go, owner, original[iC]));
+            }
         }
 
         return list;
