@@ -109,11 +109,17 @@ public class EventDispatcher
 		
 		// Count is read on each pass, so a listener added for this id during dispatch is also
 		// called in the same pass.
-		for(int i = 0; i < callbacks[data.ID].Count; i++)
+		List<Action<EventData>> list = callbacks[data.ID];
+		for(int i = 0; i < list.Count; i++)
 		{
 			// Null entries can be stored by AddEventListener, and they are skipped here.
-			if (callbacks[data.ID][i] != null)
-				callbacks[data.ID][i](data);
+			Action<EventData> callback = list[i];
+			if (callback != null)
+			{
+				callback(data);
+				int index = list.IndexOf(callback);
+				i = index >= 0 ? index : i - 1;
+			}
 		}
 	}
 }
