@@ -19,7 +19,7 @@ namespace EvveRen.Logic
 				GameObject	game = (GameObject)target;
 
 				if (game == null)
-					return (true);
+					continue;
 
 				game.SetActive(activate);
 			}
