@@ -30,7 +30,7 @@ namespace EvveRen.Logic
 		[SerializeField]
 		private CameraContext		context = new CameraContext();
 
-		[Inspect("IsRemove")]
+		[Inspect("IsRemove", false)]
 		public CameraContext		Context
 		{
 			get { return (context); }
@@ -44,6 +44,9 @@ namespace EvveRen.Logic
 
 		public override bool		Play()
 		{
+			if (actor.Instance == null)
+				return (true);
+
 			CameraBehaviour			behaviour = actor.Instance.GetComponent<CameraBehaviour>();
 
 			if (behaviour == null)
