@@ -9,7 +9,7 @@ namespace EvveRen.Logic
 	{
 		public override bool Play()
 		{
-			CameraBehaviour		behaviour = Camera.main.GetComponent<CameraBehaviour>();
+			CameraBehaviour		behaviour = Camera.main != null ? Camera.main.GetComponent<CameraBehaviour>() : null;
 
 			if (behaviour == null)
 				return (true);
