@@ -54,7 +54,7 @@ namespace EvveRen.Logic
 				GameObject	game = (GameObject)target;
 
 				if (game == null)
-					return (true);
+					continue;
 
 				Component[]	components = game.GetComponents(type.Type);
 
