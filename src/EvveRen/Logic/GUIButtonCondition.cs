@@ -37,7 +37,9 @@ namespace EvveRen.Logic
 
         public override bool Play()
         {
-            return this.pressed;
+            bool result = this.pressed;
+            this.pressed = false;
+            return result;
         }
 
         public override void Draw()
@@ -50,11 +52,11 @@ namespace EvveRen.Logic
 
             if(this.useStyle)
             {
-                this.pressed = GUI.Button(this.position, (string)this.message, this.style);
+                this.pressed |= GUI.Button(this.position, (string)this.message, this.style);
             }
             else
             {
-                this.pressed = GUI.Button(this.position, (string)this.message);
+                this.pressed |= GUI.Button(this.position, (string)this.message);
             }
 
             // Reset style
