@@ -10,7 +10,7 @@ namespace EvveRen.Logic
 		[SerializeField]
 		private TextID			message = new TextID();
 
-		[Inspect("VariableText")]
+		[Inspect("IsVariableText")]
 		public TextID			Message
 		{
 			get { return (message); }
