@@ -109,11 +109,11 @@ namespace EvveRen.Logic
 				GUI.enabled = false;
 
 			if (useStyle)
-				val = GUI.HorizontalSlider(position, val, minValue, maxValue);
+				val = GUI.HorizontalSlider(position, val, minValue, maxValue, style, GUI.skin.horizontalSliderThumb);
 			else
 				val = GUI.HorizontalSlider(position, val, minValue, maxValue);
 
-			if (variableValue)
+			if (variableValue && variableValue.Type == EvveRen.Variable.VariableType.Float)
 				variableValue.Value = val;
 
 			GUI.enabled = true;

@@ -13,6 +13,7 @@ namespace UnityEngine
 
 		public static Color color { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
+		public static GUISkin skin { get; set; } = new GUISkin();
 
 		internal static void BeginOnGUI() { armed.AddRange(fed); fed.Clear(); drawn.Clear(); }
 		internal static void EndOnGUI()
@@ -32,6 +33,7 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text, GUIStyle style = null) => Type(text);
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style = null) { Draw(text); return value; }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb) => value;
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
 	}
 
@@ -56,6 +58,11 @@ namespace UnityEngine
 	public sealed class GUILayoutOption
 	{
 		internal GUILayoutOption() { }
+	}
+
+	public class GUISkin
+	{
+		public GUIStyle horizontalSliderThumb { get; set; } = new GUIStyle();
 	}
 
 	public class GUIStyle
