@@ -76,13 +76,14 @@ namespace EvveRen.Logic
             this.timer += UnityEngine.Time.deltaTime;
             if(this.timer >= this.Time)
             {
+                float ratio = this.motionTime == 0f ? 1f : (this.Time - (this.timer - UnityEngine.Time.deltaTime)) / this.motionTime;
                 if(this.Translation != Vector3.zero)
                 {
-                    this.actor.Instance.transform.position += this.Translation / this.motionTime * (this.Time - (this.timer - UnityEngine.Time.deltaTime));
+                    this.actor.Instance.transform.position += this.Translation * ratio;
                 }
                 if(this.Rotation != Vector3.zero)
                 {
-                    this.actor.Instance.transform.eulerAngles += this.Rotation / this.motionTime * (this.Time - (this.timer - UnityEngine.Time.deltaTime));
+                    this.actor.Instance.transform.eulerAngles += this.Rotation * ratio;
                 }
 
                 return true;
