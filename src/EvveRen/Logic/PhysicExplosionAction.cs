@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace EvveRen.Logic
@@ -30,10 +31,11 @@ namespace EvveRen.Logic
 
             // Search for rigidbodies
             Collider[] found = Physics.OverlapSphere(point, this.range);
+            HashSet<Rigidbody> pushed = new HashSet<Rigidbody>();
             foreach(Collider col in found)
             {
-                Rigidbody[] rigidbodies = col.GetComponents<Rigidbody>();
-                foreach(Rigidbody rig in rigidbodies)
+                Rigidbody rig = col.attachedRigidbody;
+                if(rig != null && pushed.Add(rig))
                 {
                     // Boom !
                     rig.AddExplosionForce(this.force, point, this.range);

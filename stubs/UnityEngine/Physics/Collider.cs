@@ -22,6 +22,7 @@ namespace UnityEngine
 		}
 
 		internal Rigidbody Body => Physics.InParents<Rigidbody>(transform);
+		public Rigidbody attachedRigidbody => Body;
 	}
 
 	public class BoxCollider : Collider
