@@ -20,6 +20,11 @@ namespace EvveRen.Logic
 
         public override void Init()
         {
+            if(this.sender != null)
+            {
+                this.sender.TriggerStayed -= TriggerStayed;
+            }
+
             // Check
             GameObject go = (GameObject)this.trigger;
             if(go != null)
@@ -51,6 +56,11 @@ namespace EvveRen.Logic
 
         public override void Enable()
         {
+            if(this.sender != null)
+            {
+                this.sender.TriggerStayed -= TriggerStayed;
+                this.sender.TriggerStayed += TriggerStayed;
+            }
             this.started = true;
         }
 
@@ -68,7 +78,19 @@ namespace EvveRen.Logic
         public override void Disable()
         {
             this.started = false;
+            if(this.sender != null)
+            {
+                this.sender.TriggerStayed -= TriggerStayed;
+            }
             base.Disable();
+        }
+
+        private void OnDestroy()
+        {
+            if(this.sender != null)
+            {
+                this.sender.TriggerStayed -= TriggerStayed;
+            }
         }
     }
 }
