@@ -471,10 +471,16 @@ namespace EvveRen.Scene
             if (actor.Scene != this)
                 return;
 
-            // Tracks are deleted from the end so indices stay valid. DeleteTrack applies its own
-            // guards to each.
+            // Tracks are deleted from the end so indices stay valid. Each track's clips are deleted
+            // first, then the track itself is removed.
             for (int i = actor.Tracks.Count - 1; i >= 0; i--)
-                DeleteTrack(actor.Tracks[i]);
+            {
+                SceneTrack track = actor.Tracks[i];
+                for (int j = track.clips.Count - 1; j >= 0; j--)
+                    DeleteClip(track.clips[j]);
+                actor.Tracks.Remove(track);
+                DestroyImmediate(track);
+            }
 
             actors.Remove(actor);
             DestroyImmediate(actor);
@@ -677,6 +683,8 @@ namespace EvveRen.Scene
                 if (clip == moving)
                     continue;
 
+                if (position == clip.startCheckpoint.Position && end == clip.endCheckpoint.Position)
+                    return false;
                 if (position > clip.startCheckpoint.Position && position < clip.endCheckpoint.Position)
                     return false;
                 if (clip.startCheckpoint.Position > position && clip.startCheckpoint.Position < end)
