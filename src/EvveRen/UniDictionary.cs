@@ -120,6 +120,10 @@ namespace EvveRen
 
 		public void Serialize()
 		{
+			if (!deserialized)
+			{
+				return;
+			}
 			keys.Clear();
 			values.Clear();
 			foreach(var kvp in dictionary)
