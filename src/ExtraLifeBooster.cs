@@ -16,6 +16,11 @@ public class ExtraLifeBooster : Booster<ExtraLifeBooster>
 		InventoryManager.OnExtraLifeUpdated += HandleOnExtraLifeUpdated;
 	}
 
+	private void OnDestroy()
+	{
+		InventoryManager.OnExtraLifeUpdated -= HandleOnExtraLifeUpdated;
+	}
+
 	void Start () 
 	{
 		behaviorActive = false;
