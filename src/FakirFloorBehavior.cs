@@ -24,6 +24,12 @@ public class FakirFloorBehavior : MonoBehaviour
 		automate = false;
 	}
 
+	void OnDestroy()
+	{
+		if(player != null)
+			player.OnTouchGround -= CheckGroundForReset;
+	}
+
 	void Update()
 	{
 		transform.parent.position = player.pathProjection;
