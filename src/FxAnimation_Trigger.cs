@@ -212,12 +212,17 @@ public class FxAnimation_Trigger : MonoBehaviour
     void OnDestroy()
     {
         if (Player.Instance)
+        {
             Player.Instance.OnTouchGround -= StopJumpFX;
+            Player.Instance.OnDeath -= PlayerDeath;
+            Player.Instance.OnRevive -= PlayerRevive;
+        }
     }
 
     void StopJumpFX(object sender, Collider value)
     {
-        FXJump.renderer.enabled = false;
+        if (FXJump)
+            FXJump.renderer.enabled = false;
     }
 
     void CreateGameObject(ref GameObject Fx, Transform parent, Vector3 PosOffSet, Vector3 Euler)
@@ -259,6 +264,8 @@ public class FxAnimation_Trigger : MonoBehaviour
             {
                 if (change)
                 {
+                    if (systems[i].isPlaying)
+                        continue;
                     systems[i].Simulate(0, true, true);
                     systems[i].Play(true);
                 }
@@ -411,13 +418,13 @@ public class FxAnimation_Trigger : MonoBehaviour
 
     public void StumblestepRight()
     {
-        if (SoundFootStep)
+        if (SoundStumbleStep)
             AudioManager.Play(SoundStumbleStep, transform.position);
     }
 
     public void StumblestepLeft()
     {
-        if (SoundFootStep)
+        if (SoundStumbleStep)
             AudioManager.Play(SoundStumbleStep, transform.position);
     }
 
@@ -648,7 +655,8 @@ public class FxAnimation_Trigger : MonoBehaviour
     {
         if (HitFX)
         {
-            FXLanding.particleSystem.Play(true);
+            HitFX.transform.position = position;
+            HitFX.particleSystem.Play(true);
         }
 
         if (SoundHit)
@@ -664,10 +672,10 @@ public class FxAnimation_Trigger : MonoBehaviour
 
         if (meshR != null)
         {
-            if (skinR != null)
-                skinR.enabled = active;
             meshR.enabled = active;
         }
+        if (skinR != null)
+            skinR.enabled = active;
         foreach (Transform tChild in t)
         {
             recursiveSetMeshRendererEnable(tChild, active);
