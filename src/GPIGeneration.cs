@@ -218,6 +218,8 @@ public class GPISection : NameableObject, IDataChanged
 		ls.Weight = Weight;
 		ls.WeightGain = WeightGain;
 		ls.WeightReduction = WeightReduction;
+		ls.isolate = isolate;
+		ls.canBeAdvanced = canBeAdvanced;
 		return ls;
 	}
 }
