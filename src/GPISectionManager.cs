@@ -106,7 +106,7 @@ public static class GPISectionManager
 
 				foreach (var data in group.Sections)
 				{
-					if (instance != null && instance.data != data && instance.data.Labels.Contains(label))
+					if (instance != null && instance.data != data && data.Labels.Contains(label))
 					{
 						data.Weight = Mathf.Clamp(data.Weight + data.WeightGain, float.MinValue, data.MaxWeight);
 					}
