@@ -89,7 +89,7 @@ public class GlobalSemantics : MonoBehaviour {
         Shader.SetGlobalFloat("_Distance", _Distance);
         // Skipped when no camera is tagged MainCamera.
         if (Camera.main)
-            Shader.SetGlobalVector("CameraRightVector", new Vector4(Camera.main.transform.forward.x, Camera.main.transform.forward.y, Camera.main.transform.forward.z));
+            Shader.SetGlobalVector("CameraRightVector", new Vector4(Camera.main.transform.right.x, Camera.main.transform.right.y, Camera.main.transform.right.z));
 
 
     }
@@ -126,6 +126,7 @@ public class GlobalSemantics : MonoBehaviour {
     {
         curveCinematicPercent.AddKey(4.2f, 0);
         CinematicPercent = 0;
+        CinematicTimer = 0;
         CinematicStarted = true;
     }
 
