@@ -25,6 +25,8 @@ public class HomeScreen : BSFScreen
     {
         instance = null;
         
+        Manager<VideoManager>.Instance.OnVideoOver -= StartGame;
+        
         base.Dispose();
         
         if(settingsPrompt!=null)
