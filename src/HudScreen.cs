@@ -115,7 +115,7 @@ public class HudScreen : BSFScreen, IUpdatable
 		    }
     		timer -= Time.deltaTime;
     		
-    		if (timer >= 0 && currentTime != (int)(timer)) {
+    		if (timer >= 0) {
     			currentTime = (int)(timer);
     		} else {
     			HudScreen.isStart = true;
