@@ -119,7 +119,6 @@ public class IngameHudScreen : BSFScreen, IUpdatable
         {
             if(!paused)
             {
-                AudioManager.Play("MenuPause");
                 pauseScreen = UIScreenDefinition.PAUSE_MENU.ShowPrompt("ingame");
                 movie.Invoke("stopCountDown");
             }
