@@ -310,7 +310,8 @@ public class InventoryManager : Manager<InventoryManager>
 		}
 		spawned.Clear();
 
-		Player.Instance.OnSwitchVisual -= SwitchVisual;
+		if (Player.Instance != null)
+			Player.Instance.OnSwitchVisual -= SwitchVisual;
 	}
 
 	#region methods to call to correctly alter ItemState(s)
