@@ -233,6 +233,7 @@ public class LevelSection : NameableObject
 		ls.Weight = this.Weight;
 		ls.WeightGain = this.WeightGain;
 		ls.WeightReduction = this.WeightReduction;
+		ls.isMirrorable = this.isMirrorable;
 		return ls;
 	}
 }
