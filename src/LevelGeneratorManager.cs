@@ -644,7 +644,7 @@ public class LevelGeneratorManager : Manager<LevelGeneratorManager>
     {
         for (int i = branch.sections.Count - 1; i >= 0; i--)
         {
-            if (branch.sections[i] != currentSection)
+            if (branch.sections[i].gameObject != currentSection.gameObject)
             {
                 DestroyInstance(branch.sections[i]);
             }
