@@ -17,7 +17,7 @@ public class LocalizationManager : Manager<LocalizationManager> {
     /// </summary>
     static Dictionary<string, string> conversionTable = new Dictionary<string, string>() {
         {"Arabic", "ar"},
-        {"Basque", "bs"},
+        {"Basque", "eu"},
         {"Belarusian", "be"},
         {"Bulgarian", "bg"},
         {"Catalan", "ca"},
@@ -181,6 +181,9 @@ public class LocalizationManager : Manager<LocalizationManager> {
 
         // If nothing is found, the previous language stays in place.
         if (l != null) {
+            if (language != null) {
+                Destroy(language);
+            }
             language = Instantiate(l) as Language;
         }
 
