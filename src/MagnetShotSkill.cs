@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 [AdvancedInspector]
 public class MagnetShotSkill : MonoBehaviour
@@ -6,6 +7,7 @@ public class MagnetShotSkill : MonoBehaviour
 	[Inspect]
 	public GameObject magnet;
 	private GameObject instance;
+	private List<GameObject> instances = new List<GameObject>();
 	
 	private void Start()
 	{
@@ -18,6 +20,7 @@ public class MagnetShotSkill : MonoBehaviour
 		foreach(Projectile ball in Player.Instance.BallBag.Balls)
 		{
 			instance = Instantiate(magnet) as GameObject;
+			instances.Add(instance);
 			instance.transform.parent = ball.transform;
 			instance.transform.localPosition = Vector3.zero;
 			instance.transform.localRotation = Quaternion.identity;
@@ -26,6 +29,9 @@ public class MagnetShotSkill : MonoBehaviour
 	
 	private void OnDestroy()
 	{
-		Destroy(instance);
+		Player.Instance.BallBag.OnInit -= AddMagnet;
+		foreach(GameObject created in instances)
+			Destroy(created);
+		instances.Clear();
 	}
 }
