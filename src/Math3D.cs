@@ -65,11 +65,12 @@ public static class Math3D
 		Vector3 AC = point - linePointA;
 		
 		// The absolute dot is 1 when AC runs along AB in either direction, so points behind A also
-		// pass. float.Epsilon is the smallest positive float, so the dot must round to exactly ±1.
+		// pass. Mathf.Approximately allows for rounding in normalization, so the dot need only be
+		// close to ±1.
 		// A point equal to A normalizes to Unity's zero vector, giving d = 1 and false.
 		float d = 1 - Mathf.Abs(Vector3.Dot(AB.normalized, AC.normalized));
 		
-		return d <= float.Epsilon;
+		return Mathf.Approximately(1 - d, 1f);
 	}
 	
 	/// <summary>
@@ -89,7 +90,7 @@ public static class Math3D
 		// normal is perpendicular to both lines and is zero when they are parallel, which makes
 		// the divisor on the return line zero. The result always lies on line A.
 		Vector3 normal = Vector3.Cross(lineA, lineB);
-		Vector3 normalC = Vector3.Cross(lineB, lineAC);
+		Vector3 normalC = Vector3.Cross(lineAC, lineB);
 		
 		return lineAPointA + lineA * (Vector3.Dot(normalC, normal) / Mathf.Pow(normal.magnitude, 2));
 	}
