@@ -73,7 +73,7 @@ public static class MathUtil
 		return v * toTarget.normalized;
 	}
 
-	public static Quaternion SmoothRotation(Quaternion from, Quaternion to,ref Vector3 smoothVelocity, float t)
+	public static Quaternion SmoothRotation(Quaternion from, Quaternion to,ref Vector3 smoothVelocity, ref Vector3 upVelocity, float t)
 	{
 		Vector3 fcen = (from*Vector3.forward);
 		Vector3 fup = (from*Vector3.up);
@@ -84,9 +84,9 @@ public static class MathUtil
 		float ay = Mathf.SmoothDampAngle(fcen.y, tcen.y, ref smoothVelocity.y, t);
 		float az = Mathf.SmoothDampAngle(fcen.z, tcen.z, ref smoothVelocity.z, t);
 		
-		float ux = Mathf.SmoothDampAngle(fup.x, tup.x, ref smoothVelocity.x, t);
-		float uy = Mathf.SmoothDampAngle(fup.y, tup.y, ref smoothVelocity.y, t);
-		float uz = Mathf.SmoothDampAngle(fup.z, tup.z, ref smoothVelocity.z, t);
+		float ux = Mathf.SmoothDampAngle(fup.x, tup.x, ref upVelocity.x, t);
+		float uy = Mathf.SmoothDampAngle(fup.y, tup.y, ref upVelocity.y, t);
+		float uz = Mathf.SmoothDampAngle(fup.z, tup.z, ref upVelocity.z, t);
 
 		// The forward and up axes are damped component by component, then rebuilt into a rotation.
 		return Quaternion.LookRotation(new Vector3(ax, ay, az), new Vector3(ux, uy, uz));

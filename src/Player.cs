@@ -202,6 +202,7 @@ public class Player : CachedMonoBehaviour
 	private Targetable target;
 	private Vector3 velocity;
 	private Vector3 smoothVelocity;
+	private Vector3 smoothUpVelocity;
 	public bool waitForTransform;
 	
 	// VISUALS & ANIMATIONS
@@ -1173,7 +1174,7 @@ public class Player : CachedMonoBehaviour
 		}
 		else
 		{
-            Quaternion rotation = MathUtil.SmoothRotation(Visual.transform.rotation, transform.rotation, ref smoothVelocity, 0.05f);
+            Quaternion rotation = MathUtil.SmoothRotation(Visual.transform.rotation, transform.rotation, ref smoothVelocity, ref smoothUpVelocity, 0.05f);
             normalVisual.transform.rotation = rotation;
             powerVisual.transform.rotation = rotation;
 
