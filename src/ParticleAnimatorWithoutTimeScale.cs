@@ -16,14 +16,16 @@ public class ParticleAnimatorWithoutTimeScale : MonoBehaviour {
         particleToSimulate = gameObject.GetComponent<ParticleSystem>();
     }
 
+    void OnEnable () {
+        _timeAtLastFrame = Time.realtimeSinceStartup;
+    }
+
     void Update() {
         _timeAtCurrentFrame = Time.realtimeSinceStartup;
-        // The first frame's interval spans all the time since startup, because the last-frame time
-        // starts at zero.
         deltaTime = _timeAtCurrentFrame - _timeAtLastFrame;
         _timeAtLastFrame = _timeAtCurrentFrame;
 
-        particleToSimulate.Simulate(deltaTime);
+        particleToSimulate.Simulate(deltaTime, true, false);
         particleToSimulate.Play();
     }
 }
