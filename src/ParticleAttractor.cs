@@ -11,6 +11,7 @@ public class ParticleAttractor : MonoBehaviour {
 	}
 	
 	void Update () {
+	particles = p.particles;
 	for (int i=0; i < particles.Length; i++) 
 		particles[i].position = Vector3.Lerp(particles[i].position,transform.position , Time.deltaTime/2);
 	p.particles=particles;
