@@ -93,7 +93,7 @@ public class Path : MonoBehaviour, IDataChanged
                     if (index == 0)
                     {
                         Vector3 handlePosition = target.transform.TransformDirection(node.HandleB.Position);
-                        Nodes[Nodes.Count - 1].HandleB.Position = transform.TransformDirection(handlePosition);
+                        Nodes[Nodes.Count - 1].HandleB.Position = transform.InverseTransformDirection(handlePosition);
                         continue;
                     }
 
@@ -106,9 +106,9 @@ public class Path : MonoBehaviour, IDataChanged
                     clone.Path = this;
 
                     clone.Position = transform.InverseTransformPoint(tmpP);
-                    clone.HandleA.Position = transform.TransformDirection(tmpA);
-                    clone.HandleB.Position = transform.TransformDirection(tmpB);
-                    clone.Direction = transform.TransformDirection(tmpD);
+                    clone.HandleA.Position = transform.InverseTransformDirection(tmpA);
+                    clone.HandleB.Position = transform.InverseTransformDirection(tmpB);
+                    clone.Direction = transform.InverseTransformDirection(tmpD);
 
                     Nodes.Add(clone);
                 }
@@ -123,7 +123,7 @@ public class Path : MonoBehaviour, IDataChanged
                     if (index == target.Nodes.Count - 1)
                     {
                         Vector3 handlePosition = target.transform.TransformDirection(node.HandleB.Position);
-                        Nodes[Nodes.Count - 1].HandleA.Position = transform.TransformDirection(handlePosition);
+                        Nodes[Nodes.Count - 1].HandleA.Position = transform.InverseTransformDirection(handlePosition);
                         continue;
                     }
 
@@ -136,9 +136,9 @@ public class Path : MonoBehaviour, IDataChanged
                     clone.Path = this;
 
                     clone.Position = transform.InverseTransformPoint(tmpP);
-                    clone.HandleA.Position = transform.TransformDirection(tmpB);
-                    clone.HandleB.Position = transform.TransformDirection(tmpA);
-                    clone.Direction = transform.TransformDirection(tmpD);
+                    clone.HandleA.Position = transform.InverseTransformDirection(tmpB);
+                    clone.HandleB.Position = transform.InverseTransformDirection(tmpA);
+                    clone.Direction = transform.InverseTransformDirection(tmpD);
 
                     Nodes.Add(clone);
                 }
@@ -365,9 +365,9 @@ public class Path : MonoBehaviour, IDataChanged
             for (int i = 0; i < cachedPosition.Length - 1; i++)
                 cachedLength[i] = Vector3.Distance(cachedPosition[i], cachedPosition[i + 1]);
 
-            // Link the last cached position to the first one to close the path
+            // Link the last segment to the first cached position to close the path
             if (Closed)
-                cachedLength[cachedPosition.Length - 2] = Vector3.Distance(cachedPosition[cachedPosition.Length - 1], cachedPosition[0]);
+                cachedLength[cachedPosition.Length - 2] = Vector3.Distance(cachedPosition[cachedPosition.Length - 2], cachedPosition[0]);
         }
         
         totalLength = GetTotalLength();
@@ -690,7 +690,7 @@ public class Path : MonoBehaviour, IDataChanged
         if (index == 0)
             return Vector3.Normalize(transform.rotation * cachedPosition[1] - transform.rotation * cachedPosition[0]);
 
-        return Vector3.Normalize(transform.rotation * cachedPosition[index] - transform.rotation * cachedPosition[index - 1]);
+        return Vector3.Normalize(transform.rotation * cachedPosition[index + 1] - transform.rotation * cachedPosition[index]);
     }
 
     public Vector3 GetDirection(float distance)
