@@ -116,7 +116,7 @@ public class PathSpawner : MonoBehaviour
         {
             for (int i = 0; i < count; ++i)
             {
-                Vector3 position = path.Evaluate((float)i / (count - 1));
+                Vector3 position = path.Evaluate(count > 1 ? (float)i / (count - 1) : 0f);
                 instances[i] = Instantiate(template,position, Quaternion.identity) as GameObject;
                 instances[i].transform.parent = gameObject.transform;
                 yield return null;
