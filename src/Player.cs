@@ -39,6 +39,7 @@ public class Player : CachedMonoBehaviour
 	
 	private PlayerStat stat;	
 	public float extraLifeTimer = 0;
+	private IEnumerator scoreScreenRoutine;
 	
 	[SerializeField]
 	private int statIndex;
@@ -579,7 +580,7 @@ public class Player : CachedMonoBehaviour
 	void Update()
 	{
         // SKIP IF NULL OR PAUSE
-        if (Manager<GameManager>.Instance.Pause)
+        if (Manager<GameManager>.Instance == null || Manager<GameManager>.Instance.Pause)
 			return;
 
         // SKIP IF NULL OR PAUSE
@@ -1369,7 +1370,10 @@ public class Player : CachedMonoBehaviour
         if (Manager<LevelGeneratorManager>.Instance.Portal == null)
         {
 			if(!Manager<GameManager>.Instance.Tutorial)
-				StartCoroutine( ShowScoreScreen() );
+			{
+				scoreScreenRoutine = ShowScoreScreen();
+				StartCoroutine( scoreScreenRoutine );
+			}
         }
         else
 		{
@@ -1379,7 +1383,8 @@ public class Player : CachedMonoBehaviour
 	
 	public void ExtraLifeUsed()
 	{
-		StopCoroutine(ShowScoreScreen());
+		if (scoreScreenRoutine != null)
+			StopCoroutine(scoreScreenRoutine);
 	}
 	
 	IEnumerator ExitPortalByDeath()
