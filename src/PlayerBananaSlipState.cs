@@ -63,6 +63,7 @@ public class PlayerBananaSlipState : PlayerGroundState
 			player.rigidbody.MovePosition(player.transform.up * 2 + player.transform.position);
 			player.rigidbody.MoveRotation(Quaternion.LookRotation( player.pathForward, player.pathNormal));
 			Machine.SwitchState( new PlayerFallState(Machine, player) );
+			return;
 		}
 		
 		player.Animator.speed = player.SpeedFactor + player.runAnimationSpeedOffset;
