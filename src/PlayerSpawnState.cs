@@ -150,6 +150,8 @@ public class PlayerSpawnState : PlayerState
         Player.Instance.OnTouch -= TouchAnimation;
         BSFManager.Instance.OnShowView -= OnShowView;
 
+        UnspawnProjectile();
+
     }
 
 }
