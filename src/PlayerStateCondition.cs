@@ -27,7 +27,7 @@ public class PlayerStateCondition : LogicCondition
     public Type StateName
     {
         get { return null; }
-        set { stateName = value.Name; }
+        set { stateName = value == null ? string.Empty : value.Name; }
     }
 
     public List<object> GetStates()
