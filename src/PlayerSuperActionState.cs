@@ -125,6 +125,7 @@ public class PlayerSuperActionState : PlayerState
         // scale does not stretch it.
         timer -= Time.fixedDeltaTime;
         realTimer -= Time.realtimeSinceStartup - this.previousRealTime;
+        this.previousRealTime = Time.realtimeSinceStartup;
 
         // The time scale is restored only when the animation is within TIME of its end and the
         // real-time delay has also run out.
