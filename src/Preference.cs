@@ -103,7 +103,7 @@ public static class Preference {
     static IEnumerator SaveDelay() {
         yield return new WaitForSeconds(SAVEDELAY);
         // The flag is checked again because a direct Save during the delay already cleared it.
-        if (saveRequested) {
+        if (saveRequested && !suspended) {
             Save();
         }
     }
