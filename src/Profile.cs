@@ -1,12 +1,13 @@
 /*
  * A key-value profile that stores each value as an ObjectWrapper holding the assembly-qualified
  * type name and string data. Primitive and System-namespace values are written with ToString and
- * read back with Convert.ChangeType, while all other values go through JSON via JSonManager. Every
+ * read back with Convert.ChangeType or their TypeConverter, while all other values go through JSON via JSonManager. Every
  * mutation stamps the local time and raises OnChanged. The whole profile also converts to and from
  * JSON through its public properties.
  */
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 
 /// <summary>
 /// Profile.
@@ -95,7 +96,9 @@ public sealed class Profile
 			// stored as "5" comes back through Convert.ChangeType as 5.
 			if (type.IsPrimitive || type.Namespace == "System")
 			{
-				return Convert.ChangeType(wrapper.data, type);
+				if (typeof(IConvertible).IsAssignableFrom(type))
+					return Convert.ChangeType(wrapper.data, type);
+				return TypeDescriptor.GetConverter(type).ConvertFromString(wrapper.data);
 			}
 			else
 			{
