@@ -82,9 +82,10 @@ public class ProgAnimation : MonoBehaviour {
 	
 	public bool AnimationFinished{
 		get{ 
-			float posdistance = Vector3.Distance(TargetPosition,transform.position);
-			float scaledistance = Vector3.Distance(TargetScale, transform.localScale);
-			if(posdistance+scaledistance<(DestroyOnEnd? FinishedAnimOut_epsilon: FinishedAnimIn_epsilon)){
+			float posdistance = usePosition? Vector3.Distance(TargetPosition,transform.position): 0;
+			float scaledistance = useScale? Vector3.Distance(TargetScale, transform.localScale): 0;
+			float quatdistance = useQuat? Quaternion.Angle(transform.rotation, TargetQuat): 0;
+			if(posdistance+scaledistance+quatdistance<(DestroyOnEnd? FinishedAnimOut_epsilon: FinishedAnimIn_epsilon)){
 				return true;
 			}else{
 				return false;
