@@ -89,8 +89,9 @@ public abstract class Projectile : CachedMonoBehaviour {
     /// </summary>
     public void Show(Vector3 position)
     {
-        this.transform.position = this.parent.position;
+        gameObject.SetActive(true);
         this.transform.parent = this.parent;
+        this.transform.localPosition = position;
 
         for(int i=0; i < this.rendererObject.Length; ++i){
             this.rendererObject[i].enabled = true;
