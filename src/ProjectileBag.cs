@@ -300,7 +300,8 @@ public class ProjectileBag : MonoBehaviour
 	public void lowerRateOfFire(float timeToReset, float rate){
 		// this.projectile is the prefab's component, so the new rate applies to later shots until
 		// the reset; canShoot is reopened at once so a shot can follow immediately.
-		this.temporaryRate = this.projectile.rateOfFire;
+		if (!IsInvoking("resetRateOfFire"))
+			this.temporaryRate = this.projectile.rateOfFire;
 		this.projectile.rateOfFire = rate;
 		this.canShoot = true;
 		Invoke("resetRateOfFire", timeToReset);
