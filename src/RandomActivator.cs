@@ -30,12 +30,12 @@ public class RandomActivator: MonoBehaviour {
 
 		for(int i=nbActivated-1; i>=0; i--)
 		{
-			if(objects[i] == null)
+		    int index = UnityEngine.Random.Range(0, objects.Count);
+			if(objects[index] == null)
 			{
 				continue;
 			}
 
-		    int index = UnityEngine.Random.Range(0, objects.Count);
 			objects[index].SetActive(activationFlag);
 			// The entry is removed so it cannot be picked twice; this shortens the serialized list
 			// itself.
