@@ -76,7 +76,7 @@ public class RandomSpawner : MonoBehaviour {
 		
 		// Drawn with the object's matrix so the cube follows its position, rotation and scale.
 		Gizmos.matrix = transform.localToWorldMatrix;
-		Gizmos.DrawCube(transform.up * .5f, Vector3.one);
+		Gizmos.DrawCube(Vector3.up * .5f, Vector3.one);
 		
 		Gizmos.matrix = Matrix4x4.identity;
 		Gizmos.DrawLine (transform.position, transform.position + transform.forward);
