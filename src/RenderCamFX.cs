@@ -34,7 +34,7 @@ public class RenderCamFX : MonoBehaviour {
         yield return new WaitForEndOfFrame();
         Time.timeScale = 0.5f;
 
-        m_Texture.ReadPixels(new Rect(0, 0, Screen.width - 1, Screen.height - 1), 0, 0, false);
+        m_Texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
         m_Texture.Apply();
 
         GameObject camGameObject = new GameObject();
