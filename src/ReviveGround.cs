@@ -31,4 +31,12 @@ public class ReviveGround : MonoBehaviour
 		ground.enabled = true;
 		timer = Player.Instance.invincibleTime + PlayerReviveState.timeToRevive;
 	}
+
+	void OnDestroy()
+	{
+		if(Player.Instance != null)
+		{
+			Player.Instance.OnRevive -= Revive;
+		}
+	}
 }
