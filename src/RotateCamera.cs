@@ -1,5 +1,5 @@
 /*
- * Each frame sets only this transform's z roll: its current roll times speed, frame time and the
+ * Each frame sets only this transform's z roll: its current roll plus speed times frame time and the
  * device's sideways acceleration, wrapped by % 360.
  */
 using UnityEngine;
@@ -17,6 +17,6 @@ public class RotateCamera : MonoBehaviour {
 	// Update is called once per frame
     void Update()
     {
-        selfTransform.localEulerAngles = Vector3.forward * ((selfTransform.localEulerAngles.z * speed * Time.deltaTime * Input.acceleration.x) % 360);
+        selfTransform.localEulerAngles = Vector3.forward * ((selfTransform.localEulerAngles.z + speed * Time.deltaTime * Input.acceleration.x) % 360);
     }
 }
