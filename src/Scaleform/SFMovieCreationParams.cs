@@ -41,7 +41,7 @@ namespace Scaleform
 			if (texture)
 			{
 				IntPtr nativeTexturePtr = texture.GetNativeTexturePtr();
-				this.TextureId = (uint) ((int) nativeTexturePtr);
+				this.TextureId = unchecked((uint) nativeTexturePtr.ToInt64());
 				if (this.TextureId == 0)
 				{
 					Debug.Log("TextureID of the RenderTexture is 0, render-to-texture will not work. Please check the settings for the rendertexture");
