@@ -109,7 +109,7 @@ public class SpinningBall : MonoBehaviour
 
         Physics.Raycast(ray, out hit);
 
-        spinWheel.AddForceAtPosition(hit.point, hit.normal * lockForce);
+        spinWheel.AddForceAtPosition(hit.normal * lockForce, hit.point);
 
         lockForce += Time.deltaTime * selectionForce;
 
