@@ -27,6 +27,7 @@ public class SpriteSheetAnimator : MonoBehaviour {
 	void Update () {
 		if (arrayCounter < spriteOffset.Length)
 		{
+			GetComponent<Renderer>().material.mainTextureOffset = spriteOffset[arrayCounter];
 			frameCount += 1;
 			// Durations count frames, not seconds, so each must be at least 1, and frameDuration
 			// must be at least as long as spriteOffset.

@@ -23,6 +23,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		internal Material() { }
+		public Vector2 mainTextureOffset { get; set; }
 		public void SetColor(string propertyName, Color color) { }
 		public void SetFloat(string propertyName, float value) { }
 		public void SetTexture(int nameID, Texture texture) { }
