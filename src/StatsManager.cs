@@ -596,7 +596,7 @@ public class StatsManager : Manager<StatsManager>
 	{
 		if (isFinish)
 		{
-			RunAnalyticsManager.Instance.setStopPowerTime(data.powerTime);
+			RunAnalyticsManager.Instance.setStopPowerTime(powerTime.ToString());
 			data.gameOver++;
 			data.playTime = playTime.ToString();
 			data.airTime = airTime.ToString();
