@@ -113,6 +113,9 @@ public class StoreScreen : BSFScreen
             case (int)ItemData.Type.JUMP:
                 typeCategory = "Jumps";
                 break;
+            case (int)ItemData.Type.BOOSTER:
+                typeCategory = "Boosters";
+                break;
         }
         LocalyticsManager.SendScreen(typeCategory);
 
