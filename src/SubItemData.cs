@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using AdvancedInspector;
 
@@ -182,7 +183,7 @@ using AdvancedInspector;
       {
         UDebug.Log("" + itemState.quantity + " == " + quantity);
       }
-      return itemState.id == id
+      return (itemState.id == id || (itemState.id != null && id != null && itemState.id.SequenceEqual(id)))
         && itemState.unlocked == unlocked
         && itemState.owned == owned
         && itemState.equiped == equiped
@@ -191,7 +192,15 @@ using AdvancedInspector;
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      int hash = 17;
+      if (id != null)
+        foreach (byte b in id)
+          hash = hash * 31 + b;
+      hash = hash * 31 + unlocked.GetHashCode();
+      hash = hash * 31 + owned.GetHashCode();
+      hash = hash * 31 + equiped.GetHashCode();
+      hash = hash * 31 + quantity;
+      return hash;
     }
 
     public static bool operator !=(ItemState a, ItemState b)
