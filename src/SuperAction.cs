@@ -120,6 +120,7 @@ public class SuperAction : MonoBehaviour
 
 	void CollectReward()
 	{
+		if (rewards == null) return;
 		for (int i = 0; i < rewards.Length; i++)
 		{
 			if (!rewards[i]) continue;
