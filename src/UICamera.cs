@@ -30,7 +30,7 @@ public class UICamera : BaseCamera
 		manager.Destroy();
 		manager = null;
 		
-		Destroy(this);
+		Destroy(gameObject);
 	}
 
     public override void Update()
