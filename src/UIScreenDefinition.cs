@@ -131,7 +131,7 @@ public class UIScreenDefinition
 
 	public void ShowWaiter(params object[] parameters)
 	{
-		BSFManager.Instance.ShowWaiter(this.className, this.packageName, this.visualName, this.layer.ToString(), this.swfUrl, null, null, null, null);
+		BSFManager.Instance.ShowWaiter(this.className, this.packageName, this.visualName, this.layer.ToString(), this.swfUrl, parameters.Length > 0 ? parameters[0] : null, parameters.Length > 1 ? parameters[1] : null, parameters.Length > 2 ? parameters[2] : null, parameters.Length > 3 ? parameters[3] : null);
 	}	
 
 	public void CloseWaiter()
