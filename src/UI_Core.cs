@@ -63,6 +63,7 @@ public class UI_Core : MonoBehaviour {
     public void ForcePercent(float percent)
     {
         percentTarget = percent;
+        this.percent = percent;
 
         float a = Mathf.Lerp(270, 90, percent);
         ProgressBar.localEulerAngles = new Vector3(0, a, 0);
