@@ -112,6 +112,7 @@ public class UnlockScreen : BSFScreen
         if (displayReward > 0)
         {
             text = displayReward.ToString() + LocalizationManager.GetText("UI_UnlockScreen", "sparks_ComboBonus");
+            rewardScreenInstance.DisplayReward(rewardScreenInstance.PossibleReward[0], text, "sparks_", RewardType.Spark);
         }
         Dictionary<string, string> attributes = new Dictionary<string, string>();
         attributes.Add("Sync-Toy-Firsttime", Manager<RewardManager>.Instance.isFirstTimeToySync ? "Yes" : "No");
@@ -197,10 +198,13 @@ public class UnlockScreen : BSFScreen
     {
         instance = null;
 
-        rewardScreenInstance.OnReady -= OnCheckEnd;
-        rewardScreenInstance.OnAnimIn -= OnShowText;
-        BaterieProgressBar.OnChangeText -= OnChangeText;
-        rewardScreenInstance.OnAnimOut -= OnHideText;
+        if( rewardScreenInstance != null )
+        {
+            rewardScreenInstance.OnReady -= OnCheckEnd;
+            rewardScreenInstance.OnAnimIn -= OnShowText;
+            BaterieProgressBar.OnChangeText -= OnChangeText;
+            rewardScreenInstance.OnAnimOut -= OnHideText;
+        }
 
         BandUpdate.OnQuitScreen -= BackToHomeScreen;
 
