@@ -36,7 +36,7 @@ public class UserManager: Manager<UserManager> {
                 if (change > 0) {
                     Manager<StatsManager>.Instance.CollectSpark(change);
                 }
-                if(Player.Instance != null && Player.Instance.Powered && Player.Instance.Running) {
+                if(change > 0 && Player.Instance != null && Player.Instance.Powered && Player.Instance.Running) {
                     change *= 2;
                 }
                 sparks += change;
