@@ -18,6 +18,9 @@ public class VariableBehaviour : MonoBehaviour {
 			return container;
 		}
 		set {
+			if (container != null) {
+				container.OnValueChanged -= new GenericEventHandler(UpdateBinding);
+			}
 			container = value;
 			container.OnValueChanged += new GenericEventHandler(UpdateBinding);
 
@@ -219,6 +222,7 @@ public class VariableBehaviour : MonoBehaviour {
 	}
 
 	void Bind () {
+		container.OnValueChanged -= new GenericEventHandler(UpdateBinding);
 		container.OnValueChanged += new GenericEventHandler(UpdateBinding);
 
 		propertyInfo = null;
