@@ -50,7 +50,9 @@ public class VideoManager : Manager<VideoManager>
 	}
 	void OnVideoFinished(string message)
 	{
-		OnVideoOver();
+		GenericEventHandler handler = OnVideoOver;
+		if (handler != null)
+			handler();
 		StopVideo();
 	}
 	void OnError(string message)
