@@ -81,7 +81,7 @@ public class WebService : Manager<WebService>
         if (!header.ContainsKey("Accept")) { header.Add("Accept", "application/json"); }
         if (!header.ContainsKey("Content-Type")) { header.Add("Content-Type", "application/json"); }
 
-        var www = new WWW(url, form);
+        var www = new WWW(url, form.data, header);
 
         calls.Add(new WebCall(www, callback, tag));
 
