@@ -122,7 +122,7 @@ public class ZenvivelBTPacketHandlers
 					}
 					else
 					{
-						shouldResend = (logFileHeader.chunkID - 1) !=
+						shouldResend = (byte)(logFileHeader.chunkID - 1) !=
 						                          ZenvivelBTClientManager.Instance.LogFileList[
 						                              ZenvivelBTClientManager.Instance.LogFileList.Count - 1].chunkID;
 					}
