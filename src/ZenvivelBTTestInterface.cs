@@ -267,6 +267,7 @@ public class ZenvivelBTTestInterface : ZenvivelBTClientManager
 				{
 					if(GUILayout.Button("Use Value", buttonStyle, GUILayout.Width(Screen.width / 2 - 5), GUILayout.Height(70)))
 					{
+						canCompleteInput = false;
 						if(waitingForCellSettings)
 						{
 							ZenvivelBTWriteMethods.WriteCellsSettingsRequest(bluetoothManager.ConnectedDeviceName, byte.Parse(inputValue), WriteChunkID);
@@ -313,6 +314,7 @@ public class ZenvivelBTTestInterface : ZenvivelBTClientManager
 
 				if(bluetoothManager.ConnectedDeviceName == string.Empty || GUILayout.Button("Cancel", buttonStyle, GUILayout.Width(Screen.width / 2 - 5), GUILayout.Height(70)))
 				{
+					canCompleteInput = false;
 					waitingForCellSettings = false;
 					waitingForCellActivitySettings = false;
 					waitingForAccountSettings = false;
