@@ -25,6 +25,12 @@ public class MeteorSlamSkill : MonoBehaviour
 		hasRefreshed = true;
 	}
 	
+	private void OnDestroy()
+	{
+		if(Player.Instance != null)
+			Player.Instance.OnSlam -= Slam;
+	}
+	
 	private void Update()
 	{
 		if(timer > 0) timer -= Time.deltaTime;

@@ -11,6 +11,11 @@ public class SlamBallSkill : MonoBehaviour {
         Player.Instance.OnSlam += Slam;
     }
 
+    private void OnDestroy() {
+        if (Player.Instance != null)
+            Player.Instance.OnSlam -= Slam;
+    }
+
     private void Update() {
         timer -= Time.deltaTime;
     }
