@@ -48,6 +48,8 @@ public class LevelDifficulty : NameableObject
 		lc.StartSpawn = this.StartSpawn;
 		lc.StopSpawn = this.StopSpawn;
 		lc.Ignore = this.Ignore;
+		lc.firstSpawn = this.firstSpawn;
+		lc.lastSpawn = this.lastSpawn;
 		lc.Container = this.Container;
 		foreach(LevelGroup g in Groups)
 		{
