@@ -90,6 +90,17 @@ public class FanBotPet : BasePet
 		makeBoost(originalBoostTime, true, false, false);
 	}
 
+	// A pet destroyed while its boost is active gives the player back its boost and mortality.
+	void OnDestroy()
+	{
+		if (Player.Instance != null && !Player.Instance.CanTriggerBoost)
+		{
+			Player.Instance.boostTime = originalBoostTime;
+			Player.Instance.CanTriggerBoost = true;
+			Manager<GameManager>.Instance.invincible = false;
+		}
+	}
+
 	private void makeBoost(float time, bool canBoost, bool isInvincible, bool hasFloor)
 	{
 		Player.Instance.boostTime = time;
