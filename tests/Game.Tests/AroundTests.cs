@@ -51,6 +51,13 @@ namespace Game.Tests
 			game.Run("wait 3");
 			Assert.True(Printed("video> play Videos/intro.mp4"));
 			Assert.Equal(typeof(PlayerRunState), Player.Instance.CurrentState);
+
+			game = Boot.Home(Boot.Returning());
+			game.Run("flash HomeScreen MeButtonClicked", "wait 0.1");
+			Manager<VideoManager>.Instance.PlayVideo("intro", "mp4", false, true, false);
+			game.Run("wait 3");
+			Assert.True(Printed("video> stop Videos/intro.mp4"));
+			Assert.Equal(typeof(PlayerSpawnState), Player.Instance.CurrentState);
 		}
 
 		[Fact]

@@ -199,7 +199,9 @@ namespace Game.Tests
 			To(game, 305f);
 			Targetable target = Player.Instance.Target;
 			Assert.Equal(new Vector3(0f, 3f, 345f), target.transform.position);
-			game.Run("doubletap", "wait 0.6");
+			game.Run("doubletap", "wait 0.2");
+			Assert.Equal(Player.Instance.FindBone("hand_R"), UnityEngine.Object.FindObjectsOfType<Projectile>().Single(b => b.rigidbody.isKinematic).transform.parent);
+			game.Run("wait 0.4");
 			Assert.True(target.used);
 			Assert.Equal(1, Stats.Shoot);
 			Projectile ball = UnityEngine.Object.FindObjectsOfType<Projectile>().Single(b => !b.rigidbody.isKinematic);
@@ -287,6 +289,9 @@ namespace Game.Tests
 			game = PetRun(Items.FANBOT, 200f);
 			TouchPet(game);
 			Assert.Equal((true, true, 2), (Player.Instance.Boosted, Manager<GameManager>.Instance.invincible, Stats.Boost)); // the pad's boost and the pet's
+			Manager<UserManager>.Instance.BatteriesInGame = 1;
+			game.Run("flash IngameHudScreen BatteryButtonClicked", "wait 5"); // power mode remakes the pet inside its boost
+			Assert.Equal((true, false), (Player.Instance.Powered, Manager<GameManager>.Instance.invincible));
 			PetRun(Items.MUSHROOM, 200f);
 			Assert.InRange(Time.timeScale, 0.5f, 0.99f);
 		}

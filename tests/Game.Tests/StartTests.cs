@@ -36,6 +36,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GameSceneAloneRunsWithoutErrors()
+		{
+			Boot.Start(null, Preloader.WORLD).Run("wait 0.5");
+			Assert.Empty(Printed("error> NullReferenceException"));
+		}
+
+		[Fact]
 		public void ProfileIsThereAfterARestart()
 		{
 			string prefs = Boot.Prefs("{\"TutorialDone\":1}");
