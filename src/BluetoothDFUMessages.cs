@@ -182,8 +182,8 @@ public class BluetoothDFUWriteMethods {
 	public static void WriteDFUSystemResetRequest(string deviceName) {
 		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSystemResetRequest());
 	}
-	public static void WriteDFUSubscribePaquetNotifRequest(string deviceName, ushort nbPacketHeaders) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSubscribeZenvivelBTPacketHeaderRequest(nbPacketHeaders));
+	public static void WriteDFUSubscribePaquetNotifRequest(string deviceName, ushort nbPackets) {
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSubscribePaquetNotifRequest(nbPackets));
 	}
 	public static void WriteDFUResponseRequest(string deviceName) {
 		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUResponseRequest());
@@ -229,8 +229,8 @@ public class BluetoothDFUWriteMethods {
 	public static string DFUSystemResetRequest() {
 		return BluetoothDFUData.kPacketIdentifierDFUSystemReset;
 	}
-	public static string DFUSubscribeZenvivelBTPacketHeaderRequest(ushort nbZenvivelBTPacketHeaders) {
-		return BluetoothDFUData.kPacketIdentifierDFUSubscribe + nbZenvivelBTPacketHeaders.ToByteString();
+	public static string DFUSubscribePaquetNotifRequest(ushort nbPackets) {
+		return BluetoothDFUData.kPacketIdentifierDFUSubscribe + nbPackets.ToByteString();
 	}
 	public static string DFUResponseRequest() {
 		return BluetoothDFUData.kPacketIdentifierDFUResponse;
