@@ -29,8 +29,8 @@ namespace UnityEngine
 
 		internal static readonly List<Frame> queue = new List<Frame>();
 		static Vector3 mouse;
-		static Frame F => queue.Count > 0 ? queue[0] : null;
-		static TouchPhase? Phase => F?.phase;
+		static Frame Current => queue.Count > 0 ? queue[0] : null;
+		static TouchPhase? Phase => Current?.phase;
 
 		internal static Frame At(int i)
 		{
@@ -50,15 +50,15 @@ namespace UnityEngine
 			mouse = Vector3.zero;
 		}
 
-		public static Vector3 mousePosition => Phase != null ? (Vector3)F.pos : mouse;
+		public static Vector3 mousePosition => Phase != null ? (Vector3)Current.pos : mouse;
 		public static Vector3 acceleration => new Vector3(0, 0, -1);
 		public static int touchCount => Phase != null ? 1 : 0;
 		public static Touch[] touches => Phase != null ? new[] { GetTouch(0) } : new Touch[0];
-		public static Touch GetTouch(int index) => new Touch { position = F.pos, phase = F.phase.Value };
+		public static Touch GetTouch(int index) => new Touch { position = Current.pos, phase = Current.phase.Value };
 		public static bool GetMouseButtonDown(int button) => button == 0 && Phase == TouchPhase.Began;
 		public static bool GetMouseButton(int button) => button == 0 && Phase != null && Phase != TouchPhase.Ended;
 		public static bool GetMouseButtonUp(int button) => button == 0 && Phase == TouchPhase.Ended;
-		public static bool GetKeyDown(KeyCode key) => F != null && F.keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => Current != null && Current.keys.Contains(key);
 		public static bool GetKey(KeyCode key) => GetKeyDown(key);
 
 		// "Mouse X"/"Mouse Y": the pointer's move since the last frame, at Unity's default sensitivity 0.1.

@@ -8,12 +8,12 @@ namespace UnityEngine
         public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
 
         // Zero matrix when singular, as Unity.
-        public Matrix4x4 inverse => System.Numerics.Matrix4x4.Invert(N(this), out var i) ? M(i) : new Matrix4x4();
+        public Matrix4x4 inverse => System.Numerics.Matrix4x4.Invert(ToNumerics(this), out var i) ? FromNumerics(i) : new Matrix4x4();
 
         // Same element layout in System.Numerics (Mrc = m(r-1)(c-1)), so inverses carry over.
-        static System.Numerics.Matrix4x4 N(Matrix4x4 m) => new System.Numerics.Matrix4x4(
+        static System.Numerics.Matrix4x4 ToNumerics(Matrix4x4 m) => new System.Numerics.Matrix4x4(
             m.m00, m.m01, m.m02, m.m03, m.m10, m.m11, m.m12, m.m13, m.m20, m.m21, m.m22, m.m23, m.m30, m.m31, m.m32, m.m33);
-        static Matrix4x4 M(System.Numerics.Matrix4x4 i) => new Matrix4x4
+        static Matrix4x4 FromNumerics(System.Numerics.Matrix4x4 i) => new Matrix4x4
         {
             m00 = i.M11, m01 = i.M12, m02 = i.M13, m03 = i.M14, m10 = i.M21, m11 = i.M22, m12 = i.M23, m13 = i.M24,
             m20 = i.M31, m21 = i.M32, m22 = i.M33, m23 = i.M34, m30 = i.M41, m31 = i.M42, m32 = i.M43, m33 = i.M44
