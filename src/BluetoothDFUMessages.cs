@@ -8,14 +8,12 @@ public class BluetoothCRCResponse {
 
 	public static BluetoothCRCResponse JsonToResponse(string json) {
 		try {
-			BluetoothCRCResponse crcResponse = JsonMapper.ToObject<BluetoothCRCResponse>(json);
-			return crcResponse;
+			return JsonMapper.ToObject<BluetoothCRCResponse>(json);
 		}
 		catch (Exception e) {
-			BluetoothCRCResponse response = new BluetoothCRCResponse() {
+			return new BluetoothCRCResponse() {
 				crc = "Error occur while parsing: " + json + " --- " + e.Message
-			} as BluetoothCRCResponse;
-			return response;
+			};
 		}
 	}
 }
@@ -37,10 +35,9 @@ public class BluetoothDataURLResponse {
 		}
 		catch (Exception e) {
 			Debug.LogError("Error occur while parsing: " + json + " --- " + e.Message);
-			BluetoothDataURLResponse response = new BluetoothDataURLResponse() {
+			return new BluetoothDataURLResponse() {
 				firmwareUrl = string.Empty
-			} as BluetoothDataURLResponse;
-			return response;
+			};
 		}
 	}
 }
@@ -68,12 +65,11 @@ public class BluetoothFirmwareResponse {
 		}
 		catch (Exception e) {
 			Debug.LogError("Error occur while parsing: " + json + " --- " + e.Message);
-			BluetoothFirmwareResponse response = new BluetoothFirmwareResponse() {
+			return new BluetoothFirmwareResponse() {
 				currentVersion = 0,
 				yourVersion = 0,
 				needUpdate = json.Contains("\"needUpdate\":true")
-			} as BluetoothFirmwareResponse;
-			return response;
+			};
 		}
 	}
 }
