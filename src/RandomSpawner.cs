@@ -64,7 +64,7 @@ public class RandomSpawner : MonoBehaviour {
 		float delay = UnityEngine.Random.Range (0.5f,2f);
 		yield return new WaitForSeconds(delay);
 		
-		GameObject instance = (GameObject)HierarchicalPrefabUtility.Instantiate(wrapper.prefab, transform.position, transform.rotation);
+		GameObject instance = HierarchicalPrefabUtility.Instantiate(wrapper.prefab, transform.position, transform.rotation);
 			
 		// Parenting ties the spawned object to this spawner's transform.
 		instance.transform.parent = transform;

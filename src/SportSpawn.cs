@@ -64,7 +64,7 @@ public class SportSpawn : MonoBehaviour
 		{
 			if (sports[i].type == type)
 			{
-                GameObject instance = (GameObject)HierarchicalPrefabUtility.Instantiate(sports[i].prefab, transform.position, transform.rotation);
+                GameObject instance = HierarchicalPrefabUtility.Instantiate(sports[i].prefab, transform.position, transform.rotation);
                 if (disableDunk)
                 {
                     // Needs a SuperAction somewhere in the prefab's children whenever disableDunk

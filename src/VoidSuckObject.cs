@@ -22,7 +22,7 @@ public class VoidSuckObject : MonoBehaviour
     {
         if (VoidStart && VoidStart.transform)
         {
-            ProgAnimation Anim = gameObject.AddComponent<ProgAnimation>() as ProgAnimation;
+            ProgAnimation Anim = gameObject.AddComponent<ProgAnimation>();
             Anim.usePosition = true;
             Anim.DampingPosition = Random.Range(0.6f, 0.7f);
             Anim.TargetPosition = VoidStart.transform.position;
@@ -37,7 +37,7 @@ public class VoidSuckObject : MonoBehaviour
             Anim.DampingScale = Random.Range(0.4f, 0.5f);
             Anim.TargetScale = Vector3.zero;
 
-            ProgAnimation Anim2 = VoidStart.gameObject.AddComponent<ProgAnimation>() as ProgAnimation;
+            ProgAnimation Anim2 = VoidStart.gameObject.AddComponent<ProgAnimation>();
 
             Anim2.useScale = true;
             Anim2.TargetScale = Anim2.transform.lossyScale * 10;
