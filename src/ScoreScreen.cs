@@ -180,7 +180,7 @@ public class ScoreScreen : BSFScreen, IUpdatable
 	{
 		for (int i = 0; i < distanceCongrats.Length; i++)
 		{
-			float currentDistnace = (float)distanceCongrats[i];
+			float currentDistnace = distanceCongrats[i];
 			if (_distance <= currentDistnace)
 			{
 				return LocalizationManager.GetText("UI_ScoreScreen", "title" + i.ToString());

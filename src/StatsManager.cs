@@ -612,26 +612,26 @@ public class StatsManager : Manager<StatsManager>
 
 	private string FormatTime(TimeSpan span)
 	{
-		string text = (string)((int)span.Days == 1 ? day : this.days);
-		string text2 = (string)((int)span.Hours == 1 ? hour : hours);
-		string text3 = (string)((int)span.Minutes == 1 ? minute : minutes);
-		string text4 = (string)((int)span.Seconds == 1 ? second : seconds);
+		string text = (string)(span.Days == 1 ? day : this.days);
+		string text2 = (string)(span.Hours == 1 ? hour : hours);
+		string text3 = (string)(span.Minutes == 1 ? minute : minutes);
+		string text4 = (string)(span.Seconds == 1 ? second : seconds);
 		// Starts at the largest nonzero unit and always shows every smaller unit, e.g. 1 hour, 0
 		// minutes and 5 seconds gives "1 <hour>, 0 <minutes>, 5 <seconds>".
-		if ((int)span.Days > 0)
+		if (span.Days > 0)
 		{
-			return (string)span.Days.ToString() + " " + text + ", " + span.Hours.ToString() + " " + text2 + ", " + span.Minutes.ToString() + " " + text3 + ", " + span.Seconds.ToString() + " " + text4;
+			return span.Days.ToString() + " " + text + ", " + span.Hours.ToString() + " " + text2 + ", " + span.Minutes.ToString() + " " + text3 + ", " + span.Seconds.ToString() + " " + text4;
 		}
-		if ((int)span.Hours > 0)
+		if (span.Hours > 0)
 		{
-			return (string)span.Hours.ToString() + " " + text2 + ", " + span.Minutes.ToString() + " " + text3 + ", " + span.Seconds.ToString() + " " + text4;
+			return span.Hours.ToString() + " " + text2 + ", " + span.Minutes.ToString() + " " + text3 + ", " + span.Seconds.ToString() + " " + text4;
 		}
-		if ((int)span.Minutes > 0)
+		if (span.Minutes > 0)
 		{
-			return (string)span.Minutes.ToString() + " " + text3 + ", " + span.Seconds.ToString() + " " + text4;
+			return span.Minutes.ToString() + " " + text3 + ", " + span.Seconds.ToString() + " " + text4;
 		}
 
-		return (string)span.Seconds.ToString() + " " + text4;
+		return span.Seconds.ToString() + " " + text4;
 	}
 
 	public void NewDistance(int distance)
