@@ -74,6 +74,12 @@ namespace Game.Tests
 			Assert.Equal("flash> BandErrorScreen setMessage The band disconnected", Last("flash> BandErrorScreen setMessage"));
 			game.Run("flash BandErrorScreen OnCancel", "wait 1");
 			Assert.Null(BandErrorScreen.Instance);
+
+			// With autoconnect on, the last band connects as soon as it joins the list.
+			game = Boot.Home(Boot.Prefs("{\"TutorialDone\":1,\"DailyRewardDay\":" + Boot.Today + ",\"band-autoconnect\":\"1\",\"band-last\":\"" + Name + "\"}"));
+			game.Run("band Zenvivel/AA:BB:CC:DD:EE:02 10 0", "flash HomeScreen AbsorbButtonClicked", "wait 1", "band " + Name + " 150 2", "wait 2");
+			Assert.StartsWith("flash> showPrompt BandSelectedScreen", Last("flash> showPrompt"));
+			Assert.Contains(Name, Last("flash> showPrompt"));
 		}
 
 		[Fact]
