@@ -16,6 +16,11 @@ public class ExtraLifeBooster : Booster<ExtraLifeBooster>
 		InventoryManager.OnExtraLifeUpdated += HandleOnExtraLifeUpdated;
 	}
 
+	private void OnDestroy()
+	{
+		InventoryManager.OnExtraLifeUpdated -= HandleOnExtraLifeUpdated;
+	}
+
 	void Start () 
 	{
 		behaviorActive = false;
@@ -46,7 +51,7 @@ public class ExtraLifeBooster : Booster<ExtraLifeBooster>
 
 	void HandleOnExtraLifeUpdated ()
 	{
-		data.currentState.quantity += 1;
+		Data.currentState.quantity += 1;
 	}
 
 	public override void Use()

@@ -48,6 +48,8 @@ public class LevelDifficulty : NameableObject
 		lc.StartSpawn = this.StartSpawn;
 		lc.StopSpawn = this.StopSpawn;
 		lc.Ignore = this.Ignore;
+		lc.firstSpawn = this.firstSpawn;
+		lc.lastSpawn = this.lastSpawn;
 		lc.Container = this.Container;
 		foreach(LevelGroup g in Groups)
 		{
@@ -233,6 +235,7 @@ public class LevelSection : NameableObject
 		ls.Weight = this.Weight;
 		ls.WeightGain = this.WeightGain;
 		ls.WeightReduction = this.WeightReduction;
+		ls.isMirrorable = this.isMirrorable;
 		return ls;
 	}
 }

@@ -39,6 +39,7 @@ public class Player : CachedMonoBehaviour
 	
 	private PlayerStat stat;	
 	public float extraLifeTimer = 0;
+	private IEnumerator scoreScreenRoutine;
 	
 	[SerializeField]
 	private int statIndex;
@@ -202,6 +203,7 @@ public class Player : CachedMonoBehaviour
 	private Targetable target;
 	private Vector3 velocity;
 	private Vector3 smoothVelocity;
+	private Vector3 smoothUpVelocity;
 	public bool waitForTransform;
 	
 	// VISUALS & ANIMATIONS
@@ -578,7 +580,7 @@ public class Player : CachedMonoBehaviour
 	void Update()
 	{
         // SKIP IF NULL OR PAUSE
-        if (Manager<GameManager>.Instance.Pause)
+        if (Manager<GameManager>.Instance == null || Manager<GameManager>.Instance.Pause)
 			return;
 
         // SKIP IF NULL OR PAUSE
@@ -1173,7 +1175,7 @@ public class Player : CachedMonoBehaviour
 		}
 		else
 		{
-            Quaternion rotation = MathUtil.SmoothRotation(Visual.transform.rotation, transform.rotation, ref smoothVelocity, 0.05f);
+            Quaternion rotation = MathUtil.SmoothRotation(Visual.transform.rotation, transform.rotation, ref smoothVelocity, ref smoothUpVelocity, 0.05f);
             normalVisual.transform.rotation = rotation;
             powerVisual.transform.rotation = rotation;
 
@@ -1368,7 +1370,10 @@ public class Player : CachedMonoBehaviour
         if (Manager<LevelGeneratorManager>.Instance.Portal == null)
         {
 			if(!Manager<GameManager>.Instance.Tutorial)
-				StartCoroutine( ShowScoreScreen() );
+			{
+				scoreScreenRoutine = ShowScoreScreen();
+				StartCoroutine( scoreScreenRoutine );
+			}
         }
         else
 		{
@@ -1378,7 +1383,8 @@ public class Player : CachedMonoBehaviour
 	
 	public void ExtraLifeUsed()
 	{
-		StopCoroutine(ShowScoreScreen());
+		if (scoreScreenRoutine != null)
+			StopCoroutine(scoreScreenRoutine);
 	}
 	
 	IEnumerator ExitPortalByDeath()

@@ -64,7 +64,7 @@ public class RandomSpawner : MonoBehaviour {
 		float delay = UnityEngine.Random.Range (0.5f,2f);
 		yield return new WaitForSeconds(delay);
 		
-		GameObject instance = (GameObject)HierarchicalPrefabUtility.Instantiate(wrapper.prefab, transform.position, transform.rotation);
+		GameObject instance = HierarchicalPrefabUtility.Instantiate(wrapper.prefab, transform.position, transform.rotation);
 			
 		// Parenting ties the spawned object to this spawner's transform.
 		instance.transform.parent = transform;
@@ -76,7 +76,7 @@ public class RandomSpawner : MonoBehaviour {
 		
 		// Drawn with the object's matrix so the cube follows its position, rotation and scale.
 		Gizmos.matrix = transform.localToWorldMatrix;
-		Gizmos.DrawCube(transform.up * .5f, Vector3.one);
+		Gizmos.DrawCube(Vector3.up * .5f, Vector3.one);
 		
 		Gizmos.matrix = Matrix4x4.identity;
 		Gizmos.DrawLine (transform.position, transform.position + transform.forward);

@@ -8,14 +8,12 @@ public class BluetoothCRCResponse {
 
 	public static BluetoothCRCResponse JsonToResponse(string json) {
 		try {
-			BluetoothCRCResponse crcResponse = JsonMapper.ToObject<BluetoothCRCResponse>(json);
-			return crcResponse;
+			return JsonMapper.ToObject<BluetoothCRCResponse>(json);
 		}
 		catch (Exception e) {
-			BluetoothCRCResponse response = new BluetoothCRCResponse() {
+			return new BluetoothCRCResponse() {
 				crc = "Error occur while parsing: " + json + " --- " + e.Message
-			} as BluetoothCRCResponse;
-			return response;
+			};
 		}
 	}
 }
@@ -37,10 +35,9 @@ public class BluetoothDataURLResponse {
 		}
 		catch (Exception e) {
 			Debug.LogError("Error occur while parsing: " + json + " --- " + e.Message);
-			BluetoothDataURLResponse response = new BluetoothDataURLResponse() {
+			return new BluetoothDataURLResponse() {
 				firmwareUrl = string.Empty
-			} as BluetoothDataURLResponse;
-			return response;
+			};
 		}
 	}
 }
@@ -68,12 +65,11 @@ public class BluetoothFirmwareResponse {
 		}
 		catch (Exception e) {
 			Debug.LogError("Error occur while parsing: " + json + " --- " + e.Message);
-			BluetoothFirmwareResponse response = new BluetoothFirmwareResponse() {
+			return new BluetoothFirmwareResponse() {
 				currentVersion = 0,
 				yourVersion = 0,
 				needUpdate = json.Contains("\"needUpdate\":true")
-			} as BluetoothFirmwareResponse;
-			return response;
+			};
 		}
 	}
 }
@@ -182,8 +178,8 @@ public class BluetoothDFUWriteMethods {
 	public static void WriteDFUSystemResetRequest(string deviceName) {
 		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSystemResetRequest());
 	}
-	public static void WriteDFUSubscribePaquetNotifRequest(string deviceName, ushort nbPacketHeaders) {
-		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSubscribeZenvivelBTPacketHeaderRequest(nbPacketHeaders));
+	public static void WriteDFUSubscribePaquetNotifRequest(string deviceName, ushort nbPackets) {
+		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUSubscribePaquetNotifRequest(nbPackets));
 	}
 	public static void WriteDFUResponseRequest(string deviceName) {
 		BluetoothDFUManager.Instance.WriteCharacteristic(BluetoothDFUData.kDFUReadWriteControlPointCharacteristic, BluetoothDFUData.kDFUServiceUUID, deviceName, DFUResponseRequest());
@@ -229,8 +225,8 @@ public class BluetoothDFUWriteMethods {
 	public static string DFUSystemResetRequest() {
 		return BluetoothDFUData.kPacketIdentifierDFUSystemReset;
 	}
-	public static string DFUSubscribeZenvivelBTPacketHeaderRequest(ushort nbZenvivelBTPacketHeaders) {
-		return BluetoothDFUData.kPacketIdentifierDFUSubscribe + nbZenvivelBTPacketHeaders.ToByteString();
+	public static string DFUSubscribePaquetNotifRequest(ushort nbPackets) {
+		return BluetoothDFUData.kPacketIdentifierDFUSubscribe + nbPackets.ToByteString();
 	}
 	public static string DFUResponseRequest() {
 		return BluetoothDFUData.kPacketIdentifierDFUResponse;
