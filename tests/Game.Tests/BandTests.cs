@@ -123,9 +123,11 @@ namespace Game.Tests
 			game.Run("wait 1", "gui Bluetooth", "band " + Name + " 150 2", "wait 1", "gui Start Scan NEW", "wait 1", "gui " + Name, "wait 1", "gui Firmware Version");
 			Until(game, () => Gui().Contains("CRC16: "));
 			game.Run("gui Others", "wait 1", "gui Set Mute Sound", "wait 1", "gui Set NB Enabled Cells", "type 3", "gui Use Value", "wait 1",
+				"gui Set Activity Threshold", "wait 0.5", "gui Use Value", "gui Cancel", "wait 1",
 				"gui Global Settings", "wait 1", "gui Request Activity", "wait 1",
 				"gui Request Game Info", "wait 1", "gui Radio Power", "wait 1");
 			string console = Gui();
+			Assert.DoesNotContain("WRITING: ED", console); // the threshold prompt offers no value left from the last one
 			foreach (string line in new[] { "CRC16: ", "Nordic SN: 0123456789ABCDEF", "Mute Setting: True", "Cell Unlocked Settings: 3", "Total Accumulated Activity Recorded: 150",
 				"Number of Full Cells: 2", "Game Slot: LED_5", "RadioPower: -4 dBm", "WRITING: E2" })
 			{
