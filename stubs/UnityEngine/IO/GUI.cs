@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public static Color color { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
-		public static GUISkin skin { get; set; } = new GUISkin();
+		public static GUISkin skin { get; } = new GUISkin();
 
 		internal static void BeginOnGUI() { armed.AddRange(fed); fed.Clear(); drawn.Clear(); }
 		internal static void EndOnGUI()
@@ -62,7 +62,7 @@ namespace UnityEngine
 
 	public class GUISkin
 	{
-		public GUIStyle horizontalSliderThumb { get; set; } = new GUIStyle();
+		public GUIStyle horizontalSliderThumb { get; } = new GUIStyle();
 	}
 
 	public class GUIStyle
