@@ -70,7 +70,7 @@ public class FormattedStatData
 			stats.Add(Value.ConvertToASObject(new SingleStatData(FormattedStatData.STATS_LOCALIZATION, "playTime", Manager<StatsManager>.Instance.PlayTimeFormated), BSFManager.Instance, "com.torrotor.project.asset.screen.stats.SingleStatData"));
 			stats.Add(Value.ConvertToASObject(new SingleStatData(FormattedStatData.STATS_LOCALIZATION, "airTime", Manager<StatsManager>.Instance.AirTimeFormated), BSFManager.Instance, "com.torrotor.project.asset.screen.stats.SingleStatData"));
 			stats.Add(Value.ConvertToASObject(new SingleStatData(FormattedStatData.STATS_LOCALIZATION, "upsideDownTime", Manager<StatsManager>.Instance.UpsideDownTimeFormated), BSFManager.Instance, "com.torrotor.project.asset.screen.stats.SingleStatData"));
-			stats.Add(Value.ConvertToASObject(new SingleStatData(FormattedStatData.STATS_LOCALIZATION, "dayRow", Manager<StatsManager>.Instance.ChestOpened.ToString()), BSFManager.Instance, "com.torrotor.project.asset.screen.stats.SingleStatData"));
+			stats.Add(Value.ConvertToASObject(new SingleStatData(FormattedStatData.STATS_LOCALIZATION, "dayRow", Manager<StatsManager>.Instance.DayRow.ToString()), BSFManager.Instance, "com.torrotor.project.asset.screen.stats.SingleStatData"));
 			
 			return stats;
 		}

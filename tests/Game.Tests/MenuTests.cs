@@ -48,11 +48,13 @@ namespace Game.Tests
 		{
 			GameHost game = Boot.Home(Boot.Returning());
 			Manager<UserManager>.Instance.Sparks = 120;
+			Manager<StatsManager>.Instance.DayRowLogged();
 			game.Run("flash HomeScreen MeButtonClicked", "wait 0.1", "flash MeScreen StatsButtonClicked", "wait 0.1",
 				"flash StatsScreen SetCaller HOME", "flash StatsScreen HomeButtonClicked", "wait 0.1");
 			Assert.True(Shown("MeScreen setUserInfo 120 0 0"));
 			Assert.Equal(34, Boot.Printed.Count(l => l.StartsWith("flash> StatsScreen setStat ")));
 			Assert.True(Shown("StatsScreen setStat SingleStatData{label:Sparks, value:120}"));
+			Assert.True(Shown("StatsScreen setStat SingleStatData{label:Days in a row, value:1}"));
 			Assert.Equal(2, Boot.Printed.Count(l => l.StartsWith("flash> showView HomeScreen")));
 		}
 
