@@ -82,7 +82,6 @@ public class BandSearchScreen : BSFScreen
         Debug.LogError("ERROR : " + errorType.ToString());
         if (errorType == ZenvivelBTData.ErrorType.DEVICE_WAS_DISCONNECTED)
         {
-            SetDevices(null);
             BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.DEVICE_DISCONNECTED;
             UIScreenDefinition.BAND_ERROR.ShowPrompt();
             Close();
@@ -97,13 +96,13 @@ public class BandSearchScreen : BSFScreen
         }
         else if (errorType == ZenvivelBTData.ErrorType.MANAGER_STOPPED)
         {
-            BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.BLUETOOTH_ERROR;
             SetDevices(null);
+            BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.BLUETOOTH_ERROR;
         }
         else if (errorType == ZenvivelBTData.ErrorType.BAD_MANAGER_STATE)
         {
-            BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.BLUETOOTH_ERROR;
             SetDevices(null);
+            BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.BLUETOOTH_ERROR;
         }
         else if (errorType == ZenvivelBTData.ErrorType.UNSUPPORTED) {
             BandErrorScreen.errorMessage = BandErrorScreen.ErrorMessageType.UNEXPECTED_ERROR;

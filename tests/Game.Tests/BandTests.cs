@@ -75,6 +75,19 @@ namespace Game.Tests
 			game.Run("flash BandErrorScreen OnCancel", "wait 1");
 			Assert.Null(BandErrorScreen.Instance);
 
+			// A disconnect while the search shows closes it once, on the disconnect's message.
+			game = Boot.Home(Boot.Returning());
+			int shown = Boot.Printed.Count;
+			game.Run("flash HomeScreen AbsorbButtonClicked", "wait 1");
+			ZenvivelBTClientManager.Instance.deviceWasDisconnectedCallback(Name);
+			game.Run("wait 1");
+			Assert.Single(Boot.Printed.Skip(shown), "flash> BandSearchScreen close");
+			Assert.Equal("flash> BandErrorScreen setMessage The band disconnected", Last("flash> BandErrorScreen setMessage"));
+			game.Run("flash BandErrorScreen OnRetry", "wait 1");
+			ZenvivelBTClientManager.Instance.didStopManagerCallback("off");
+			game.Run("wait 1");
+			Assert.Equal("flash> BandErrorScreen setMessage Bluetooth error", Last("flash> BandErrorScreen setMessage"));
+
 			// With autoconnect on, the last band connects as soon as it joins the list.
 			game = Boot.Home(Boot.Prefs("{\"TutorialDone\":1,\"DailyRewardDay\":" + Boot.Today + ",\"band-autoconnect\":\"1\",\"band-last\":\"" + Name + "\"}"));
 			game.Run("band Zenvivel/AA:BB:CC:DD:EE:02 10 0", "flash HomeScreen AbsorbButtonClicked", "wait 1", "band " + Name + " 150 2", "wait 2");
