@@ -10,6 +10,8 @@ public class FakirStepsSkill : MonoBehaviour
 
 	private GameObject instance;
 
+	public GameObject Instance { get { return instance; } }
+
 	void Start()
 	{
 		instance = (GameObject)Instantiate(prefab, transform.position, transform.rotation);

@@ -9,7 +9,10 @@ public class FanBotPet : BasePet
 
 	private GameObject fakirSkill = null;
 
-	private BoxCollider floorCollider { get { return (fakirSkill.GetComponent<FakirStepsSkill>().prefab).GetComponent<BoxCollider>(); } }
+	// The floor the skill spawned, or its prefab while the skill has not started yet, so the floor it spawns then has the changes.
+	private GameObject floor { get { FakirStepsSkill skill = fakirSkill.GetComponent<FakirStepsSkill>(); return skill.Instance != null ? skill.Instance : skill.prefab; } }
+
+	private BoxCollider floorCollider { get { return floor.GetComponent<BoxCollider>(); } }
 
 	private float originalBoostTime;
 
@@ -32,13 +35,11 @@ public class FanBotPet : BasePet
 				}
 
 				// Permet de mettre le point "flottant au niveau de la bande pour pas que le joueur tombe pas du sol."
-				fakirSkill.GetComponent <FakirStepsSkill>()
-					.prefab.transform.GetChild(0)
+				floor.transform.GetChild(0)
 							.GetComponent <FakirFloorBehavior>().downPosition = new Vector3(0, fakeFloorHeight, 0);
 
 				//Désactive la gestion dynamique du point flottant pour pas que le joueur tombe pas du sol.
-				fakirSkill.GetComponent<FakirStepsSkill>()
-					.prefab.transform.GetChild(0)
+				floor.transform.GetChild(0)
 						.GetComponent<FakirFloorBehavior>().automate = false;
 
 				break;

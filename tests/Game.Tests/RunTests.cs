@@ -289,6 +289,8 @@ namespace Game.Tests
 			game = PetRun(Items.FANBOT, 200f);
 			TouchPet(game);
 			Assert.Equal((true, true, 2), (Player.Instance.Boosted, Manager<GameManager>.Instance.invincible, Stats.Boost)); // the pad's boost and the pet's
+			BoxCollider floor = ((FakirFloorBehavior)UnityEngine.Object.FindObjectOfType(typeof(FakirFloorBehavior))).transform.parent.GetComponent<BoxCollider>();
+			Assert.True(floor.enabled);
 			Manager<UserManager>.Instance.BatteriesInGame = 1;
 			game.Run("flash IngameHudScreen BatteryButtonClicked", "wait 5"); // power mode remakes the pet inside its boost
 			Assert.Equal((true, false), (Player.Instance.Powered, Manager<GameManager>.Instance.invincible));
