@@ -38,7 +38,7 @@ public class JSonMapper
 
     foreach(FieldInfo field in fields)
     {
-      JsonData child = jsonObject[field.Name];
+      JsonData child = jsonObject.ContainsKey(field.Name) ? jsonObject[field.Name] : null;
       if(child == null)
           continue;
 
