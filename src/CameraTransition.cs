@@ -112,6 +112,11 @@ public class CameraTransition : MonoBehaviour
 
 	void OnTriggerExit(Collider collider)
 	{
+		if(!transitionOnExit && collider.tag == "Player")
+		{
+			inside = false;
+		}
+
 		if(!transitionOnExit || !inside || cameraBehaviour == null)
 		{
 			return;
