@@ -31,7 +31,7 @@ public abstract class AchievementBase : ScriptableObject {
     /// replaces it through OfflineDescription.
     /// </summary>
     [SerializeField]
-    private AchievementDescription offlineDescription= new AchievementDescription();
+    private AchievementDescription offlineDescription;
 
     #endregion
 
@@ -60,6 +60,13 @@ public abstract class AchievementBase : ScriptableObject {
     #endregion
 
     #region AchievementBase
+    /// <summary>
+    /// A ScriptableObject is made by CreateInstance, so a description is made here when the asset has none.
+    /// </summary>
+    void OnEnable() {
+        if (offlineDescription == null)
+            offlineDescription = CreateInstance<AchievementDescription>();
+    }
     /// <summary>
     /// Initializes the gamer's achievement. 
     /// </summary>
