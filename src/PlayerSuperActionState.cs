@@ -41,6 +41,7 @@ public class PlayerSuperActionState : PlayerState
     private Quaternion   originRotation;
     private float        realTimer;
     private float        timer;
+    private float        startTimer;
     private float        previousRealTime;
     private float        originalScale;
     
@@ -104,7 +105,8 @@ public class PlayerSuperActionState : PlayerState
             this.timer = FRISBEE_TIME;
         }
 
-        // Record position/rotation to be used for lerping
+        // Record timer/position/rotation to be used for lerping
+        this.startTimer = this.timer;
         this.originPosition = player.transform.position;
         this.originRotation = player.transform.rotation;
         
@@ -173,7 +175,7 @@ public class PlayerSuperActionState : PlayerState
     private void UpdatePosition()
     {
         // Use tweak scale time to ensure we reach the target at the end of the animation
-        float t = Mathf.Clamp((this.timer - (DUNK_TIME - DUNK_REACH)) / DUNK_REACH, 0, 1);
+        float t = Mathf.Clamp((this.timer - (this.startTimer - DUNK_REACH)) / DUNK_REACH, 0, 1);
 
         // With this Lerp argument order the origin is at t = 1 and the target is at t = 0.
         player.transform.position = Vector3.Lerp(this.targetPosition, this.originPosition, t);
